@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ActivityCumulativeBuyView : ActivityCommonView {
+	
+	protected override void Start ()
+	{
+		base.Start ();
+	}
+	
+	/// <summary>
+	/// Forwards destruction to the handler named OnDestroy through CallMethod.
+	/// </summary>
+	protected override void OnDestroy ()
+	{
+		
+		CallMethod ("OnDestroy");
+	}
+}

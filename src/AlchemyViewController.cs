@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AlchemyViewController : Script {
+
+	protected void OnDestroy(){
+		CallMethod("OnDestroy");
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class BagController : Window
+{
+
+    protected override void ChangeSelect(TabData data)
+    {
+        base.ChangeSelect(data);
+        // Forwards the tab index to the view. The index follows the AddView order below.
+        CallMethod("ChangeSelect", data.index);
+    }
+
+    protected override void InitView()
+    {
+        // The tab order (all, equip, skill, item, drug) defines the index passed to ChangeSelect.
+        AddView(XmlModel.GetLanguage("bag_all"), "menu_quanbu");
+        AddView(XmlModel.GetLanguage("bag_equip"), "menu_zhuangbei");
+        AddView(XmlModel.GetLanguage("bag_skill"), "menu_jineng");
+        AddView(XmlModel.GetLanguage("bag_item"), "menu_daoju");
+        AddView(XmlModel.GetLanguage("bag_drug"), "menu_yaoji");
+    }
+
+    void OnDestroy()
+    {
+        base.CallMethod("OnDestroy", null);
+    }
+                      
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FamilyGroupController : Script
+{
+      protected void OnDestroy()
+        {
+            // Sends destroy on to the script side through CallMethod so it can clean up.
+            CallMethod("OnDestroy", null);
+        }
+    
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MailFriendInfoController : Script 
+{
+	void OnDestroy()
+	{
+		CallMethod("OnDestroy");
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using WPFramework;
+using WPFramework.Managers;
+
+public class MailWriteController : Script
+{
+	private void OnDestroy()
+	{
+		// Passes destruction on to the attached script's OnDestroy.
+		CallMethod("OnDestroy", null);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using WPFramework;
+using WPFramework.Managers;
+
+public class MarketWeaponController : Controller
+{
+    
+
+    protected override void OnDestroy()
+    {
+        // Passes destruction on to the attached script's OnDestroy.
+        CallMethod("OnDestroy", null);
+    }
+}

@@ -1,0 +1,8 @@
+public class ShopGemController : Controller {
+    /// <summary>
+    /// Forwards OnDestroy through CallMethod instead of using the base behaviour.
+    /// </summary>
+    protected override void OnDestroy() {
+        this.CallMethod("OnDestroy", (object)null);
+    }
+}

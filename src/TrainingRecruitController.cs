@@ -1,0 +1,7 @@
+public class TrainingRecruitController : Script
+{
+    private void OnDestroy()
+    {
+        CallMethod("OnDestroy");
+    }
+}

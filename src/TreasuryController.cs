@@ -1,0 +1,7 @@
+public class TreasuryController : Window
+{
+    protected override void OnDestroy()
+    {
+        CallMethod("OnDestroy");
+    }
+}

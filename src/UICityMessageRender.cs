@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class UICityMessageRender : UIChatMessageRender
+{
+    /// <summary>
+    /// Maps a chat channel id to a coloured tag; unknown channels get no tag.
+    /// </summary>
+    private string GetChannelTxt(ChatValue value)
+    {
+        switch (value.channelId)
+        {
+            case 1:
+                return "[WR]";
+            case 3:
+                return "[ff00ff][PR][-]";
+            case 2:
+                return "[00ff00][UN][-]";
+            default:
+                return string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// Only the type check is done; nothing is rendered from the value here.
+    /// </summary>
+    protected override void CommitData()
+    {
+        ChatValue value = mData as ChatValue;
+        if (value != null)
+        {
+        }
+    }
+}

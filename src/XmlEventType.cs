@@ -1,0 +1,7 @@
+/// <summary>
+/// Event key raised once reading is complete.
+/// </summary>
+public class XmlEventType
+{
+	public const string READ_COMPLETE = "ReadComplete";
+}

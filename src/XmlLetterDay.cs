@@ -1,0 +1,8 @@
+/// <summary>
+/// Pairs an integer key with a name.
+/// </summary>
+public class XmlLetterDay
+{
+	public int key;
+	public string name;
+}
