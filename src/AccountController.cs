@@ -92,7 +92,7 @@ public class AccountController : Script
 
     private void OnRegisterFailed(object data)
     {
-        Alert.Show(data.ToString(), string.Empty, Alert.AlertType.ONE);
+        Alert.Show(data.ToString(), string.Empty, Alert.YES);
     }
 
     private void OnLogin()
@@ -103,7 +103,7 @@ public class AccountController : Script
 
         if(user.username.Length == 0 || user.password.Length == 0)
         {
-            Alert.Show("账号或密码不能为空!!", string.Empty, Alert.AlertType.ONE);
+            Alert.Show("账号或密码不能为空!!", string.Empty, Alert.YES);
             return;
         }
 
@@ -130,7 +130,7 @@ public class AccountController : Script
             if (mRegisterUsername.value.Length == 0)
             {
 
-                Alert.Show("账号不能为空！", string.Empty, Alert.AlertType.ONE);
+                Alert.Show("账号不能为空！", string.Empty, Alert.YES);
 
                 return;
             }
@@ -147,7 +147,7 @@ public class AccountController : Script
             if (mRegisterUsername.value.Length == 0 || mRegisterPassword1.value.Length == 0)
             {
 
-                Alert.Show("账号或密码不能为空！", string.Empty, Alert.AlertType.ONE);
+                Alert.Show("账号或密码不能为空！", string.Empty, Alert.YES);
 
                 return;
             }
@@ -155,7 +155,7 @@ public class AccountController : Script
             if (mRegisterPassword1.value != mRegisterPassword2.value)
             {
 
-                Alert.Show("两次密码不一致！", string.Empty, Alert.AlertType.ONE);
+                Alert.Show("两次密码不一致！", string.Empty, Alert.YES);
 
                 return;
             }

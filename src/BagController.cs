@@ -13,11 +13,11 @@ public class BagController : Window
     protected override void InitView()
     {
         // The tab order (all, equip, skill, item, drug) defines the index passed to ChangeSelect.
-        AddView(XmlModel.GetLanguage("bag_all"), "menu_quanbu");
-        AddView(XmlModel.GetLanguage("bag_equip"), "menu_zhuangbei");
-        AddView(XmlModel.GetLanguage("bag_skill"), "menu_jineng");
-        AddView(XmlModel.GetLanguage("bag_item"), "menu_daoju");
-        AddView(XmlModel.GetLanguage("bag_drug"), "menu_yaoji");
+        AddView(XmlModel.GetLanguage("bag_all"), "menu_quanbu", null);
+        AddView(XmlModel.GetLanguage("bag_equip"), "menu_zhuangbei", null);
+        AddView(XmlModel.GetLanguage("bag_skill"), "menu_jineng", null);
+        AddView(XmlModel.GetLanguage("bag_item"), "menu_daoju", null);
+        AddView(XmlModel.GetLanguage("bag_drug"), "menu_yaoji", null);
     }
 
     void OnDestroy()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WCK;
 
 /// <summary>
 /// Text-input popup used to create a clan or edit its description. OK passes the entered text to

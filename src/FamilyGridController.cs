@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using WCK;
 
 /// <summary>
 /// Places one card per team member into the drag-drop slot given by its Pos and forwards drag and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WCK;
 
 /// <summary>
 /// Popup for writing one mail to all clan members. It keeps no data of its own, so CommitData has

@@ -1,7 +1,5 @@
 using UnityEngine;
-using CinemaDirector;
 using LitJson;
-using WP;
 
 /// <summary>
 /// Pop-up for one guild member's actions; a single shared instance is reused, and the buttons shown

@@ -1,21 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using LuaInterface;
 using UnityEngine;
-using WP.Plugins;
-using WP.Plugins.AJson;
-using WP.Plugins.DataAccess;
-using WP.Plugins.GlobalData;
-using WP.Plugins.Internal;
-using WP.Plugins.JSON;
-using WP.Plugins.Json;
-using WP.Plugins.NetWork;
-using WP.Plugins.Security;
-using WP.Plugins.TestTool;
-using WP.Plugins.Uadp;
-using WP.Plugins.Utils;
-using WP.Plugins.Widget;
 
 public class FamilySelfController : Script
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using CinemaDirector;
 using LitJson;
-using WP;
 
 /// <summary>
 /// Pop-up where the leader sets the minimum join level, the join rule and a description; the result

@@ -1,7 +1,5 @@
 using UnityEngine;
-using CinemaDirector;
 using LitJson;
-using WP;
 
 /// <summary>
 /// Thin window; the actual drawing and closing are delegated by name through CallMethod.

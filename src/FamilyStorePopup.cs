@@ -1,7 +1,5 @@
 using UnityEngine;
-using CinemaDirector;
 using LitJson;
-using WP;
 
 /// <summary>
 /// Thin store window; refresh, close and destroy are forwarded by name through CallMethod.

@@ -1,7 +1,5 @@
 using UnityEngine;
-using CinemaDirector;
 using LitJson;
-using WP;
 
 /// <summary>
 /// Thin task window; the handler given to Show is ignored and never stored.

@@ -1,7 +1,5 @@
 using UnityEngine;
-using CinemaDirector;
 using LitJson;
-using WP;
 
 /// <summary>
 /// Pop-up to donate coins to a guild technology. The amount is capped by what is left of today's

@@ -1,6 +1,4 @@
 using UnityEngine;
-using PMang;
-using CCMath;
 
 
 /// <summary>

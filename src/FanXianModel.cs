@@ -1,4 +1,3 @@
-using PMang;
 
 /// <summary>
 /// Client side of the summoning feature, using protocol group 25. Subprotocol 1 fetches the view, 2

@@ -1,4 +1,3 @@
-using PMang;
 
 public class FarmModel:Model
 {

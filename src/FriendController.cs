@@ -1,6 +1,4 @@
 using UnityEngine;
-using PMang;
-using CCMath;
 
 /// <summary>
 /// Forwards OnDestroy to the scripted handler. Unlike FanXianController, it does not call

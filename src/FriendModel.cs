@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using PMang;
 
 /// <summary>
 /// Friend, apply and invitation data over protocol group 17. The friend, apply and invite lists are

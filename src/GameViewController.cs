@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// 游戏系统设置View控制逻辑

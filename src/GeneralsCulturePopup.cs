@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using WPFramework;
 
 /// <summary>
 /// Popup listing stat potions under three tabs; each tab always shows four fixed slots, filled from

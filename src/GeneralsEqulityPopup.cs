@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using WPFramework;
 
 /// <summary>
 /// Popup for choosing a skill book for the selected hero, padded to a grid of 16 cells.

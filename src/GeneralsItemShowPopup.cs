@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using WPFramework;
 
 /// <summary>
 /// Compares the equipped item on the left with a new item on the right and equips the right one.

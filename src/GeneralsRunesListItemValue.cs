@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using XmlParam;
-using XmlParam.Arg;
 
 /// <summary>
 /// 武将符文背包单元数据

@@ -1,4 +1,3 @@
-using WhiteCat;
 
 /// <summary>
 /// 武将技能界面

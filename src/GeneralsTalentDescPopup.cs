@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using XmlParam;
-using XmlParam.Arg;
 
 /// <summary>
 /// 武将天赋描述弹框

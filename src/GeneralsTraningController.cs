@@ -1,4 +1,3 @@
-using WhiteCat;
 
 /// <summary>
 /// 武将修炼界面

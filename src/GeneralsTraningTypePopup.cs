@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using XmlParam;
-using XmlParam.Arg;
 
 /// <summary>
 /// 训练方式选择

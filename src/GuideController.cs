@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using UnityEngine;
 using System.Collections.Generic;
-using WP.Plugins;
 
 /// <summary>
 /// Drives the new-player guide as a chain of numbered steps. Each step is a public method named

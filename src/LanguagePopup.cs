@@ -36,10 +36,10 @@ public class LanguagePopup : MonoBehaviour
         mSelectLanguageID = (data as XmlLangue).id;
         if(mSelectLanguageID == Config.Language)
         {
-            Alert.Show(XmlModel.GetLanguage("login_used"), XmlModel.GetLanguage("com_tips"), Alert.AlertType.ONE);
+            Alert.Show(XmlModel.GetLanguage("login_used"), XmlModel.GetLanguage("com_tips"), Alert.YES);
         }else
         {
-            Alert.Show(XmlModel.GetLanguage("login_change_language"), XmlModel.GetLanguage("com_tips"), Alert.AlertType.TWO, null, ConfirmSelect);
+            Alert.Show(XmlModel.GetLanguage("login_change_language"), XmlModel.GetLanguage("com_tips"), Alert.YES | Alert.NO, null, ConfirmSelect);
         }
     }
 

@@ -128,7 +128,7 @@ public class LoadController : Controller
         if (!string.IsNullOrEmpty(gwww.error))
         {
             Logger.Log("Error: " + gwww.error);
-            Alert alert = Alert.Show("Please check the network", string.Empty, Alert.AlertType.ONE, null, delegate (uint detail)
+            Alert alert = Alert.Show("Please check the network", string.Empty, Alert.YES, null, delegate (uint detail)
             {
                 StartCoroutine(CheckGameVersion());
             });
@@ -165,7 +165,7 @@ public class LoadController : Controller
         if (!string.IsNullOrEmpty(vwww.error))
         {
             Logger.Log("Error: " + vwww.error);
-            Alert alert = Alert.Show("Please check the network", string.Empty, Alert.AlertType.ONE, null, delegate (uint detail)
+            Alert alert = Alert.Show("Please check the network", string.Empty, Alert.YES, null, delegate (uint detail)
             {
                 StartCoroutine(CheckAssetVersion());
             });
@@ -204,7 +204,7 @@ public class LoadController : Controller
         if (!string.IsNullOrEmpty(www.error))
         {
             Logger.Log("Error: " + www.error);
-            Alert alert = Alert.Show("Please check the network", string.Empty, Alert.AlertType.ONE, null, delegate (uint detail)
+            Alert alert = Alert.Show("Please check the network", string.Empty, Alert.YES, null, delegate (uint detail)
             {
                 StartCoroutine(CheckVersion());
             });

@@ -224,7 +224,7 @@ public class LoginController : Controller
 			mLoader.Dispose();
 			mLoader = null;
 			Alert alert = null;
-			alert = Alert.Show(XmlModel.GetLanguage("login_chaoshi"), string.Empty, AlertType.YES, null, ReloadChannel);
+			alert = Alert.Show(XmlModel.GetLanguage("login_chaoshi"), string.Empty, Alert.YES, null, ReloadChannel);
 			alert.LabelYes = XmlModel.GetLanguage("login_jiazai");
 		}
 	}

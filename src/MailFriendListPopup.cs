@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using WPFramework;
-using WPFramework.Managers;
 
 /// <summary>
 /// Popup listing names for the mail recipient picker. Choosing a name invokes the callback and

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using WPFramework;
-using ASObject = LitJson.JsonData;
-using WPFramework.Managers;
 
 /// <summary>
 /// Client-side state for the mail screens. Each request is sent on protocol group 20; the matching

@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using WPFramework;
-using WPFramework.Managers;
-using WPFramework.Modules.UI;
 
 /// <summary>
 /// Sent-mail history popup. Items are paged horizontally, one mail per 480-unit page.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using WPFramework;
-using WPFramework.Managers;
 
 public class MailWriteController : Script
 {

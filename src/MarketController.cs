@@ -1,6 +1,4 @@
 using UnityEngine;
-using WPFramework;
-using WPFramework.Managers;
 
 /// <summary>
 /// Market window tabs. The munitions tab is added only once the user level reaches the "Arms"

@@ -1,6 +1,4 @@
 using System;
-using WPFramework;
-using ASObject = LitJson.JsonData;
 
 /// <summary>
 /// Client state for the equipment shop (7/1-2), resource exchange (7/3-4) and munitions exchange

@@ -1,6 +1,4 @@
 using UnityEngine;
-using WPFramework;
-using WPFramework.Managers;
 
 /// <summary>
 /// Council hall tabs. The military tab appears once meetingLevel reaches 60.

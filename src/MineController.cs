@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using WoWConst;
 
 /// <summary>
 /// Mine map screen. Builds one plot object per mine build entry and pages through areas up to

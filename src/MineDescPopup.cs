@@ -1,5 +1,4 @@
 using UnityEngine;
-using WoWConst;
 
 /// <summary>
 /// Popup for one mine plot. Shows output and owner and offers protect, fight or give up.
@@ -145,7 +144,7 @@ public class MineDescPopup : UIAutoCommitBehaviour
     /// </summary>
     private void Fight()
     {
-        ModelManager.GetModel<BattleModel>().RequestBattleFight("farmlangbattle", mData.place_id, mData.area_id, mData.pos);
+        ModelManager.GetModel<BattleModel>().RequestBattleFight("farmlangbattle", mData.place_id, mData.area_id, mData.pos, true);
         this.OnClose();
     }
 

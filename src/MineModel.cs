@@ -1,5 +1,4 @@
 using UnityEngine;
-using LuaInterface;
 
 /// <summary>
 /// Network model for mine plots on message group 10: 1 list, 2 attack, 3 give up, 4 protect.

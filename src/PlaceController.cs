@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LuaInterface;
-using WoWConst;
 
 /// <summary>
 /// City region map. Pages through regions up to cityData.max_region, and a page popup can jump

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using WoWConst;
 
 /// <summary>
 /// Profile popup for a region owner.

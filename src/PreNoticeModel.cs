@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using WWExport;
 
 public class PreNoticeModel : Model
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Games.GlobeDefine;
 
 /// <summary>
 /// 推送系统设置View控制逻辑

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Kernel.Utility;
 using LitJson;
 
 public class TavernController : Window

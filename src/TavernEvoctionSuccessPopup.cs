@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Kernel.Utility.TimeActive;
 
 /// <summary>
 /// Success popup for an evocation; the data is set after AddPopup, and then InvalidNow commits it.

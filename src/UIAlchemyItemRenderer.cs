@@ -60,7 +60,7 @@ public class UIAlchemyItemRenderer : UIItemRenderer
 			}
 	        Alert.Show(string.Format(XmlModel.GetLanguage("alchemy_alchemyFastCost"), tempStrTime),
 	            XmlModel.GetLanguage("family_hint"),
-	            Alert.ButtonStyle.OkCancel, null, FastMake);
+	            Alert.YES | Alert.NO, null, FastMake);
 	}
 
 	/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// FB好友选择项

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Activity row; an activity is clickable and shown unlocked only when the guild level reaches

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Join-request row with agree and refuse buttons, each passing the request's value object to the

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Banquet log row. The three amounts come from one language string split on commas, so that string

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Boss reward tier row whose inner list shows the rewards in award_1, split on '|'.

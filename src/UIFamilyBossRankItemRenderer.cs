@@ -1,5 +1,4 @@
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Boss damage ranking row; ranks 1 to 3 get a rank sprite and title banner, lower ranks a plain

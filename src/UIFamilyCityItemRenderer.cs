@@ -1,6 +1,4 @@
 using UnityEngine;
-using WP.Plugins.AJson;
-using WP.Plugins.DataAccess;
 
 /// <summary>
 /// City-war city row; clicking raises "changeItem" with the row data.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Kill ranking row: indexes 1 to 3 use "orangeN" backgrounds, later rows alternate between hidden

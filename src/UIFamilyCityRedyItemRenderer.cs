@@ -1,5 +1,4 @@
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// City-war sign-up row with alternating shading and a marker on the current user's entry.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Battle report row, 75 high. WinSide 1 or 2 shows a duel; 3 or 4 shows a closing line naming

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// City-war guild row. Family_huId must hold at least three comma-separated parts, which pick the

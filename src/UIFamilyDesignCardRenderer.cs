@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WP.Plugins.AJson;
 
 /// <summary>
 /// Draggable member card for arranging positions. LastDragItem keeps the most recent card to start

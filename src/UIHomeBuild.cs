@@ -167,7 +167,7 @@ public class UIHomeBuild : UIBuild
             ClearFlag();
             GameObject coin = AssetManager.LoadAtModule("Coin", "City");
             Transform target = UnityHelper.GetObject(ModuleManager.UIPanel, mXml.id == 22000008 ? "AnchorTopRight/InfoGrid/Forage/Sprite" : "AnchorTopRight/InfoGrid/Gold/Sprite").transform;
-            UICoin.Type type = mXml.id == 22000008 ? UICoin.Type.Forage : UICoin.Type.Gold;
+            UICoin.Type type = mXml.id == 22000008 ? UICoin.Type.WHEAT : UICoin.Type.GOLD;
             for (int i = 0; i < num; i++)
             {
                 CreateCoin(coin, target, type, AddCoinAnim);

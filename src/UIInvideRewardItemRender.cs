@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text;
-using Games.GlobeDefine;
 
 /// <summary>
 /// 邀请奖励的itemRender

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WPFramework;
 
 /// <summary>
 /// Mail list head icon. The sprite follows the unread flag: 0 shows "unread", 1 shows "read", and

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using WPFramework;
-using WPFramework.Managers;
 
 /// <summary>
 /// Munitions exchange row. Slot 0 shows the munition with the owned count; slot 1 shows its price

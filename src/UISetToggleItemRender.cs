@@ -1,5 +1,4 @@
 using UnityEngine;
-using Games.GlobeDefine;
 
 /// <summary>
 /// 设置开关项

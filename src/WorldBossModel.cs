@@ -1,4 +1,3 @@
-using Cross;
 
 /// <summary>
 /// Sends world-boss requests and handles their replies and the server pushes. It caches the last

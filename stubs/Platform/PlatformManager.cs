@@ -1,0 +1,62 @@
+// Stand-in for the platform sign-in / billing SDK (the native channel bridge): it signs in as a
+// guest account of this device and only logs tracking and extra calls. Not the real SDK.
+using UnityEngine;
+
+/// <summary>Analytics events passed to PlatformManager.Tracking.</summary>
+public enum TrackType
+{
+    CREATE_USER
+}
+
+/// <summary>
+/// Platform SDK bridge. Login answers at once through Callback("Sdk_Login", ASObject) with the
+/// device's guest account: p_uid (kept in PlayerPrefs "platform_guest_uid", made on first use),
+/// p_name and platform_id (Config.Platform); LoginModel adds userName/passWord/domin_name and
+/// sends it as the (99,1) login request.
+/// </summary>
+public class PlatformManager
+{
+    private const string GuestKey = "platform_guest_uid";
+    private static PlatformManager sInstance;
+
+    /// <summary>Receives the SDK's answers: (type such as "Sdk_Login", data).</summary>
+    public TypeEventHandler Callback;
+
+    public static PlatformManager GetInstance()
+    {
+        if (sInstance == null) sInstance = new PlatformManager();
+        return sInstance;
+    }
+
+    public void Initialize()
+    {
+        Logger.Log("PlatformManager.Initialize (stand-in)");
+    }
+
+    public void Login(string arg)
+    {
+        string uid = PlayerPrefs.GetString(GuestKey);
+        if (string.IsNullOrEmpty(uid))
+        {
+            uid = "guest" + System.Guid.NewGuid().ToString("N").Substring(0, 12);
+            PlayerPrefs.SetString(GuestKey, uid);
+            PlayerPrefs.Save();
+        }
+        Logger.Log("PlatformManager.Login(" + arg + ") guest " + uid);
+        ASObject data = new ASObject();
+        data["p_uid"] = uid;
+        data["p_name"] = uid;
+        data["platform_id"] = Config.Platform;
+        if (Callback != null) Callback("Sdk_Login", data);
+    }
+
+    public void Tracking(TrackType type)
+    {
+        Logger.Log("PlatformManager.Tracking " + type);
+    }
+
+    public void ExtraFunction(string name)
+    {
+        Logger.Log("PlatformManager.ExtraFunction " + name);
+    }
+}
