@@ -93,7 +93,7 @@ public class SocketManager
     {
         if (mClient == null)
         {
-            Logger.Log("socket not connected, dropped " + module + "," + action);
+            UnityEngine.Debug.Log("SocketManager: not started, dropped " + module + "," + action);
             return;
         }
         if (data == null) data = new ASObject();
@@ -243,10 +243,19 @@ public class SocketManager
         Type type;
         if (!mTypes.TryGetValue(key, out type))
         {
-            Logger.Log("no protocol registered for " + module + "," + action);
+            UnityEngine.Debug.Log("SocketManager: no protocol registered for " + module + "," + action);
             return;
         }
-        object data = RuntimeTypeModel.Default.Deserialize(new MemoryStream(body), null, type);
+        object data;
+        try
+        {
+            data = RuntimeTypeModel.Default.Deserialize(new MemoryStream(body), null, type);
+        }
+        catch (Exception e)
+        {
+            UnityEngine.Debug.Log("SocketManager: cannot read " + module + "," + action + " as " + type.Name + ": " + e.Message);
+            return;
+        }
         Dispatch(module, action, data, request ?? new ASObject());
     }
 

@@ -1,0 +1,373 @@
+// Stand-in for the game server: a plain loopback server, not a rebuilt one. It logs each request and
+// answers from reply files (replies/<module>_<action>.json, replies/http/<path>.txt) and serves assets/.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using LitJson;
+using Network.AMF3;
+
+/// <summary>
+/// Socket side (127.0.0.1:SocketPort): frames of 4-byte big-endian body length, module and action,
+/// then the body; a request body is an AMF3 map, logged as "module,action {key: value, ...}" and
+/// answered from the first &lt;module&gt;_&lt;action&gt;.json found in OverrideFolders, then RepliesFolder:
+/// {"type": "LoginValue", "data": {...}, "pushes": [{"module": 100, "action": 101, "type": "...", "data": {...}}]}
+/// (the reply and then the pushes, protobuf-net, sent in one write; no file: nothing is sent).
+/// HTTP side (http://127.0.0.1:HttpPort/): /assets/... from AssetsFolder ("{{host}}"/"{{port}}" in .xml
+/// files become the socket side's address) and /api/... from the first http/&lt;path with '/' as '_'&gt;.txt
+/// (e.g. http/api_loginmsg_getLoginMessage.php.txt) in OverrideFolders, then RepliesFolder.
+/// </summary>
+public class GameServer
+{
+    /// <summary>Folder of the reply files (default: setting GAME_REPLIES, else replies/ beside the assembly, else the source folder).</summary>
+    public string RepliesFolder;
+    /// <summary>Folders searched before RepliesFolder, first first (tests put their own replies here).</summary>
+    public List<string> OverrideFolders = new List<string>();
+    /// <summary>Folder served at /assets/ (default: setting GAME_ASSETS, else assets/ of the project root).</summary>
+    public string AssetsFolder;
+    /// <summary>One line per request received: "module,action {args}" and "HTTP /api/... {args}".</summary>
+    public readonly List<string> Received = new List<string>();
+    /// <summary>Every log line (requests, answers, missing files, errors); called on the server's threads.</summary>
+    public Action<string> Log;
+    public int SocketPort { get; private set; }
+    public int HttpPort { get; private set; }
+
+    private TcpListener mListener;
+    private HttpListener mHttp;
+    private readonly List<TcpClient> mClients = new List<TcpClient>();
+    private volatile bool mRunning;
+
+    public GameServer()
+    {
+        RepliesFolder = Environment.GetEnvironmentVariable("GAME_REPLIES");
+        if (string.IsNullOrEmpty(RepliesFolder))
+        {
+            RepliesFolder = Path.Combine(AppContext.BaseDirectory, "replies");
+            string source = FindUp(Path.Combine("stubs", "GameServer", "replies"));
+            if (!Directory.Exists(RepliesFolder) && source != null) RepliesFolder = source;
+        }
+        AssetsFolder = Environment.GetEnvironmentVariable("GAME_ASSETS");
+        if (string.IsNullOrEmpty(AssetsFolder))
+        {
+            string root = FindUp(Path.Combine("stubs", "GameServer"));
+            AssetsFolder = Path.GetFullPath(root == null ? "assets" : Path.Combine(root, "..", "..", "assets"));
+        }
+    }
+
+    /// <summary>Listens on 127.0.0.1; a port 0 takes a free port (see SocketPort / HttpPort).</summary>
+    public void Start(int socketPort = 0, int httpPort = 0)
+    {
+        mRunning = true;
+        mListener = new TcpListener(IPAddress.Loopback, socketPort);
+        mListener.Start();
+        SocketPort = ((IPEndPoint)mListener.LocalEndpoint).Port;
+        for (int attempt = 0; ; attempt++)
+        {
+            int port = httpPort != 0 ? httpPort : FreePort();
+            mHttp = new HttpListener();
+            mHttp.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            try
+            {
+                mHttp.Start();
+                HttpPort = port;
+                break;
+            }
+            catch (HttpListenerException)
+            {
+                mHttp.Close();
+                if (httpPort != 0 || attempt >= 5) throw;
+            }
+        }
+        Task.Run(AcceptLoop);
+        Task.Run(HttpLoop);
+        Write("listening: socket 127.0.0.1:" + SocketPort + ", http 127.0.0.1:" + HttpPort + ", replies " + RepliesFolder);
+    }
+
+    public void Stop()
+    {
+        mRunning = false;
+        try { mListener?.Stop(); } catch (Exception) { }
+        try { mHttp?.Close(); } catch (Exception) { }
+        lock (mClients)
+        {
+            foreach (TcpClient client in mClients) client.Close();
+            mClients.Clear();
+        }
+    }
+
+    /// <summary>Runs the stand-in alone: [--port N] [--http-port N] [--replies DIR] [--assets DIR]; Ctrl-C stops.</summary>
+    public static void Main(string[] args)
+    {
+        GameServer server = new GameServer();
+        server.Log = Console.WriteLine;
+        int port = 0, httpPort = 0;
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            switch (args[i])
+            {
+                case "--port": port = int.Parse(args[i + 1]); break;
+                case "--http-port": httpPort = int.Parse(args[i + 1]); break;
+                case "--replies": server.RepliesFolder = args[i + 1]; break;
+                case "--assets": server.AssetsFolder = args[i + 1]; break;
+            }
+        }
+        server.Start(port, httpPort);
+        ManualResetEvent stop = new ManualResetEvent(false);
+        Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
+        stop.WaitOne();
+        server.Stop();
+    }
+
+    // ---- socket side ----
+
+    private async Task AcceptLoop()
+    {
+        while (mRunning)
+        {
+            TcpClient client;
+            try { client = await mListener.AcceptTcpClientAsync(); }
+            catch (Exception) { return; }
+            lock (mClients) mClients.Add(client);
+            _ = Task.Run(() => Serve(client));
+        }
+    }
+
+    private void Serve(TcpClient client)
+    {
+        try
+        {
+            NetworkStream stream = client.GetStream();
+            byte[] header = new byte[12];
+            while (mRunning)
+            {
+                stream.ReadExactly(header, 0, 12);
+                byte[] body = new byte[GetInt(header, 0)];
+                stream.ReadExactly(body, 0, body.Length);
+                byte[] answer = Answer(GetInt(header, 4), GetInt(header, 8), body);
+                if (answer != null) stream.Write(answer, 0, answer.Length);
+            }
+        }
+        catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is SocketException)
+        {
+        }
+        finally
+        {
+            lock (mClients) mClients.Remove(client);
+            client.Close();
+        }
+    }
+
+    /// <summary>The frames (reply, then pushes) answering one request, or null.</summary>
+    private byte[] Answer(int module, int action, byte[] body)
+    {
+        object args;
+        try { args = body.Length == 0 ? new ASObject() : AMF3Reader.Decode(body); }
+        catch (Exception e) { args = "<bad AMF3: " + e.Message + ">"; }
+        Record(module + "," + action + " " + Format(args));
+        string name = module + "_" + action + ".json";
+        string file = FindReply(name);
+        if (file == null)
+        {
+            Write("no reply file " + name);
+            return null;
+        }
+        try
+        {
+            JsonData json = JsonMapper.ToObject(File.ReadAllText(file));
+            MemoryStream output = new MemoryStream();
+            WriteFrame(output, module, action, json);
+            if (Has(json, "pushes"))
+            {
+                JsonData pushes = json["pushes"];
+                for (int i = 0; i < pushes.Count; i++)
+                    WriteFrame(output, (int)pushes[i]["module"], (int)pushes[i]["action"], pushes[i]);
+            }
+            return output.ToArray();
+        }
+        catch (Exception e)
+        {
+            Write("bad reply file " + file + ": " + e.Message);
+            return null;
+        }
+    }
+
+    private void WriteFrame(MemoryStream output, int module, int action, JsonData reply)
+    {
+        string typeName = (string)reply["type"];
+        object value = ReplyBuilder.Build(typeName, Has(reply, "data") ? reply["data"] : null);
+        byte[] body = ReplyBuilder.Serialize(value);
+        byte[] header = new byte[12];
+        PutInt(header, 0, body.Length);
+        PutInt(header, 4, module);
+        PutInt(header, 8, action);
+        output.Write(header, 0, 12);
+        output.Write(body, 0, body.Length);
+        Write("  -> " + module + "," + action + " " + typeName + " (" + body.Length + " bytes)");
+    }
+
+    // ---- HTTP side ----
+
+    private async Task HttpLoop()
+    {
+        while (mRunning)
+        {
+            HttpListenerContext context;
+            try { context = await mHttp.GetContextAsync(); }
+            catch (Exception) { return; }
+            _ = Task.Run(() => ServeHttp(context));
+        }
+    }
+
+    private void ServeHttp(HttpListenerContext context)
+    {
+        HttpListenerResponse response = context.Response;
+        try
+        {
+            string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath).Trim();
+            byte[] content = null;
+            if (path.StartsWith("/assets/"))
+            {
+                Write("HTTP " + path);
+                string root = Path.GetFullPath(AssetsFolder);
+                string file = Path.GetFullPath(Path.Combine(root, path.Substring("/assets/".Length)));
+                if (file.StartsWith(root) && File.Exists(file))
+                {
+                    content = File.ReadAllBytes(file);
+                    if (file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+                        content = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(content).Replace("{{host}}", "127.0.0.1").Replace("{{port}}", SocketPort.ToString()));
+                }
+                // A bundle is a folder: asking for it answers, its files are fetched one by one.
+                else if (file.StartsWith(root) && Directory.Exists(file)) content = new byte[0];
+            }
+            else
+            {
+                Record("HTTP " + context.Request.HttpMethod + " " + path + " " + Format(HttpArgs(context.Request)));
+                string name = path.Trim('/').Replace('/', '_') + ".txt";
+                string file = FindReply(Path.Combine("http", name));
+                if (file != null) content = File.ReadAllBytes(file);
+                else Write("no reply file http/" + name);
+            }
+            if (content == null)
+            {
+                Write("  -> 404 " + path);
+                response.StatusCode = 404;
+            }
+            else
+            {
+                response.ContentLength64 = content.Length;
+                response.OutputStream.Write(content, 0, content.Length);
+            }
+        }
+        catch (Exception e)
+        {
+            Write("HTTP error: " + e.Message);
+            response.StatusCode = 500;
+        }
+        try { response.Close(); } catch (Exception) { }
+    }
+
+    /// <summary>Query and form fields of an HTTP request (a body that is not a form is kept whole under "body").</summary>
+    private static ASObject HttpArgs(HttpListenerRequest request)
+    {
+        ASObject args = new ASObject();
+        foreach (string key in request.QueryString.AllKeys) if (key != null) args[key] = request.QueryString[key];
+        if (!request.HasEntityBody) return args;
+        string body = new StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd();
+        if (request.ContentType != null && request.ContentType.StartsWith("application/x-www-form-urlencoded") || body.Contains("=") && !body.TrimStart().StartsWith("{"))
+        {
+            foreach (string pair in body.Split('&'))
+            {
+                if (pair.Length == 0) continue;
+                int eq = pair.IndexOf('=');
+                string key = Uri.UnescapeDataString((eq < 0 ? pair : pair.Substring(0, eq)).Replace('+', ' '));
+                args[key] = eq < 0 ? string.Empty : Uri.UnescapeDataString(pair.Substring(eq + 1).Replace('+', ' '));
+            }
+        }
+        else if (body.Length > 0)
+        {
+            args["body"] = body;
+        }
+        return args;
+    }
+
+    // ---- helpers ----
+
+    private string FindReply(string name)
+    {
+        foreach (string folder in OverrideFolders.Concat(new[] { RepliesFolder }))
+        {
+            if (folder == null) continue;
+            string file = Path.Combine(folder, name);
+            if (File.Exists(file)) return file;
+        }
+        return null;
+    }
+
+    private void Record(string line)
+    {
+        lock (Received) Received.Add(line);
+        Write(line);
+    }
+
+    private void Write(string line)
+    {
+        Log?.Invoke(line);
+    }
+
+    /// <summary>A request value as logged: maps {key: value, ...}, lists [a, b], text as it is.</summary>
+    public static string Format(object value)
+    {
+        switch (value)
+        {
+            case null: return "null";
+            case bool b: return b ? "true" : "false";
+            case string s: return s;
+            case double d: return d.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+            case ASObject map: return "{" + string.Join(", ", map.Select(kv => kv.Key + ": " + Format(kv.Value))) + "}";
+            case System.Collections.IEnumerable list: return "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]";
+            default: return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+
+    private static bool Has(JsonData json, string key)
+    {
+        return json != null && json.IsObject && json.Keys.Contains(key) && json[key] != null;
+    }
+
+    private static string FindUp(string relative)
+    {
+        for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        {
+            string path = Path.Combine(dir.FullName, relative);
+            if (Directory.Exists(path)) return path;
+        }
+        return null;
+    }
+
+    private static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    private static void PutInt(byte[] buffer, int offset, int value)
+    {
+        buffer[offset] = (byte)(value >> 24);
+        buffer[offset + 1] = (byte)(value >> 16);
+        buffer[offset + 2] = (byte)(value >> 8);
+        buffer[offset + 3] = (byte)value;
+    }
+
+    private static int GetInt(byte[] buffer, int offset)
+    {
+        return (buffer[offset] << 24) | (buffer[offset + 1] << 16) | (buffer[offset + 2] << 8) | buffer[offset + 3];
+    }
+}
