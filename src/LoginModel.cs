@@ -163,6 +163,7 @@ public class LoginModel : Model
 		}
 		else if (type == "Sdk_Pay")
 		{
+			NotifyAnObserver("Sdk_Pay", data);
 		}
 	}
 

@@ -77,6 +77,9 @@ public class MailModel : Model
 		// The "as" cast yields null for any other reply type, and reading actionResult would then
 		// throw.
 		ResultEmailVaule dataResult = response["data"] as ResultEmailVaule;
+		// The reply is filed under the type its own request asked for (requests of several types
+		// may be in flight at once, as at login).
+		if (request.ContainsKey("type")) typeNum = (int)request["type"];
 
 		if(ActionResult.Check(dataResult.actionResult))
 		{

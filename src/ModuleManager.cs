@@ -19,6 +19,11 @@ public class ModuleManager
     /// Modules that showing another with hideOthers leaves open (the guide ends only by itself).
     /// </summary>
     public static List<string> KeepModules = new List<string> { "Guide" };
+    /// <summary>
+    /// Modules shown over everything, under the UI root instead of the city (the battle screens,
+    /// which play while a screen may have hidden the city); they close no other module.
+    /// </summary>
+    public static List<string> RootModules = new List<string> { "Battle", "TeamBattle" };
 
     /// <summary>
     /// The data given to the last Show, for the shown module to read when it starts.
@@ -146,7 +151,7 @@ public class ModuleManager
                 return;
             }
             go.name = name;
-            go.transform.parent = Parent;
+            go.transform.parent = RootModules.Contains(name) ? Root : Parent;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
             Open(go, hideOthers);
@@ -247,7 +252,7 @@ public class ModuleManager
             }
             if (closeAll
                 || (isDrag && other == CurDrag)
-                || (hideOthers && other != CurDrag && !KeepModules.Contains(other.name)))
+                || (hideOthers && other != CurDrag && !KeepModules.Contains(other.name) && !RootModules.Contains(name)))
             {
                 Hide(other, true);
             }

@@ -119,7 +119,10 @@ public class SocketManager
         Flush();
     }
 
-    /// <summary>Connects in the background (kept as it is when already connected to the same address).</summary>
+    /// <summary>
+    /// Connects in the background (kept as it is when already connected to the same address). A host
+    /// may name the port of its web side ("name:80", it is also Config.Host); the socket uses the name.
+    /// </summary>
     public void Start(string host, int port)
     {
         if (mClient != null && host == mHost && port == mPort) return;
@@ -132,7 +135,7 @@ public class SocketManager
         {
             try
             {
-                await client.ConnectAsync(host, port);
+                await client.ConnectAsync(host.Split(':')[0], port);
                 NetworkStream stream = client.GetStream();
                 lock (mIncoming)
                 {

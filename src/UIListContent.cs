@@ -181,7 +181,7 @@ public class UIListContent : MonoBehaviour
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
-        child.name = index.ToString();
+        child.name = mItemRenderer.name + index;
         child.SetActive(true);
         UIItemRenderer item = child.GetComponent<UIItemRenderer>();
         if (item != null)

@@ -11,6 +11,9 @@ public sealed class GameRun : IDisposable
     public readonly GameServer Server = new GameServer();
     public readonly string Prefs = Path.Combine(Path.GetTempPath(), "game-prefs-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>Runs the player as a debug build (--debug: the login's account window opens on Web).</summary>
+    public bool Debug;
+
     public GameRun(string replies = null)
     {
         if (replies != null) Server.OverrideFolders.Add(replies);
@@ -30,6 +33,7 @@ public sealed class GameRun : IDisposable
         };
         foreach (string a in new[] { player, "--host", "127.0.0.1:" + Server.HttpPort, "--prefs", Prefs, "--assets", Server.AssetsFolder })
             start.ArgumentList.Add(a);
+        if (Debug) start.ArgumentList.Add("--debug");
         using (Process process = Process.Start(start))
         {
             process.StandardInput.WriteLine(string.Join("\n", commands));

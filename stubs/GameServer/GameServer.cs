@@ -15,11 +15,11 @@ using Network.AMF3;
 /// <summary>
 /// Socket side (127.0.0.1:SocketPort): frames of 4-byte big-endian body length, module and action,
 /// then the body; a request body is an AMF3 map, logged as "module,action {key: value, ...}" and
-/// answered from the first &lt;module&gt;_&lt;action&gt;.json found in OverrideFolders, then RepliesFolder:
+/// answered from the first &lt;module&gt;_&lt;action&gt;.&lt;key&gt;=&lt;value&gt;.json (a value of a request key) or &lt;module&gt;_&lt;action&gt;.json found in OverrideFolders, then RepliesFolder:
 /// {"type": "LoginValue", "data": {...}, "pushes": [{"module": 100, "action": 101, "type": "...", "data": {...}}]}
 /// (the reply and then the pushes, protobuf-net, sent in one write; no file: nothing is sent).
-/// HTTP side (http://127.0.0.1:HttpPort/): /assets/... from AssetsFolder ("{{host}}"/"{{port}}" in .xml
-/// files become the socket side's address) and /api/... from the first http/&lt;path with '/' as '_'&gt;.txt
+/// HTTP side (http://127.0.0.1:HttpPort/): /assets/... from AssetsFolder (in .xml files "{{host}}" becomes
+/// "127.0.0.1:HttpPort", the server's host as the game uses it for HTTP too, and "{{port}}" the SocketPort) and /api/... from the first http/&lt;path with '/' as '_'&gt;.txt
 /// (e.g. http/api_loginmsg_getLoginMessage.php.txt) in OverrideFolders, then RepliesFolder.
 /// </summary>
 public class GameServer
@@ -170,7 +170,13 @@ public class GameServer
         catch (Exception e) { args = "<bad AMF3: " + e.Message + ">"; }
         Record(module + "," + action + " " + Format(args));
         string name = module + "_" + action + ".json";
-        string file = FindReply(name);
+        // A reply for one value of a request key, "<module>_<action>.<key>=<value>.json", comes first.
+        string file = null;
+        if (args is ASObject map)
+            foreach (KeyValuePair<string, object> arg in map)
+                if (file == null && arg.Value is IConvertible)
+                    file = FindReply(module + "_" + action + "." + arg.Key + "=" + Convert.ToString(arg.Value, System.Globalization.CultureInfo.InvariantCulture) + ".json");
+        file = file ?? FindReply(name);
         if (file == null)
         {
             Write("no reply file " + name);
@@ -239,7 +245,7 @@ public class GameServer
                 {
                     content = File.ReadAllBytes(file);
                     if (file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
-                        content = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(content).Replace("{{host}}", "127.0.0.1").Replace("{{port}}", SocketPort.ToString()));
+                        content = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(content).Replace("{{host}}", "127.0.0.1:" + HttpPort).Replace("{{port}}", SocketPort.ToString()));
                 }
                 // A bundle is a folder: asking for it answers, its files are fetched one by one.
                 else if (file.StartsWith(root) && Directory.Exists(file)) content = new byte[0];

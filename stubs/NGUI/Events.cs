@@ -17,8 +17,9 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// A call to run later: either a C# callback, or a method (no parameters) by name on a component
-/// (what an inspector entry / a view file's `&path:Type#Method` makes). A callback whose target
+/// A call to run later: either a C# callback, or a method (no parameters, or one bound to the raising
+/// toggle's or input's value) by name on a component (what an inspector entry / a view file's
+/// `&path:Type#Method` makes). A callback whose target
 /// component has been destroyed is skipped, as in NGUI.
 /// </summary>
 public class EventDelegate
@@ -99,6 +100,15 @@ public class EventDelegate
                 m.Invoke(mTarget, null);
                 return true;
             }
+        }
+        // An inspector entry may bind its one parameter to the value of the widget raising the
+        // event: a bool from the toggle that changes, a string from the input that submits.
+        foreach (MethodInfo m in mTarget.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            ParameterInfo[] ps = m.GetParameters();
+            if (m.Name != mMethodName || ps.Length != 1) continue;
+            if (ps[0].ParameterType == typeof(bool) && UIToggle.current != null) { m.Invoke(mTarget, new object[] { UIToggle.current.value }); return true; }
+            if (ps[0].ParameterType == typeof(string) && UIInput.current != null) { m.Invoke(mTarget, new object[] { UIInput.current.value }); return true; }
         }
         Debug.Log("EventDelegate: " + mTarget.GetType().Name + " has no method " + mMethodName + "()");
         return false;

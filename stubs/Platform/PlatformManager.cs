@@ -1,5 +1,6 @@
 // Stand-in for the platform sign-in / billing SDK (the native channel bridge): it signs in as a
-// guest account of this device and only logs tracking and extra calls. Not the real SDK.
+// guest account of this device, answers every payment as unpaid, and only logs tracking and extra
+// calls. Not the real SDK.
 using UnityEngine;
 
 /// <summary>Analytics events passed to PlatformManager.Tracking.</summary>
@@ -48,6 +49,19 @@ public class PlatformManager
         data["p_name"] = uid;
         data["platform_id"] = Config.Platform;
         if (Callback != null) Callback("Sdk_Login", data);
+    }
+
+    /// <summary>
+    /// Billing: no store here, so every order is answered unpaid at once through
+    /// Callback("Sdk_Pay", {status = 0, plus the order's fields}); nothing is granted.
+    /// </summary>
+    public void Pay(ASObject order)
+    {
+        Logger.Log("PlatformManager.Pay " + order["pid"] + " unpaid");
+        ASObject data = new ASObject();
+        foreach (string key in order.Keys) data[key] = order[key];
+        data["status"] = 0;
+        if (Callback != null) Callback("Sdk_Pay", data);
     }
 
     public void Tracking(TrackType type)

@@ -13,6 +13,9 @@ public static class Program
     const float FrameTime = 1f / 30f;
     const int SettleFrames = 3000;
     const double SettleSeconds = 30;
+    // Quiet frames that count as settled: a coroutine resumes a frame or two after its download, and
+    // what it opens starts on the frame after that (and may send a request then).
+    const int QuietFrames = 10;
     static readonly List<string> sLog = new List<string>();
 
     public static int Main(string[] args)
@@ -39,6 +42,8 @@ public static class Program
         Config.Host = host;
         AssetURI.Root = "http://" + host + "/assets/";
         Config.IsLog = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
+        // A debug build (Config.IsDebug): on the Web target the login's account window opens only in one.
+        Config.IsDebug = args.Contains("--debug") || Environment.GetEnvironmentVariable("GAME_DEBUG") == "1";
 
         BuildMainScene();
         Settle();
@@ -137,7 +142,7 @@ public static class Program
         // Game time stands still while the game waits on a download or the server (real time passes).
         System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         int quiet = 0;
-        for (int i = 0; i < SettleFrames && quiet < 3 && clock.Elapsed.TotalSeconds < SettleSeconds; i++)
+        for (int i = 0; i < SettleFrames && quiet < QuietFrames && clock.Elapsed.TotalSeconds < SettleSeconds; i++)
         {
             EngineHost.Frame(FrameTime);
             quiet = EngineHost.Busy ? 0 : quiet + 1;
@@ -171,9 +176,20 @@ public static class Program
         }
     }
 
-    /// <summary>An active object by its full path, or by the end of its path when only one fits.</summary>
+    /// <summary>An active object by its full path, or by the end of its path when only one fits;
+    /// "PATH#N" picks the N-th (from 1, in scene order) of several that fit.</summary>
     static GameObject Find(string path)
     {
+        int hash = path.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int nth) && nth > 0)
+        {
+            path = path.Substring(0, hash);
+            List<Transform> fits = EngineHost.Roots.Where(r => r.activeInHierarchy).SelectMany(r => Walk(r.transform))
+                .Where(t => t.gameObject.activeInHierarchy && (PathOf(t) == path || PathOf(t).EndsWith("/" + path))).ToList();
+            if (nth <= fits.Count) return fits[nth - 1].gameObject;
+            Console.WriteLine("no such object: " + path + "#" + nth);
+            return null;
+        }
         List<Transform> all = EngineHost.Roots.Where(r => r.activeInHierarchy).SelectMany(r => Walk(r.transform))
             .Where(t => t.gameObject.activeInHierarchy).ToList();
         List<Transform> hits = all.Where(t => PathOf(t) == path).ToList();
@@ -202,6 +218,8 @@ public static class Program
 
     static string Describe(GameObject go)
     {
+        // A blank object (a Transform only) shows nothing; asking a view's blank placeholder for a widget would add one.
+        if (go.GetComponents<Component>().Length <= 1) return null;
         StringBuilder sb = new StringBuilder();
         UILabel label = go.GetComponent<UILabel>();
         if (label != null) sb.Append(" label=\"").Append(label.text).Append('"');

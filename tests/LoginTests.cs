@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The login part of the start (J1–J3): LoginController and its windows, LoginModel. The target is Web,
+/// where a new player signs in through the account window, which opens only in a debug build.
+/// </summary>
+public class LoginTests
+{
+    /// <summary>A new player's first start: download the data, close quick start, sign in.</summary>
+    static readonly string[] SignIn =
+    {
+        "click btnConfirm", "click btnFastStart", "click EnterButton",
+        "type Login/Form/Username/Input zhaoyun", "type Login/Form/Password/Input secret", "click Login/Login",
+    };
+
+    static string[] Then(params string[] commands) => SignIn.Concat(commands).ToArray();
+
+    /// <summary>Index of the first request line that starts with prefix ("module,action {..."), -1 if none.</summary>
+    static int Request(GameRun run, string prefix) => Array.FindIndex(run.Received.Split('\n'), l => l.StartsWith(prefix));
+
+    /// <summary>What the last show printed.</summary>
+    static string Last(string screen) => screen.Substring(screen.LastIndexOf("> show"));
+
+    [Fact]
+    public void J1_NewPlayerLogsInAndEnters()
+    {
+        using (GameRun run = new GameRun { Debug = true })
+        {
+            string screen = run.Play(Then("show UIRoot/Login/Bottom", "click EnterButton", "show"));
+            Assert.Contains("UIRoot/Login/Bottom/AccountButton/Label label=\"zhaoyun\"", screen);
+            Assert.Contains("UIRoot/Load/lbTips label=\"Loading\"", Last(screen));
+            Assert.DoesNotContain("UIRoot/Login/", Last(screen));
+            int login = Request(run, "99,1 {userName: zhaoyun, passWord: secret"), create = Request(run, "1,1 {"), enter = Request(run, "1,2 {");
+            Assert.True(login >= 0 && login < create && create < enter, run.Received);
+            Assert.True(Request(run, "2,19 ") > enter, "the second Load pass asks for the player's data");
+        }
+    }
+
+    [Fact]
+    public void J2_ChosenServerShowsAndIsRememberedOnTheNextStart()
+    {
+        using (GameRun run = new GameRun { Debug = true })
+        {
+            string first = run.Play(Then("click ChannelButton", "show UIRoot/Login/ChannelWindow(Clone)/ScrollView",
+                "click Layout/1", "show UIRoot/Login/Bottom", "click EnterButton"));
+            Assert.Contains("ScrollView/Layout/0/label label=\"S1 Red Cliff\"", first);
+            Assert.Contains("ScrollView/Layout/1/label label=\"S2 Luoyang\"", first);
+            Assert.Contains("UIRoot/Login/Bottom/ChannelButton/Label label=\"S2 Luoyang\"", first);
+            Assert.True(Request(run, "1,2 {") >= 0, run.Received);
+
+            string second = run.Play("show UIRoot/Login/Bottom", "click ChannelButton", "show UIRoot/Login/ChannelWindow(Clone)/LastChannel");
+            Assert.Contains("UIRoot/Login/Bottom/ChannelButton/Label label=\"S2 Luoyang\"", second);
+            Assert.Contains("LastChannel/Channel1/label label=\"S2 Luoyang\"", second);
+        }
+    }
+
+    [Fact]
+    public void J3_LanguageChoiceIsSavedAndTheGameReturnsToLogin()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string screen = run.Play("click btnConfirm", "click btnFastStart", "click btnLanguage", "show UIRoot/LanguagePopup",
+                "click ListContent/1", "show UIRoot/Alert", "click btnYes", "show");
+            Assert.Contains("ListContent/1/name label=\"Français\"", screen);
+            Assert.Contains("UIRoot/Alert(Clone)/text label=\"Change the language?", screen);
+            string back = Last(screen);
+            Assert.Contains("UIRoot/Login/TopRightAnchor/btnLanguage/Label label=\"Français\"", back);
+            Assert.DoesNotContain("LanguagePopup", back);
+
+            Assert.Contains("btnLanguage/Label label=\"Français\"", run.Play("show UIRoot/Login/TopRightAnchor"));
+        }
+    }
+
+    [Fact]
+    public void RefusedLoginShowsTheServersMessageAndStaysOnLogin()
+    {
+        string replies = Path.Combine(Path.GetTempPath(), "login-refused-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(replies);
+        File.WriteAllText(Path.Combine(replies, "99_1.json"), "{\"type\": \"LoginValue\", \"data\": {\"actionResult\": "
+            + "{\"status\": 1, \"result\": 0, \"msg\": \"Wrong account or password.\"}, \"info\": {\"type\": \"error\"}}}");
+        try
+        {
+            using (GameRun run = new GameRun(replies) { Debug = true })
+            {
+                string screen = Last(run.Play(Then("show")));
+                Assert.Contains("UIRoot/Alert(Clone)/text label=\"Wrong account or password.\"", screen);
+                Assert.Contains("UIRoot/Login/Bottom/EnterButton", screen);
+                Assert.True(Request(run, "99,1 ") >= 0 && Request(run, "1,2 ") < 0, run.Received);
+            }
+        }
+        finally
+        {
+            Directory.Delete(replies, true);
+        }
+    }
+}
