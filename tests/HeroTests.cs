@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -22,6 +23,20 @@ public class HeroTests
     /// <summary>What the show at index n (0-based) printed.</summary>
     static string Shown(string screen, int n) =>
         screen.Split("> show").Skip(n + 1).First().Split("\n> ").First();
+
+    /// <summary>A folder of reply files that take the place of the stand-in's own for one test.</summary>
+    static string Replies(params string[] nameAndJson)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "hero-replies-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        for (int i = 0; i + 1 < nameAndJson.Length; i += 2)
+        {
+            File.WriteAllText(Path.Combine(folder, nameAndJson[i] + ".json"), nameAndJson[i + 1]);
+        }
+        return folder;
+    }
+
+    const string Ok = "\"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }";
 
     [Fact]
     public void J13_PutGearOnAndOffEquipAllAndDismiss()
@@ -57,6 +72,68 @@ public class HeroTests
             Assert.Contains("5,18 {hero_id: 11000001}", sent);
             Assert.DoesNotContain("2,32 {hero_id: 11000001}", sent);
             Assert.Contains("2,32 {hero_id: 11000003}", sent);
+        }
+    }
+
+    [Fact]
+    public void J15_TrainAHeroRaiseASlotClearTheCooldownOpenASlot()
+    {
+        // Slot 1 trains Guan Ping until 2033, slot 2 is open and empty, slot 3 is for sale.
+        string replies = Replies("2_6", "{ \"type\": \"TraingListValue\", \"data\": { " + Ok + ", \"traningList\": ["
+            + "{ \"id\": 1, \"pos_id\": 1, \"level\": 1, \"ctime\": 2000000000, \"status\": 1, \"hero_id\": 11000002 },"
+            + "{ \"id\": 2, \"pos_id\": 2, \"level\": 2, \"status\": 1 }, { \"id\": 3, \"pos_id\": 3, \"level\": 1 } ] } }");
+        try
+        {
+            using (GameRun run = new GameRun(replies) { Debug = true })
+            {
+                string screen = run.Play(OpenGenerals("click TabItemRender1", "show UIRoot/City/Generals/TabView1",
+                    "click GeneralsTraningItemRenderer1/null/heroBg", "click Layout/1", "show UIRoot/LabelAlert",
+                    "click Layout/0", "click Btn_type2",
+                    "click GeneralsTraningItemRenderer0/Up", "click btnYes",
+                    "click GeneralsTraningItemRenderer0/body/times/time", "click btnYes",
+                    "click GeneralsTraningItemRenderer2/buy/Btn_Buy"));
+
+                string slots = Shown(screen, 0);
+                Assert.Contains("GeneralsTraningItemRenderer0/body/lbName label=\"Guan Ping\"", slots);
+                Assert.Contains("GeneralsTraningItemRenderer1/null/exp label=\"150%\"", slots);
+                Assert.Contains("GeneralsTraningItemRenderer2/buy/Btn_Buy/Label label=\"Open\"", slots);
+                Assert.Contains("label=\"This hero is already training.\"", Shown(screen, 1));
+                string sent = Sent(run);
+                Assert.DoesNotContain("2,24 {hero_id: 11000002", sent);
+                Assert.Contains("2,24 {hero_id: 11000001, training_pos_id: 2, type: 2}", sent);
+                Assert.Contains("2,23 {training_pos_id: 1}", sent);
+                Assert.Contains("2,26 {training_pos_id: 1}", sent);
+                Assert.Contains("2,31 {training_pos_id: 3}", sent);
+            }
+        }
+        finally
+        {
+            Directory.Delete(replies, true);
+        }
+    }
+
+    [Fact]
+    public void J16_BreakThroughAndLearnASkillBook()
+    {
+        using (GameRun run = new GameRun { Debug = true })
+        {
+            string screen = run.Play(OpenGenerals("click TabItemRender3", "show UIRoot/City/Generals/TabView3/Skill",
+                "click BtnUp", "show UIRoot/City/Generals/TabView3/Skill",
+                "click GeneralHeadItemRenderer1", "click BtnUp", "show UIRoot/LabelAlert",   // not ready: refused
+                "click GeneralHeadItemRenderer0", "click BtnBook", "show UIRoot/GeneralsEqulityPopup",
+                "click Learn", "click btnYes", "show UIRoot/GeneralsEqulityPopup"));
+
+            Assert.Contains("Skill/LblSkill label=\"Thunder Charge\"", Shown(screen, 0));
+            Assert.Contains("Skill/LblLevel label=\"Lv.1 (100)\"", Shown(screen, 0));
+            Assert.Contains("Skill/LblLevel label=\"Lv.2 (0)\"", Shown(screen, 1));
+            Assert.Contains("label=\"This hero's skill is not ready to break through.\"", Shown(screen, 2));
+            Assert.Contains("ItemDescView/lbName label=\"[00ff00]Book of Charges[-]\"", Shown(screen, 3));
+            Assert.DoesNotContain("GeneralsEqulityPopup", Shown(screen, 4));
+            string sent = Sent(run);
+            Assert.Contains("2,25 {}", sent);
+            Assert.Contains("2,21 {hero_id: 11000001}", sent);
+            Assert.DoesNotContain("2,21 {hero_id: 11000002}", sent);
+            Assert.Contains("2,22 {hero_id: 11000001, item_id: 13000001}", sent);
         }
     }
 }

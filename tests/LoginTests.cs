@@ -10,13 +10,13 @@ using Xunit;
 public class LoginTests
 {
     /// <summary>A new player's first start: download the data, close quick start, sign in.</summary>
-    static readonly string[] SignIn =
+    internal static readonly string[] SignIn =
     {
         "click btnConfirm", "click btnFastStart", "click EnterButton",
         "type Login/Form/Username/Input zhaoyun", "type Login/Form/Password/Input secret", "click Login/Login",
     };
 
-    static string[] Then(params string[] commands) => SignIn.Concat(commands).ToArray();
+    internal static string[] Then(params string[] commands) => SignIn.Concat(commands).ToArray();
 
     /// <summary>Index of the first request line that starts with prefix ("module,action {..."), -1 if none.</summary>
     static int Request(GameRun run, string prefix) => Array.FindIndex(run.Received.Split('\n'), l => l.StartsWith(prefix));

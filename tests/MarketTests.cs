@@ -77,10 +77,11 @@ public class MarketTests
         string received;
         string screen = Play(out received, AtMarket("click Market/Window/ScrollView/ListContent/TabItemRender2", "show UIRoot/City/Market/TabView2",
             "type TabView2/Input 1000", "click TabView2/BtnBuy", "show UIRoot/LabelAlert", "type TabView2/Input 2000", "click TabView2/BtnSale",
-            "type TabView2/Input 0", "click TabView2/BtnBuy", "show UIRoot/LabelAlert", "type TabView2/Input 99999999", "click TabView2/BtnSale", "show UIRoot/LabelAlert"));
+            "show UIRoot/LabelAlert", "type TabView2/Input 0", "click TabView2/BtnBuy", "show UIRoot/LabelAlert", "type TabView2/Input 99999999", "click TabView2/BtnSale", "show UIRoot/LabelAlert"));
         Assert.Contains("TabView2/LblRate label=\"100 grain = 80 gold\"", screen);
         Assert.Contains("TabView2/LblForage label=\"Grain: 73500\"", screen);
-        Assert.Contains("label=\"Trade done\"", screen);
+        Assert.Contains("label=\"Grain bought\"", screen);
+        Assert.Contains("label=\"Grain sold\"", screen);
         Assert.Contains("label=\"Enter an amount of grain\"", screen);
         Assert.Contains("label=\"You don't have that much grain\"", screen);
         Assert.Contains("7,4 {type: 1, num: 1000}", received);
@@ -137,13 +138,14 @@ public class MarketTests
     {
         string received;
         string screen = Play(out received, AtShop(1, "click Shop/TabView1/Tabs/Jade", "click Shop/TabView1/Tabs/Runes",
-            "click Shop/TabView1/ScrollView/List/ShopEquipmentItem2/ItemItemRender", "show UIRoot/ShopEquipmentInfoPopup",
+            "show " + Shop + "TabView1/ScrollView", "click Shop/TabView1/ScrollView/List/ShopEquipmentItem0/ItemItemRender", "show UIRoot/ShopEquipmentInfoPopup",
             "click BtnAdd", "click BtnAdd", "click BtnAdd", "click BtnAdd", "click BtnAdd", "click BtnAdd", "click ShopEquipmentInfoPopup(Clone)/BtnBuy",
             "show UIRoot/LabelAlert", "click BtnSub", "click BtnSub", "click BtnSub", "click BtnSub", "click BtnSub", "click ShopEquipmentInfoPopup(Clone)/BtnBuy", "show UIRoot"));
         Assert.Contains("ShopEquipmentInfoPopup(Clone)/LblName label=\"[00ff00]Rune of Might[-]\"", screen);
         Assert.Contains("label=\"Not enough gems\"", screen);
         Assert.Contains("label=\"Bought. The goods are in your bag.\"", screen);
         Assert.Contains("Shop/TabView1/Tabs/Runes [on]", screen);
+        Assert.Contains("ShopEquipmentItem1/ItemItemRender/Icon/runes sprite=1_3", screen);
         Assert.Contains("18,3 {type: 1}", received);
         Assert.Contains("18,3 {type: 2}", received);
         Assert.Contains("18,3 {type: 3}", received);
