@@ -10,8 +10,8 @@ namespace SLGLibrary
     /// </summary>
     public class BattleController
     {
-        protected global::BattleController view;
-        protected BattleModel mModel;
+        private global::BattleController view;
+        private BattleModel mModel;
         private Transform mField;
         private BattleShaker mShaker;
         private GameObject mTeamPrefab;
@@ -30,7 +30,7 @@ namespace SLGLibrary
             this.view = view;
         }
 
-        public virtual void Start()
+        public void Start()
         {
             mModel = ModelManager.GetModel<BattleModel>();
             InitView();
@@ -64,7 +64,7 @@ namespace SLGLibrary
             EventDelegate.Add(UnityHelper.GetButton(view.transform, "Btn_speed").onClick, OnClickSpeed);
         }
 
-        public virtual void OnDestroy()
+        public void OnDestroy()
         {
             mFinished = true;
             mModel.TimeScale = 1;

@@ -51,6 +51,7 @@ namespace SLGLibrary
             mModel.AddObserver("changeBuildStar", OnChangeStar);
             mModel.AddObserver("changeBuildFightNum", OnChangeFightNum);
             mModel.AddObserver("buyTimesSuccess", OnBuyTimes);
+            mModel.AddObserver("showTalk", OnShowTalk);
             mBattleModel.AddObserver("Close", OnBattleClose);
         }
 
@@ -61,6 +62,7 @@ namespace SLGLibrary
             mModel.RemoveObserver("changeBuildStar", OnChangeStar);
             mModel.RemoveObserver("changeBuildFightNum", OnChangeFightNum);
             mModel.RemoveObserver("buyTimesSuccess", OnBuyTimes);
+            mModel.RemoveObserver("showTalk", OnShowTalk);
             mBattleModel.RemoveObserver("Close", OnBattleClose);
         }
 
@@ -102,6 +104,35 @@ namespace SLGLibrary
         private void OnBuyTimes(object data)
         {
             mPopup.buyTimesSuccess();
+        }
+
+        /// <summary>
+        /// A chapter's opening talk (XmlExpeditionChapter.talk, lines "n,speaker,0,text" split by '|'),
+        /// one line a tap.
+        /// </summary>
+        private void OnShowTalk(object data)
+        {
+            string talk = XmlModel.Get<XmlExpeditionChapter>(mModel.nowMapID).talk;
+            if (string.IsNullOrEmpty(talk)) return;
+            mModel.talk = talk.Split('|');
+            mModel.talkNum = mModel.talk.Length;
+            mModel.talkIndex = 0;
+            mModel.isNpcTalk = true;
+            GameObject go = GameObject.Instantiate(AssetManager.LoadAtModule("ExpeditionTalkItemRenderer", "Expedition")) as GameObject;
+            go.name = "Talk";
+            go.transform.parent = view.transform;
+            go.transform.localScale = Vector3.one;
+            UIExpeditionTalkItemRenderer item = go.GetComponent<UIExpeditionTalkItemRenderer>();
+            item.Data = mModel.talk[0].Split(',');
+            UIEventListener.Get(go).onClick = obj =>
+            {
+                if (++mModel.talkIndex < mModel.talkNum) item.Data = mModel.talk[mModel.talkIndex].Split(',');
+                else
+                {
+                    mModel.isNpcTalk = false;
+                    GameObject.Destroy(go);
+                }
+            };
         }
 
         private void OnClickItem(string type, object data)

@@ -42,10 +42,6 @@ namespace SLGLibrary
             EventDelegate.Add(UnityHelper.GetButton(view.transform, "Btn_close").onClick, () => view.Handler("close", null));
         }
 
-        public void OnDestroy()
-        {
-        }
-
         public void SetData(NpcListValue data)
         {
             Start();

@@ -1,17 +1,25 @@
 namespace SLGLibrary
 {
-    // TEMPORARY (social helper's check of the invite tab); removed after the check.
+    /// <summary>
+    /// Settings window: the tabs for the views SettingController loads (game, account, push, gold
+    /// confirms, invitations). Written for the invitations (J48); the settings jobs own the rest.
+    /// </summary>
     public class SettingController
     {
         private global::SettingController mView;
-        public SettingController(global::SettingController view) { mView = view; }
+
+        public SettingController(global::SettingController view)
+        {
+            mView = view;
+        }
+
         public void Start()
         {
-            mView.AddView("Game", "a", mView.GameView);
-            mView.AddView("User", "b", mView.UserView);
-            mView.AddView("Push", "c", mView.PushView);
-            mView.AddView("Gold", "d", mView.GoldView);
-            mView.AddView("Invite", "e", mView.InvideView);
+            mView.AddView(XmlModel.GetLanguage("setting_game"), "menu_shezhi", mView.GameView);
+            mView.AddView(XmlModel.GetLanguage("setting_user"), "menu_zhanghao", mView.UserView);
+            mView.AddView(XmlModel.GetLanguage("setting_push"), "menu_tuisong", mView.PushView);
+            mView.AddView(XmlModel.GetLanguage("setting_gold"), "menu_jinbi", mView.GoldView);
+            mView.AddView(XmlModel.GetLanguage("invide_invidefriend"), "menu_yaoqing", mView.InvideView);
         }
     }
 }

@@ -31,10 +31,6 @@ namespace SLGLibrary
             UpdateManager.GetInstance().DelayCall(() => TeamBattleResultPopup.Show(info), 1f);
         }
 
-        public void OnDestroy()
-        {
-        }
-
         private static string Fighters(params UserInfoValue[][] lines)
         {
             string text = string.Empty;

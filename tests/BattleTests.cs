@@ -39,7 +39,8 @@ public class BattleTests
             string screen = Play(run, "click Navigations/Expedition", "click build1/Build", "show UIRoot/City/Expedition",
                 "click ExpeditionPopup/Btn_fight", "wait 20", "show UIRoot/Battle", "click btnConfirm", "wait 3",
                 "show UIRoot/City/Expedition/BackGround", "click build2/Build", "click ExpeditionPopup/Btn_fight", "show UIRoot/City/Siege",
-                "click Siege/BackGround", "click Siege/BackGround", "click Siege/BackGround", "wait 3", "show UIRoot/BattleWinPopup(Clone)", "click btnConfirm");
+                "click Siege/BackGround", "click Siege/BackGround", "click Siege/BackGround", "wait 3", "show UIRoot/BattleWinPopup(Clone)", "click btnConfirm",
+                "wait 1", "show UIRoot/City/Expedition");
             Assert.Contains("Expedition/Top/Lbl_chapter label=\"Chapter 2: Hulao Pass\"", screen);
             Assert.Contains("ExpeditionPopup/Lbl_name label=\"Luoyang Road\"", screen);
             Assert.Contains("ExpeditionPopup/Lbl_times label=\"Attempts left today: 3/3\"", screen);
@@ -53,6 +54,10 @@ public class BattleTests
             Assert.Contains("ListContent/ItemItemRender0/lbNum label=\"3000\"", screen);
             Assert.Contains("77,1 {battle_type: battlemap, map_id: 24000002, npc_id: 24100005, type_army: 1}", run.Received);
             Assert.Contains("4,4 {map_id: 24000002, npc_id: 24100006, type_army: 1, win: 1}", run.Received);
+            // The breached city was the chapter's last stage: the next chapter opens with its talk.
+            Assert.Contains("4,1 {map_id: 24000003}", run.Received);
+            Assert.Contains("Expedition/Top/Lbl_chapter label=\"Chapter 3: Changban\"", screen);
+            Assert.Contains("Expedition/Talk/TalkPanel/Lbl_talk label=\"Cao Cao's riders are close behind.\"", screen);
         }
     }
 

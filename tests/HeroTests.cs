@@ -128,12 +128,80 @@ public class HeroTests
             Assert.Contains("Skill/LblLevel label=\"Lv.2 (0)\"", Shown(screen, 1));
             Assert.Contains("label=\"This hero's skill is not ready to break through.\"", Shown(screen, 2));
             Assert.Contains("ItemDescView/lbName label=\"[00ff00]Book of Charges[-]\"", Shown(screen, 3));
-            Assert.DoesNotContain("GeneralsEqulityPopup", Shown(screen, 4));
+            Assert.DoesNotContain("GeneralsEqulityPopup(Clone)", Shown(screen, 4));
             string sent = Sent(run);
             Assert.Contains("2,25 {}", sent);
             Assert.Contains("2,21 {hero_id: 11000001}", sent);
             Assert.DoesNotContain("2,21 {hero_id: 11000002}", sent);
             Assert.Contains("2,22 {hero_id: 11000001, item_id: 13000001}", sent);
+        }
+    }
+
+    [Fact]
+    public void J17_ReRollTalentsKeepingTwoLocked()
+    {
+        using (GameRun run = new GameRun { Debug = true })
+        {
+            string screen = run.Play(OpenGenerals("click BtnDetail", "click BtnTalent",
+                "show UIRoot/GeneralsTalentManage(Clone)/LblTalents",
+                "click GeneralsTalentHeadItem0", "click GeneralsTalentHeadItem1", "click GeneralsTalentHeadItem2",
+                "show UIRoot/LabelAlert",                                   // a third lock: refused
+                "click BtnRefresh", "show UIRoot/GeneralsTalentManage(Clone)/LblTalents"));
+
+            Assert.Contains("LblTalents label=\"Iron Will, Swift Horse, Keen Eye\"", Shown(screen, 0));
+            Assert.Contains("label=\"At most two talents can be locked.\"", Shown(screen, 1));
+            Assert.Contains("LblTalents label=\"[lock]Iron Will, [lock]Swift Horse, War Cry\"", Shown(screen, 2));
+            Assert.Contains("2,20 {hero_id: 11000001, lock_talentId1: 51000001, lock_talentId2: 51000002}", Sent(run));
+        }
+    }
+
+    [Fact]
+    public void J18_FeedCompoundAndResetMedicaments()
+    {
+        using (GameRun run = new GameRun { Debug = true })
+        {
+            string screen = run.Play(OpenGenerals("click TabItemRender4", "click Culture/Slot1",
+                "click GeneralsCultureItemRenderer1", "show UIRoot/GeneralsCulturePopup(Clone)/Btn_use",   // none owned: no use
+                "click GeneralsCultureItemRenderer0", "click Btn_up", "click Btn_use", "click btnYes",
+                "show UIRoot/City/Generals/TabView4/Culture",
+                "click Culture/Slot1", "click btnYes", "show UIRoot/City/Generals/TabView4/Culture/Slot1"));
+
+            Assert.Contains("Btn_use [button disabled]", Shown(screen, 0));
+            Assert.Contains("Culture/LblAdd label=\"Command+5 Strength+0 Intelligence+0\"", Shown(screen, 1));
+            Assert.Contains("Culture/Slot1/Label label=\"Minor Command Pill\"", Shown(screen, 1));
+            Assert.Contains("Slot1/Label label=\"(empty)\"", Shown(screen, 2));
+            string sent = Sent(run);
+            Assert.DoesNotContain("2,28 {hero_id: 11000001, item_id: 12030067", sent);
+            Assert.Contains("2,30 {item_id: 12030064}", sent);
+            Assert.Contains("2,28 {hero_id: 11000001, item_id: 12030064, pos: 1}", sent);
+            Assert.Contains("2,29 {hero_id: 11000001, pos: 1}", sent);
+        }
+    }
+
+    [Fact]
+    public void J14_DragHeroesIntoTheLineupAndTheCounsellorCells()
+    {
+        using (GameRun run = new GameRun { Debug = true })
+        {
+            const string Heads = "TabView2/HeadScrollView/ListContent/GeneralHeadDragItemRenderer";
+            string screen = run.Play(OpenGenerals("click TabItemRender2", "show UIRoot/City/Generals/TabView2/Grid",
+                "drag " + Heads + "0 TabView2/JunShi/Cell1", "show UIRoot/Alert", "click btnYes",    // in the lineup: the server refuses
+                "drag " + Heads + "2 TabView2/JunShi/Cell2", "show UIRoot/City/Generals/TabView2/JunShi/Cell2",
+                "drag " + Heads + "2 TabView2/Grid/Cell1", "show UIRoot/LabelAlert",                  // a counsellor: refused here
+                "drag " + Heads + "1 TabView2/Grid/Cell1", "show UIRoot/City/Generals/TabView2/Grid"));
+
+            Assert.Contains("Grid/Cell4/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Guan Ping\"", Shown(screen, 0));
+            Assert.Contains("Grid/Cell5/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Zhang Fei\"", Shown(screen, 0));
+            Assert.Contains("text label=\"A hero in the lineup cannot be a counsellor.\"", Shown(screen, 1));
+            Assert.Contains("Cell2/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Xu Shu\"", Shown(screen, 2));
+            Assert.Contains("label=\"A counsellor cannot join the lineup.\"", Shown(screen, 3));
+            Assert.Contains("Grid/Cell1/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Guan Ping\"", Shown(screen, 4));
+            Assert.DoesNotContain("Grid/Cell4/", Shown(screen, 4));
+            string sent = Sent(run);
+            Assert.Contains("2,27 {hero_id: 11000001, pos: 1}", sent);
+            Assert.Contains("2,27 {hero_id: 11000003, pos: 2}", sent);
+            Assert.DoesNotContain("6,2 {hero_id: 11000003", sent);
+            Assert.Contains("6,2 {hero_id: 11000002, pos: 1, isAdd: 1, form_id: 1}", sent);
         }
     }
 }

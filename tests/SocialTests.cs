@@ -84,15 +84,17 @@ public class SocialTests
         {
             string screen = Play(run, "click More", "click MoreMenu/Setting", "click TabItemRender4",
                 "show UIRoot/City/Setting/TabView4", "click button#1", "click button#2",
-                "click btnInvideFB", "click btnInvite", "show UIRoot/LabelAlert",
+                "click btnInvideFB", "click btnInvite", "show UIRoot/LabelAlert", "click InvideFBFriendPopup(Clone)/btnClose",
+                "click btnCopy", "click btnInvideFB", "click btnInvite", "show UIRoot/LabelAlert",
                 "click background/EnterCode", "type EnterView/background/Input ZX81", "show UIRoot/City/Setting/TabView4/background/window");
             Assert.Contains("InvideFriendView/InvideCode label=\"ZY7K2Q\"", screen);
-            Assert.Contains("InvideRewardItemRender1/lbTitle label=\"Invited friends 3/3\"", screen);
+            Assert.Contains("InvideRewardItemRender1/lbTitle label=\"Invite 3 friends. Invited friends 3/3\"", screen);
             Assert.Contains("InvideRewardItemRender0/button/label label=\"Claimed\"", screen);
             // Only the reached, unclaimed step can be claimed; inviting needs the code copied first.
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("17,9 "));
             Assert.True(Got(run, "17,9 {num: 3}"));
             Assert.Contains("label=\"Copy your code first\"", screen);
+            Assert.Contains("label=\"Invitation sent\"", screen);
             Assert.True(Got(run, "17,8 {code: ZX81}"));
             Assert.Contains("InvidedView/background/lbCharacter label=\"Name: Ma Chao\"", screen);
         }

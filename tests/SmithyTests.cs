@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// Recruiting, smithy and bag jobs (J20–J26): the Tavern and FanXian buildings, the Smithy's tabs
+/// (strengthen, compose, enchant) and the Bag navigation button, each reached from Home.
+/// </summary>
+public class SmithyTests
+{
+    /// <summary>Sign in as a new player, reach Home, then the commands.</summary>
+    static string[] AtHome(params string[] commands) => new[]
+    {
+        "click btnConfirm", "click btnFastStart", "click EnterButton",
+        "type Login/Form/Username/Input smith", "type Login/Form/Password/Input secret", "click Login/Login",
+        "click EnterButton", "wait 3",
+    }.Concat(commands).ToArray();
+
+    /// <summary>From Home: the Smithy's menu "Strengthen" (tab 1), then tab `tab` of its window.</summary>
+    static string[] AtSmithy(int tab, params string[] commands) => AtHome(new[]
+    {
+        "click BuildTransform/Smithy", "click Smithy/BuildMenuPopup(Clone)/CircleList/menu1",
+        "click Smithy/Window/ScrollView/ListContent/TabItemRender" + tab,
+    }.Concat(commands).ToArray());
+
+    /// <summary>Runs commands on a game whose player data (1_2) has these replacements; gives the output and what the server received.</summary>
+    static string Play(out string received, string[] commands, params string[] replace)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "smithy-replies-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            using (GameRun run = new GameRun { Debug = true })
+            {
+                if (replace.Length > 0)
+                {
+                    string player = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "1_2.json"));
+                    for (int i = 0; i < replace.Length; i += 2) player = player.Replace(replace[i], replace[i + 1]);
+                    Directory.CreateDirectory(folder);
+                    File.WriteAllText(Path.Combine(folder, "1_2.json"), player);
+                    run.Server.OverrideFolders.Add(folder);
+                }
+                string screen = run.Play(commands);
+                received = run.Received;
+                return screen;
+            }
+        }
+        finally
+        {
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void J23_StrengthenOnceAndTenTimes()
+    {
+        string received;
+        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment1", "click Info/BtnOnce",
+            "click Info/BtnTen", "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment3", "click Info/BtnOnce", "show UIRoot/LabelAlert"));
+        const string view = "UIRoot/City/Smithy/TabView1/";
+        Assert.Contains(view + "ScrollView/List/SmithyItemEquipment0/LblLv label=\"Lv.3\"", screen);
+        Assert.Contains(view + "Info/LblCost label=\"Cost: 400 silver\"", screen);
+        Assert.Contains("label=\"Strengthened to Lv.1\"", screen);
+        Assert.Contains("label=\"Critical strengthen! Now Lv.11\"", screen);
+        Assert.Contains(view + "ScrollView/List/SmithyItemEquipment1/LblLv label=\"Lv.11\"", screen);
+        Assert.Contains(view + "Info/LblSilver label=\"Silver: 51600\"", screen);
+        // The fourth piece is at the lord's level already: the game says so and asks nothing.
+        Assert.Contains("label=\"Equipment can't be stronger than your lord level\"", screen);
+        Assert.Contains("5,6 {type: 1}", received);
+        Assert.Contains("5,7 {tid: 9002}", received);
+        Assert.Contains("5,15 {tid: 9002}", received);
+        Assert.DoesNotContain("tid: 9007", received);
+    }
+
+    [Fact]
+    public void J24_ComposeEquipment()
+    {
+        string received;
+        string screen = Play(out received, AtSmithy(2, "show UIRoot/City/Smithy/TabView2", "click SmithyComposeItemRender1", "click BtnCompose",
+            "click SmithyComposeItemRender0", "click BtnCompose", "show UIRoot"));
+        const string list = "UIRoot/City/Smithy/TabView2/ScrollView/List/";
+        Assert.Contains(list + "SmithyComposeItemRender0/LblComposeCount label=\"[00ff00]7/5[-]\"", screen);
+        Assert.Contains(list + "SmithyComposeItemRender1/LblComposeCount label=\"[ff0000]3/8[-]\"", screen);
+        Assert.Contains(list + "SmithyComposeItemRender0/LblName2 label=\"Knight Sword\"", screen);
+        // 3 of 8 mail shards: the game's message, no request.
+        Assert.Contains("label=\"Not enough shards\"", screen);
+        Assert.Contains("label=\"Composed: [0088ff]Knight Sword[-]\"", screen);
+        Assert.Contains(list + "SmithyComposeItemRender0/LblComposeCount label=\"[ff0000]2/5[-]\"", screen);
+        Assert.Contains("5,6 {type: 2}", received);
+        Assert.Contains("5,8 {array_str: 12100001,5}", received);
+        Assert.Single(received.Split('\n').Where(l => l.StartsWith("5,8 ")));
+    }
+
+    [Fact]
+    public void J25_EnchantEquipment()
+    {
+        string received;
+        string screen = Play(out received, AtSmithy(3, "click BtnWash", "show UIRoot/LabelAlert", "click BtnEquip",
+            "click SmithyEnchantEquipView(Clone)/ItemScrollView/ListContent/3", "click BtnRock",
+            "click EquipmentPanel1/ScrollView/ListContent/0/EquipmentItemRender", "click BtnWash", "show UIRoot/City/Smithy/TabView3",
+            "click BtnReplace", "click BtnWash", "show UIRoot/LabelAlert", "click TglBuy", "click BtnWash", "click BtnKeep", "show UIRoot"));
+        const string view = "UIRoot/City/Smithy/TabView3/";
+        Assert.Contains("label=\"Choose a piece of equipment first\"", screen);
+        Assert.Contains(view + "LblNew label=\"New: Physical attack 12%, Health 300\"", screen);
+        Assert.Contains("label=\"New attributes kept\"", screen);
+        // The only stone is used up: without the gem tick the game says so and asks nothing.
+        Assert.Contains("label=\"No enchant stone: tick to buy one with gems\"", screen);
+        Assert.Contains("label=\"Old attributes kept\"", screen);
+        Assert.Contains(view + "LblOld label=\"Current: Physical attack 12%, Health 300\"", screen);
+        Assert.Contains("5,9 {tid: 9007, tid1: 9013, tid2: 9014, is_tick: 0, is_lock: 0}", received);
+        Assert.Contains("5,10 {tid: 9007, type: 1}", received);
+        Assert.Contains("5,9 {tid: 9007, tid1: 0, tid2: 0, is_tick: 1, is_lock: 0}", received);
+        Assert.Contains("5,10 {tid: 9007, type: 2}", received);
+        Assert.Equal(2, received.Split('\n').Count(l => l.StartsWith("5,9 ")));
+    }
+
+    [Fact]
+    public void J24_J25_TabsNeedTheirLevel()
+    {
+        string received;
+        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/Window"), "\"level\": 12,", "\"level\": 11,");
+        Assert.Contains("ListContent/TabItemRender2", screen);
+        Assert.DoesNotContain("ListContent/TabItemRender3", screen);
+    }
+}
