@@ -85,6 +85,7 @@ namespace SLGLibrary
         public void ShowCityToggle()
         {
             mCityToggle.SetActive(true);
+            RefreshToggle(ModuleManager.CurDrag != null ? ModuleManager.CurDrag.name : "Home");
         }
 
         public void OnDestroy()

@@ -112,7 +112,7 @@ namespace SLGLibrary
             XmlHero xml = XmlModel.Get<XmlHero>(hero.hero_id);
             XmlSkill skill = XmlModel.Get<XmlSkill>(hero.skill_id);
             int talents = string.IsNullOrEmpty(hero.talent_id_arr) ? 0 : hero.talent_id_arr.Split('_').Length;
-            float[] runes = global.FuWens != null ? GeneralsRunesController.HeroRunesAttributeAdd(hero.hero_id) : new float[10];
+            float[] runes = global.FuWens != null ? global::GeneralsRunesController.HeroRunesAttributeAdd(hero.hero_id) : new float[10];
             return MathSLG.Power(global.GetAllDataTypeNum(hero), xml != null ? xml.att_typeid : 0, skill != null ? skill.quality_lv : 0,
                 hero.skill_lv, talents, global.SpecailTalentNum(value), global.HeroHasSkillNums(hero.hero_id), runes[9]);
         }

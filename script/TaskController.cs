@@ -77,7 +77,7 @@ namespace SLGLibrary
         {
             if (mClaimed != null)
             {
-                TaskRewardPopup.Show(mView.transform, mClaimed);
+                global::TaskRewardPopup.Show(mView.transform, mClaimed);
                 mClaimed = null;
             }
             ModelManager.GetModel<GlobalModel>().CheckTaskFlag();

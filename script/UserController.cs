@@ -5,6 +5,8 @@ namespace SLGLibrary
     /// <summary>
     /// The top bars: the lord (name, level, VIP, experience, gems) and the resources on the right
     /// (orders, gold, grain, troops), refreshed when the server pushes resources or the name changes.
+    /// A tap on a resource opens its tips (CityTipsPopup, XmlCityTips); the buff icons under the lord
+    /// (equipment and city buffs of the user, UIBuffItemRenderer) open their own tips.
     /// </summary>
     public class UserController
     {
@@ -24,6 +26,15 @@ namespace SLGLibrary
             mCityModel = ModelManager.GetModel<CityModel>();
             mCityModel.AddObserver("ChangeName", OnUpdate);
             mCityModel.AddObserver("ChangeHead", OnUpdate);
+            mGlobalModel.AddObserver("PushEquipBuff", OnUpdateBuffs);
+            mGlobalModel.AddObserver("PushWarCityBuff", OnUpdateBuffs);
+
+            GameObject grid = UnityHelper.GetObject(ModuleManager.UIPanel, "AnchorTopRight/InfoGrid");
+            foreach (string key in new[] { "Orders", "Gold", "Forage", "Army" })
+            {
+                UIEventListener.Get(UnityHelper.GetObject(grid, key)).onClick = OnClickResource;
+            }
+            OnUpdateBuffs(null);
 
             // The lord's portrait leads to the castellan tab of the town hall.
             UIEventListener.Get(mView.gameObject).onClick = delegate (GameObject go)
@@ -57,6 +68,68 @@ namespace SLGLibrary
             UnityHelper.GetLabel(grid, "Army/Label").text = user.army_num.ToString();
         }
 
+        private void OnClickResource(GameObject go)
+        {
+            XmlCityTips xml = XmlModel.Get<XmlCityTips>(go.name);
+            if (xml == null) return;
+            AudioManager.PlayButtonSound();
+            UserValue user = GlobalModel.GetUser();
+            CityModel city = mCityModel;
+            string desc;
+            switch (go.name)
+            {
+                case "Orders":
+                    XmlOrder order = XmlModel.Get<XmlOrder>(mGlobalModel.orderCount + 1);
+                    desc = string.Format(xml.tips, user.orders, user.orders_max, order == null ? "-" : order.cost.ToString(), mGlobalModel.orderCount);
+                    break;
+                case "Gold":
+                    XmlWarehouse vault = XmlModel.Get<XmlWarehouse>(city.storageLevel);
+                    desc = string.Format(xml.tips, user.silver, vault == null ? 0 : vault.vault);
+                    break;
+                case "Forage":
+                    XmlWarehouse granary = XmlModel.Get<XmlWarehouse>(city.storageLevel);
+                    desc = string.Format(xml.tips, user.forage, granary == null ? 0 : granary.granary);
+                    break;
+                default:
+                    XmlArena arena = XmlModel.Get<XmlArena>(city.trainingLevel);
+                    desc = string.Format(xml.tips, user.army_num, arena == null ? 0 : arena.mercenaries);
+                    break;
+            }
+            global::CityTipsPopup.Show(desc, xml, go.transform);
+        }
+
+        /// <summary>One icon per buff of the user: equipment buffs, then the city war buffs.</summary>
+        private void OnUpdateBuffs(object data)
+        {
+            UserValue user = GlobalModel.GetUser();
+            Transform grid = UnityHelper.GetObject(mView.transform, "Buffs").transform;
+            for (int i = grid.childCount - 1; i >= 0; i--)
+            {
+                Object.Destroy(grid.GetChild(i).gameObject);
+            }
+            AddBuffs(grid, user.equip_buff, BuffType.EQUIP);
+            AddBuffs(grid, user.warcity_buff, BuffType.CITY);
+        }
+
+        private void AddBuffs(Transform grid, EquipBuffValue[] buffs, BuffType type)
+        {
+            if (buffs == null) return;
+            GameObject prefab = AssetManager.LoadAtModule("BuffItemRender", "City");
+            foreach (EquipBuffValue buff in buffs)
+            {
+                GameObject go = Object.Instantiate(prefab) as GameObject;
+                go.name = type + "-" + buff.buff_id;
+                go.transform.parent = grid;
+                go.transform.localScale = Vector3.one;
+                UIBuffItemRenderer render = go.GetComponent<UIBuffItemRenderer>();
+                render.SetData(buff, type);
+                render.eventHandler = delegate (string kind, object id)
+                {
+                    Object.Destroy(go);
+                };
+            }
+        }
+
         private static string Format(string key, string fallback, object value)
         {
             string text = XmlModel.GetLanguage(key);
@@ -70,6 +143,8 @@ namespace SLGLibrary
                 mGlobalModel.RemoveObserver("UpdateResource", OnUpdate);
                 mCityModel.RemoveObserver("ChangeName", OnUpdate);
                 mCityModel.RemoveObserver("ChangeHead", OnUpdate);
+                mGlobalModel.RemoveObserver("PushEquipBuff", OnUpdateBuffs);
+                mGlobalModel.RemoveObserver("PushWarCityBuff", OnUpdateBuffs);
                 mGlobalModel = null;
             }
         }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// Shows the game's modules. A module "X" is the view Modules/X/X (or the bundle X), made through
 /// AssetManager.LoadModule, named "X" and put under Parent: the UI root before the city exists
 /// (Load, Login: each replaces the last), the city afterwards. Open modules form a stack whose top
-/// is Current; the map (DragModules: Home, Expedition, World) is CurDrag, lies beneath the windows,
+/// is Current; the map (DragModules: Home, Expedition, World, Mine, Place) is CurDrag, lies beneath the windows,
 /// is replaced by the next map and is left by Hide().
 /// </summary>
 public class ModuleManager
@@ -13,7 +13,7 @@ public class ModuleManager
     /// <summary>
     /// Modules the player drags around as the city's map; one at a time.
     /// </summary>
-    public static List<string> DragModules = new List<string> { "Home", "Expedition", "World" };
+    public static List<string> DragModules = new List<string> { "Home", "Expedition", "World", "Mine", "Place" };
 
     /// <summary>
     /// Modules that showing another with hideOthers leaves open (the guide ends only by itself).

@@ -36,12 +36,14 @@ public class BattleTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Expedition", "click build1/Build", "show UIRoot/City/Expedition",
+            string screen = Play(run, "click Navigations/Expedition", "click build2/Build", "click build1/Build", "show UIRoot/City/Expedition",
                 "click ExpeditionPopup/Btn_fight", "wait 20", "show UIRoot/Battle", "click btnConfirm", "wait 3",
                 "show UIRoot/City/Expedition/BackGround", "click build2/Build", "click ExpeditionPopup/Btn_fight", "show UIRoot/City/Siege",
                 "click Siege/BackGround", "click Siege/BackGround", "click Siege/BackGround", "wait 3", "show UIRoot/BattleWinPopup(Clone)", "click btnConfirm",
                 "wait 1", "show UIRoot/City/Expedition");
             Assert.Contains("Expedition/Top/Lbl_chapter label=\"Chapter 2: Hulao Pass\"", screen);
+            // The siege stage is still locked before the stage ahead of it is beaten.
+            Assert.Contains("not clickable: build2/Build", screen);
             Assert.Contains("ExpeditionPopup/Lbl_name label=\"Luoyang Road\"", screen);
             Assert.Contains("ExpeditionPopup/Lbl_times label=\"Attempts left today: 3/3\"", screen);
             Assert.Contains("UIRoot/Battle/Top/Lbl_round label=\"Round 3/3\"", screen);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 /// <summary>The rules of the game's own framework that every job rests on.</summary>
@@ -29,5 +30,34 @@ public class FrameworkTests
         manager.AddTimerHandler(() => ticks++, 0.5f, 3);
         for (int i = 0; i < 20; i++) manager.Update(0.25f);
         Assert.Equal(3, ticks);
+    }
+}
+
+/// <summary>A list control keeps one renderer per item of its data provider.</summary>
+public class ListTests
+{
+    [Fact]
+    public void ListFollowsItsDataProvider()
+    {
+        UnityEngine.GameObject prefab = new UnityEngine.GameObject("Row");
+        prefab.AddComponent<UIItemRenderer>();
+        UnityEngine.GameObject list = new UnityEngine.GameObject("List");
+        UIListContent content = list.AddComponent<UIListContent>();
+        string clicked = null;
+        content.ItemRenderer = prefab;
+        content.eventHandler = (type, data) => clicked = type + " " + data;
+        ListCollection items = new ListCollection();
+        items.Add("a");
+        items.Add("b");
+        content.DataProvider = items;
+        items.Add("c");
+        items.Remove("a");
+
+        UIItemRenderer[] rows = list.GetComponentsInChildren<UIItemRenderer>();
+        Assert.Equal(new object[] { "b", "c" }, rows.Select(r => r.Data).ToArray());
+        rows[1].eventHandler("Select", rows[1].Data);
+        Assert.Equal("Select c", clicked);
+        items.Clear();
+        Assert.Empty(list.GetComponentsInChildren<UIItemRenderer>());
     }
 }

@@ -17,9 +17,6 @@ public class HeroTests
         "click EnterButton", "wait 2", "click Navigations/Generals",
     }.Concat(commands).ToArray();
 
-    /// <summary>The requests received, one a line, from the first one of the heroes window on.</summary>
-    static string Sent(GameRun run) => run.Received;
-
     /// <summary>What the show at index n (0-based) printed.</summary>
     static string Shown(string screen, int n) =>
         screen.Split("> show").Skip(n + 1).First().Split("\n> ").First();
@@ -65,7 +62,7 @@ public class HeroTests
             Assert.Contains("Place1/Label label=\"(empty)\"", Shown(screen, 3));
             Assert.Contains("label=\"A hero in the lineup or a counsellor cannot be dismissed.\"", Shown(screen, 4));
             Assert.DoesNotContain("Xu Shu", Shown(screen, 5));
-            string sent = Sent(run);
+            string sent = run.Received;
             Assert.Contains("5,16 {tid: 9002, hero_id: 11000001, place: 2}", sent);
             Assert.Contains("5,17 {tid: 9001}", sent);
             Assert.DoesNotContain("5,16 {tid: 9007", sent);
@@ -98,7 +95,7 @@ public class HeroTests
                 Assert.Contains("GeneralsTraningItemRenderer1/null/exp label=\"150%\"", slots);
                 Assert.Contains("GeneralsTraningItemRenderer2/buy/Btn_Buy/Label label=\"Open\"", slots);
                 Assert.Contains("label=\"This hero is already training.\"", Shown(screen, 1));
-                string sent = Sent(run);
+                string sent = run.Received;
                 Assert.DoesNotContain("2,24 {hero_id: 11000002", sent);
                 Assert.Contains("2,24 {hero_id: 11000001, training_pos_id: 2, type: 2}", sent);
                 Assert.Contains("2,23 {training_pos_id: 1}", sent);
@@ -129,7 +126,7 @@ public class HeroTests
             Assert.Contains("label=\"This hero's skill is not ready to break through.\"", Shown(screen, 2));
             Assert.Contains("ItemDescView/lbName label=\"[00ff00]Book of Charges[-]\"", Shown(screen, 3));
             Assert.DoesNotContain("GeneralsEqulityPopup(Clone)", Shown(screen, 4));
-            string sent = Sent(run);
+            string sent = run.Received;
             Assert.Contains("2,25 {}", sent);
             Assert.Contains("2,21 {hero_id: 11000001}", sent);
             Assert.DoesNotContain("2,21 {hero_id: 11000002}", sent);
@@ -151,7 +148,7 @@ public class HeroTests
             Assert.Contains("LblTalents label=\"Iron Will, Swift Horse, Keen Eye\"", Shown(screen, 0));
             Assert.Contains("label=\"At most two talents can be locked.\"", Shown(screen, 1));
             Assert.Contains("LblTalents label=\"[lock]Iron Will, [lock]Swift Horse, War Cry\"", Shown(screen, 2));
-            Assert.Contains("2,20 {hero_id: 11000001, lock_talentId1: 51000001, lock_talentId2: 51000002}", Sent(run));
+            Assert.Contains("2,20 {hero_id: 11000001, lock_talentId1: 51000001, lock_talentId2: 51000002}", run.Received);
         }
     }
 
@@ -170,7 +167,7 @@ public class HeroTests
             Assert.Contains("Culture/LblAdd label=\"Command+5 Strength+0 Intelligence+0\"", Shown(screen, 1));
             Assert.Contains("Culture/Slot1/Label label=\"Minor Command Pill\"", Shown(screen, 1));
             Assert.Contains("Slot1/Label label=\"(empty)\"", Shown(screen, 2));
-            string sent = Sent(run);
+            string sent = run.Received;
             Assert.DoesNotContain("2,28 {hero_id: 11000001, item_id: 12030067", sent);
             Assert.Contains("2,30 {item_id: 12030064}", sent);
             Assert.Contains("2,28 {hero_id: 11000001, item_id: 12030064, pos: 1}", sent);
@@ -197,11 +194,55 @@ public class HeroTests
             Assert.Contains("label=\"A counsellor cannot join the lineup.\"", Shown(screen, 3));
             Assert.Contains("Grid/Cell1/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Guan Ping\"", Shown(screen, 4));
             Assert.DoesNotContain("Grid/Cell4/", Shown(screen, 4));
-            string sent = Sent(run);
+            string sent = run.Received;
             Assert.Contains("2,27 {hero_id: 11000001, pos: 1}", sent);
             Assert.Contains("2,27 {hero_id: 11000003, pos: 2}", sent);
             Assert.DoesNotContain("6,2 {hero_id: 11000003", sent);
             Assert.Contains("6,2 {hero_id: 11000002, pos: 1, isAdd: 1, form_id: 1}", sent);
+        }
+    }
+
+    [Fact]
+    public void J19_RunesOpenAtTheirLevelEquipStrengthenUnloadSell()
+    {
+        using (GameRun run = new GameRun { Debug = true })
+        {
+            // Level 12, below XmlBuild "Runes".open_point 30: five tabs, no runes tab.
+            string tabs = run.Play(OpenGenerals("show UIRoot/City/Generals/Window/ScrollView"));
+            Assert.Contains("TabItemRender4/Icon/Sprite sprite=menu_peiyang", tabs);
+            Assert.DoesNotContain("menu_fuwen", tabs);
+        }
+        string replies = Replies("1_2", "{ \"type\": \"EnterValue\", \"data\": { " + Ok + ", \"playerVO\": { \"id\": 10001, "
+            + "\"nickname\": \"Zhao Yun\", \"level\": 30, \"exp\": 10, \"max_exp\": 100, \"gold\": 1280, \"silver\": 58200, "
+            + "\"forage\": 73500, \"army_num\": 4200, \"orders\": 36, \"orders_max\": 60, \"bag_num\": 100 } } }");
+        try
+        {
+            using (GameRun run = new GameRun(replies) { Debug = true })
+            {
+                string screen = run.Play(OpenGenerals("click TabItemRender5", "show UIRoot/City/Generals/TabView5/RunesInfo",
+                    "click TabView5/RunesInfo/Runes1", "click ScrollView/ListContent/0", "click EquipRunes/BtnEquip",
+                    "show UIRoot/GeneralsRunesPopup(Clone)/RunesInfo/RunesDise",
+                    "click Toggle/Toggle0", "click RunesEquip/BtnStrengthen", "wait 3",
+                    "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip/LblRunesName",
+                    "click RunesEquip/BtnUnload", "click btnYes",
+                    "click ScrollView/ListContent/0", "click EquipRunes/BtnSale",
+                    "show UIRoot/City/AnchorTopRight/InfoGrid/Gold", "show UIRoot/GeneralsRunesPopup(Clone)/LblBagNum"));
+
+                Assert.Contains("RunesInfo/Runes0/SprRunesIcon/Icon sprite=runes_1", Shown(screen, 0));
+                Assert.Contains("RunesDise/Runes1/SprRunesIcon/Icon sprite=runes_2", Shown(screen, 1));
+                Assert.Contains("LblRunesName label=\"[00ff00]Rune of Might+2[-]\"", Shown(screen, 2));
+                Assert.Contains("Gold/Label label=\"58300\"", Shown(screen, 3));
+                Assert.Contains("LblBagNum label=\"1/200\"", Shown(screen, 4));
+                string sent = run.Received;
+                Assert.Contains("30,2 {id: 702, heroid: 11000001, pos: 2}", sent);
+                Assert.Contains("30,4 {id: 701}", sent);
+                Assert.Contains("30,3 {id: 701}", sent);
+                Assert.Contains("30,5 {id: 703}", sent);
+            }
+        }
+        finally
+        {
+            Directory.Delete(replies, true);
         }
     }
 }

@@ -122,4 +122,92 @@ public class SmithyTests
         Assert.Contains("ListContent/TabItemRender2", screen);
         Assert.DoesNotContain("ListContent/TabItemRender3", screen);
     }
+
+    [Fact]
+    public void J26_UseOpenSellExpandShow()
+    {
+        string received;
+        string screen = Play(out received, AtHome("click Navigations/Bag", "show UIRoot/City/Bag/Content/LblNum",
+            "click Bag/Window/ScrollView/ListContent/TabItemRender3", "show UIRoot/City/Bag/Content",
+            "click Bag/Content/ScrollView/List/ItemItemRender5", "show UIRoot/ItemDescPopup", "click Grid/btnUse",
+            "click Bag/Content/ScrollView/List/ItemItemRender0", "click Grid/btnUse",
+            "click Bag/Content/ScrollView/List/ItemItemRender4", "show UIRoot/ItemDescPopup(Clone)/Grid", "click Grid/btnUse", "show UIRoot/LabelAlert",
+            "click Bag/Window/ScrollView/ListContent/TabItemRender1", "click Bag/Content/ScrollView/List/ItemItemRender0", "click Grid/btnUse",
+            "show UIRoot/LabelAlert", "click Grid/btnSell", "show UIRoot/LabelAlert", "click Bag/Content/BtnSell", "click btnConfirm", "show UIRoot/LabelAlert",
+            "click Bag/Content/BtnSell", "click FirstToggle/Equip", "click FirstToggle/Item", "click ScondToggle/D", "click btnConfirm", "show UIRoot/LabelAlert",
+            "click Bag/Content/BtnExpand", "click Alert(Clone)/grid/btnYes", "click Bag/Content/ScrollView/List/ItemItemRender0",
+            "click ItemDescPopup(Clone)", "click Bag/Content/BtnShow", "show UIRoot"));
+        Assert.Contains("Bag/Content/ScrollView/List/ItemItemRender5/lbNum label=\"5\"", screen);
+        Assert.Contains("ItemDescPopup(Clone)/lbName label=\"[ffffff]Silver Pouch[-]\"", screen);
+        Assert.Contains("label=\"Got: Gold x1000\"", screen);
+        // Shards can't be opened: the server's answer, in the game's words.
+        Assert.Contains("label=\"This item can't be opened\"", screen);
+        Assert.Contains("ItemDescPopup(Clone)/Grid/btnUse/Label label=\"Claim\"", screen);
+        Assert.Contains("label=\"Item claimed\"", screen);
+        // Equipment isn't used from the bag: the game's message, no request.
+        Assert.Contains("label=\"Equipment, skill books and drugs are used on heroes\"", screen);
+        Assert.Contains("label=\"Sold for 150 silver\"", screen);
+        Assert.Contains("label=\"Choose a kind and a quality\"", screen);
+        Assert.Contains("label=\"Sold for 40 silver\"", screen);
+        Assert.Contains("Bag/Content/LblNum label=\"Slots: 11/101\"", screen);
+        Assert.Contains("label=\"Item shown in chat\"", screen);
+        Assert.Contains("5,13 {tid: 9003, num: 1}", received);
+        Assert.Contains("5,13 {tid: 9011, num: 1}", received);
+        Assert.Contains("5,5 {tid: 9015}", received);
+        Assert.Contains("5,3 {array_str: 9002,1}", received);
+        Assert.Contains("5,3 {array_str: 9003,4;9004,40}", received);
+        Assert.Contains("5,4 {}", received);
+        Assert.Contains("13,2 {channelId: 1, item_type: 1, tid: 9006}", received);
+        Assert.DoesNotContain("5,13 {tid: 9002", received);
+    }
+
+    [Fact]
+    public void J20_SummonAndEvokeHeroes()
+    {
+        string received;
+        string screen = Play(out received, AtHome("click BuildTransform/Tavern", "click Tavern/BuildMenuPopup(Clone)/CircleList/menu0",
+            "show UIRoot/City/Tavern/TabView1", "click TavernSummonItem1", "click BtnSummon", "show UIRoot/TavernEvoctionSuccessPopup(Clone)",
+            "click TavernEvoctionSuccessPopup(Clone)", "click TavernSummonItem2", "click BtnSummon", "show UIRoot/LabelAlert",
+            "click TavernSummonItem0", "click BtnSummon", "show UIRoot/TavernExchangePopup(Clone)", "click TavernExchangePopup(Clone)/BtnExchange",
+            "click BtnSummon", "show UIRoot"));
+        const string list = "UIRoot/City/Tavern/TabView1/ScrollView/List/";
+        Assert.Contains(list + "TavernSummonItem0/Body/lbName label=\"Ma Chao\"", screen);
+        Assert.Contains(list + "TavernSummonItem0/Price1/lbPrice label=\"2\"", screen);
+        Assert.Contains("TabView1/LblCrystal label=\"Crystals: 50 purple, 3 orange\"", screen);
+        Assert.Contains("TavernEvoctionSuccessPopup(Clone)/LblStar label=\"Stars 3 → 4\"", screen);
+        // Lu Bu needs lord level 30: the game says so and asks nothing.
+        Assert.Contains("label=\"Summon at lord level 30\"", screen);
+        Assert.Contains("TavernExchangePopup(Clone)/LblText label=\"Not enough crystals. Exchange 1 orange crystal for 30 purple ones?\"", screen);
+        Assert.Contains("label=\"Crystals exchanged\"", screen);
+        Assert.Contains("TavernSummonSuccessPopup(Clone)/Light/summonSuccess label=\"Summoned!\"", screen);
+        Assert.Contains("TabView1/LblInfo label=\"Evoke Ma Chao: 40 purple\"", screen);
+        Assert.Contains("2,11 {hero_id: 11000012}", received);
+        Assert.Contains("2,18 {user_id: 10001}", received);
+        Assert.Contains("2,11 {hero_id: 11000011}", received);
+        Assert.DoesNotContain("hero_id: 11000013", received);
+    }
+
+    [Fact]
+    public void J21_CrystalHall()
+    {
+        string received;
+        string screen = Play(out received, AtHome("click BuildTransform/Tavern", "click Tavern/BuildMenuPopup(Clone)/CircleList/menu1",
+            "show UIRoot/City/Tavern/TabView0", "click BtnCollect", "click BtnCollect", "click BtnOrange", "show UIRoot/LabelAlert",
+            "click BtnPurple", "show UIRoot/City/Tavern/TabView0", "show UIRoot/LabelAlert"));
+        const string view = "UIRoot/City/Tavern/TabView0/";
+        Assert.Contains(view + "LblPurple label=\"Purple crystals: 50\"", screen);
+        Assert.Contains(view + "Slots/Slot1 label=\"1 orange\"", screen);
+        Assert.Contains(view + "LblState label=\"The harvest is ready\"", screen);
+        Assert.Contains("label=\"Collected 5 purple and 1 orange crystals\"", screen);
+        // Collected already, and 2000 gems is more than the lord has: the game's messages, no requests.
+        Assert.Contains("label=\"Nothing to collect yet\"", screen);
+        Assert.Contains("label=\"Not enough gems\"", screen);
+        Assert.Contains("label=\"The crystal burns\"", screen);
+        Assert.Contains(view + "LblOrange label=\"Orange crystals: 4\"", screen);
+        Assert.Contains(view + "Slots/Slot2 label=\"0 purple\"", screen);
+        Assert.Contains("2,14 {user_id: 10001}", received);
+        Assert.Single(received.Split('\n').Where(l => l.StartsWith("2,17 ")));
+        Assert.Contains("2,15 {user_id: 10001, type: 10}", received);
+        Assert.DoesNotContain("type: 11", received);
+    }
 }

@@ -133,7 +133,7 @@ public class SocialTests
                 "click btnReply", "click btnSend", "show UIRoot/LabelAlert", "type Title/Input Re: Alliance", "type Content/Input Gladly",
                 "click btnSend", "click btnFriend", "click MailLabelItemRenderer1", "show UIRoot/City/Mail/TabView3",
                 "click btnReview", "show UIRoot/MailReviewPopup", "click MailReviewPopup(Clone)/btnClose", "click btnFamily", "show UIRoot/LabelAlert");
-            Assert.Contains("label=\"Enter a title and a text\"", screen);
+            Assert.Contains("label=\"Please enter some text\"", screen);
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("20,3 "));
             Assert.True(Got(run, "20,3 {to_user: Ma Chao, title: Re: Alliance, content: Gladly}"));
             // The new-mail push that follows makes the game fetch the player mail again.

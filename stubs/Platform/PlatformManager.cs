@@ -1,6 +1,6 @@
 // Stand-in for the platform sign-in / billing SDK (the native channel bridge): it signs in as a
 // guest account of this device, answers every payment as unpaid, and only logs tracking and extra
-// calls. Not the real SDK.
+// calls; binding the guest account to a channel is remembered on the device. Not the real SDK.
 using UnityEngine;
 
 /// <summary>Analytics events passed to PlatformManager.Tracking.</summary>
@@ -18,6 +18,7 @@ public enum TrackType
 public class PlatformManager
 {
     private const string GuestKey = "platform_guest_uid";
+    private const string BoundKey = "platform_bound";
     private static PlatformManager sInstance;
 
     /// <summary>Receives the SDK's answers: (type such as "Sdk_Login", data).</summary>
@@ -62,6 +63,28 @@ public class PlatformManager
         foreach (string key in order.Keys) data[key] = order[key];
         data["status"] = 0;
         if (Callback != null) Callback("Sdk_Pay", data);
+    }
+
+    /// <summary>
+    /// Account binding: binds this device's guest account to channel (kept in PlayerPrefs
+    /// "platform_bound") and answers at once through Callback("Sdk_Bind", {p_uid, channel, status = 1}).
+    /// </summary>
+    public void Bind(string channel)
+    {
+        Logger.Log("PlatformManager.Bind " + channel);
+        PlayerPrefs.SetString(BoundKey, channel);
+        PlayerPrefs.Save();
+        ASObject data = new ASObject();
+        data["p_uid"] = PlayerPrefs.GetString(GuestKey);
+        data["channel"] = channel;
+        data["status"] = 1;
+        if (Callback != null) Callback("Sdk_Bind", data);
+    }
+
+    /// <summary>The channel the guest account is bound to, null while unbound.</summary>
+    public string BoundChannel
+    {
+        get { return PlayerPrefs.HasKey(BoundKey) ? PlayerPrefs.GetString(BoundKey) : null; }
     }
 
     public void Tracking(TrackType type)

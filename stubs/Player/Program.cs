@@ -104,18 +104,34 @@ public static class Program
                 if (go == null) return true;
                 if (cmd == "click")
                 {
+                    // NGUI's camera hits only enabled colliders: a turned-off one takes no click.
+                    Collider box = go.GetComponent<Collider>();
+                    if (box != null && !box.enabled)
+                    {
+                        Console.WriteLine("not clickable: " + parts[1]);
+                        return true;
+                    }
                     go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 }
                 else if (cmd == "type")
                 {
                     UIInput input = go.GetComponent<UIInput>();
-                    if (input == null)
+                    UIPopupList choice = go.GetComponent<UIPopupList>();
+                    if (input == null && choice != null)
+                    {
+                        // A drop-down takes the typed text as its chosen item.
+                        choice.value = parts.Length > 2 ? parts[2] : string.Empty;
+                    }
+                    else if (input == null)
                     {
                         Console.WriteLine("not an input: " + parts[1]);
                         return true;
                     }
-                    input.value = parts.Length > 2 ? parts[2] : string.Empty;
-                    input.Submit();
+                    else
+                    {
+                        input.value = parts.Length > 2 ? parts[2] : string.Empty;
+                        input.Submit();
+                    }
                 }
                 else
                 {

@@ -20,6 +20,7 @@
 //   "text"                   a string as written (escapes \n \t \" \\), e.g. to keep a "#" or spaces
 //   (x,y) (x,y,z) (x,y,z,w)  Vector2/Vector3/Vector4, Color (r,g,b[,a]), Rect (x,y,w,h), Quaternion (Euler x,y,z)
 //   true/false, numbers (invariant culture), enum names ("A, B" for flags), anything else: the rest of the line as a string
+//   (a Texture member: a blank texture of that name, the art being missing)
 // A member of type List<T> or T[] gets the value appended (one element per `set` line).
 // Objects are made first (all `:` and `inactive` lines), then the `set` lines run in order, so references may point ahead.
 // Objects made by a view (and their clones) are "view objects": Transform.Find of a child the view does not name makes a
@@ -222,6 +223,7 @@ namespace UnityEngine
             if (type == typeof(string) || type == typeof(object)) return raw;
             if (type.IsEnum) return Enum.Parse(type, raw, true);
             if (type == typeof(bool)) return bool.Parse(raw);
+            if (typeof(Texture).IsAssignableFrom(type)) return new Texture2D { name = raw };
             if (raw.StartsWith("("))
             {
                 float[] f = raw.Trim('(', ')').Split(',').Select(s => float.Parse(s.Trim(), inv)).ToArray();
