@@ -28,15 +28,15 @@ public class SettingConfig
         bool value;
         if (!mValues.TryGetValue(key, out value))
         {
-            value = !PlayerPrefs.HasKey(PREFIX + key) || PlayerPrefs.GetInt(PREFIX + key) != 0;  UnityEngine.Debug.Log("DBGG " + key + " " + value);
-            mValues[key] = value; UnityEngine.Debug.Log("DBGS " + key + " " + value + System.Environment.StackTrace);
+            value = !PlayerPrefs.HasKey(PREFIX + key) || PlayerPrefs.GetInt(PREFIX + key) != 0;
+            mValues[key] = value;
         }
         return value;
     }
 
     public static void changeSet(string key, bool value)
     {
-        mValues[key] = value; UnityEngine.Debug.Log("DBGS " + key + " " + value + System.Environment.StackTrace);
+        mValues[key] = value;
         PlayerPrefs.SetInt(PREFIX + key, value ? 1 : 0);
     }
 

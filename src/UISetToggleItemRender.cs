@@ -31,7 +31,7 @@ public class UISetToggleItemRender : UIItemRenderer
         EventDelegate.Add(mToggle.onChange, delegate()
         {
             // The setting is stored on every change, the first one included.
-            SettingConfig.changeSet(value.xml.key, mToggle.value); UnityEngine.Debug.Log("DBG " + value.xml.key + " " + mToggle.value + " first=" + mIsFirst);
+            SettingConfig.changeSet(value.xml.key, mToggle.value);
             if (!mIsFirst)
             {
                 AudioManager.PlaySound("other");
@@ -56,6 +56,6 @@ public class UISetToggleItemRender : UIItemRenderer
     protected override void CommitData()
     {
         SetToggleValue value = (mData as SetToggleValue);
-        mToggle.value = SettingConfig.GetSetting(value.xml.key); UnityEngine.Debug.Log("DBGC " + value.xml.key + " " + mToggle.value + " " + name);
+        mToggle.value = SettingConfig.GetSetting(value.xml.key);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -17,12 +18,15 @@ public class ProgressTests
     }.Concat(commands).ToArray();
 
     /// <summary>Runs the commands after sign-in; gives the output and what the server received.</summary>
-    static string Play(out string received, params string[] commands)
+    static string Play(out string received, params string[] commands) => Play(null, out received, commands);
+
+    /// <summary>The same with a replies folder that overrides the stand-in's own.</summary>
+    static string Play(string replies, out string received, params string[] commands)
     {
-        using (GameRun run = new GameRun { Debug = true })
+        using (GameRun run = new GameRun(replies) { Debug = true })
         {
             string screen = run.Play(AtHome(commands));
-            received = run.Received; System.IO.File.WriteAllText("/tmp/pg/" + commands.Length + ".txt", screen);
+            received = run.Received;
             return screen;
         }
     }
@@ -30,8 +34,9 @@ public class ProgressTests
     /// <summary>What the show at index n (0-based) printed.</summary>
     static string Shown(string screen, int n)
     {
-        string[] parts = screen.Split("> show");
-        return parts[n + 1].Substring(0, parts[n + 1].IndexOf("\n> ") + 1);
+        string part = screen.Split("> show")[n + 1];
+        int end = part.IndexOf("\n> ");
+        return end < 0 ? part : part.Substring(0, end + 1);
     }
 
     [Fact]
@@ -41,6 +46,7 @@ public class ProgressTests
         string screen = Play(out string received, "show UIRoot/City/AnchorBottomRight/Navigations/Task", "click Navigations/Task",
             "show UIRoot/City/Task", "click TaskItemRenderer0/Go", "show UIRoot/TaskRewardPopup", "click btnConfirm",
             "show UIRoot/City/Task/TaskView", "click TaskItemRenderer2/Go", "show UIRoot/LabelAlert", "click TaskItemRenderer1/Go", "show UIRoot/City");
+        // The claimed task was the only one done: its badge goes.
         Assert.Contains("Navigations/Task/FlagSmall(Clone)", Shown(screen, 0));
         string list = Shown(screen, 1);
         Assert.Contains(Rows + "TaskItemRenderer0/showDesc/name label=\"Raise the Town Hall\"", list);
@@ -56,6 +62,38 @@ public class ProgressTests
         Assert.Contains("LabelAlert(Clone)/label label=\"CampaignOpens at lord level 99\"", Shown(screen, 4));
         Assert.Contains("UIRoot/City/Generals/Window/Canvas/Title/Label", Shown(screen, 5));
         Assert.DoesNotContain("UIRoot/City/Task/", Shown(screen, 5));
+        Assert.DoesNotContain("Navigations/Task/FlagSmall", Shown(screen, 5));
+    }
+
+    [Fact]
+    public void J62_J63_J65_PushesSetTheBadges()
+    {
+        // Claiming a task finishes the next one (push "task" = 2), reaches an achievement (100/116)
+        // and opens an activity (100/119).
+        string replies = Path.Combine(Path.GetTempPath(), "progress-pushes-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(replies);
+        File.WriteAllText(Path.Combine(replies, "11_2.json"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "11_2.json")).TrimEnd().TrimEnd('}')
+            + @", ""pushes"": [ { ""module"": 100, ""action"": 101, ""type"": ""ResultPushResourceValue"", ""data"": { ""listvo"": [ { ""type"": ""task"", ""value"": 2 } ] } },
+                { ""module"": 100, ""action"": 116, ""type"": ""ActionResult"", ""data"": { ""status"": 1, ""result"": 1 } },
+                { ""module"": 100, ""action"": 119, ""type"": ""ActivityPushTypeValue"", ""data"": { ""type"": ""activity"", ""userid"": 10001 } } ] }");
+        try
+        {
+            // Opening the achievements and the activities clears their badges.
+            string screen = Play(replies, out string received, "click Events/Activity", "click background/btnClose",
+                "click Navigations/More", "click MoreMenu/Achievement", "click Achievement/Window/Canvas/btnClose", "click Navigations/More",
+                "show UIRoot/City/Anchor", "click Navigations/Task", "click TaskItemRenderer0/Go", "click btnConfirm",
+                "click Task/Window/Canvas/btnClose", "click Navigations/More", "show UIRoot/City");
+            Assert.DoesNotContain("MoreMenu/Achievement/FlagSmall", Shown(screen, 0));
+            Assert.DoesNotContain("Events/Activity/FlagSmall", Shown(screen, 0));
+            Assert.Contains("\n11,2 {id: 1, task_id: 1}", received);
+            Assert.Contains("Navigations/Task/FlagSmall(Clone)", Shown(screen, 1));
+            Assert.Contains("MoreMenu/Achievement/FlagSmall(Clone)", Shown(screen, 1));
+            Assert.Contains("Events/Activity/FlagSmall(Clone)", Shown(screen, 1));
+        }
+        finally
+        {
+            Directory.Delete(replies, true);
+        }
     }
 
     [Fact]
