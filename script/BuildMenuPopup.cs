@@ -5,7 +5,8 @@ namespace SLGLibrary
     /// <summary>
     /// What a building's menu entries do (ids of XmlBuild.menu): 1 shows or hides the building's
     /// info (the menu stays), 2 opens the building's window on its upgrade tab, 3 on its own work
-    /// (tab 1), 4 opens a building without an upgrade tab, 5 the collect tab of the process window.
+    /// (tab 1), 4 opens a building without an upgrade tab, 5 the collect tab of the process window,
+    /// 9 a world city's famous-city contest (FamilyCityPopup).
     /// </summary>
     public class BuildMenuPopup
     {
@@ -49,6 +50,11 @@ namespace SLGLibrary
                     break;
                 case "8":
                     WorldDescPopup.Show(xml, mView.mData as WorldCityValue);
+                    break;
+                case "9":
+                    // The famous-city contest of this city (WorldController opens FamilyCityPopup on "openCityWar").
+                    ModelManager.GetModel<FamilyModel>().nowCityID = xml.id;
+                    ModelManager.GetModel<FamilyModel>().RequestOpenCityWar(xml.id);
                     break;
                 case "10":
                     PlaceDescPopup.Show(xml, mView.mData as PlaceValue);

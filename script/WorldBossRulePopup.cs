@@ -29,9 +29,14 @@ namespace SLGLibrary
             UnityHelper.GetLabel(view.transform, "lbRule").text = XmlModel.GetLanguage("worldboss_rule" + view.status);
             ListCollection list = new ListCollection();
             int level = GlobalModel.GetUser().level;
+            int band = 0;
             foreach (XmlWorldBossReward xml in XmlModel.GetAll<XmlWorldBossReward>())
             {
-                if (xml.player_lv <= level && xml.player_lv + 10 > level) list.Add(xml);
+                if (xml.player_lv <= level && xml.player_lv > band) band = xml.player_lv;
+            }
+            foreach (XmlWorldBossReward xml in XmlModel.GetAll<XmlWorldBossReward>())
+            {
+                if (xml.player_lv == band) list.Add(xml);
             }
             mList.DataProvider = list;
         }

@@ -63,7 +63,7 @@ public class FamilyCityAwardPopup : UIAutoCommitBehaviour
                 // an open popup adds the list again.
                 for (int i = 0; i < mData.listVO.Length; i++)
                 {
-                    mList.DataProvider.Add(mData.listVO[i]);
+                    mList.DataProvider.Add(new BattleTeamAwardListData { value = mData.listVO[i], index = i });
                 }
             }
             // The package count is shown only when data is present; a null mData leaves the label

@@ -194,7 +194,7 @@ public class FamilyCityWarPopup : UIAutoCommitBehaviour
     //change city
     private void ChangeCity(string str, System.Object data)
     {
-        FamilyBattleCityBaseData cityData = data as FamilyBattleCityBaseData;
+        FamilyBattleCityBaseData cityData = (data as object[])[0] as FamilyBattleCityBaseData;
         // Clicking the already selected city does nothing, so no request is sent and the selection
         // flags stay unchanged.
         if (cityData.Value.Cityid == mModel.nowCityID)

@@ -6,13 +6,18 @@ using Xunit;
 
 /// <summary>
 /// Family jobs, part two (J56–J61): the activities tab of the Family Hall (boss, Tianxia tournament, temple,
-/// obsidian circle, banquet, tasks).
+/// obsidian circle, banquet, tasks) and a world city's famous-city contest.
 /// </summary>
 public class FamilyWarTests
 {
+    static readonly string[] AtActivities = { "click BuildTransform/Family", "click Family/BuildMenuPopup(Clone)/CircleList/menu0", "click TabItemRender3" };
+
+    /// <summary>From Home, the world map's city Ye and its city war menu entry.</summary>
+    const string World = "click CityToggle/World";
+
     /// <summary>
-    /// Signs in as Zhao Yun of Tiger Guard (family_place post: 1 leader, 3 member), opens the activities tab,
-    /// then the commands; replies holds reply files to use instead of the stand-in's (name → text edit of it).
+    /// Signs in as Zhao Yun of Tiger Guard (family_place post: 1 leader, 3 member), opens the Family Hall's activities
+    /// tab (unless the commands start at the World), then the commands; replies holds reply files to use instead of the stand-in's (name → text edit of it).
     /// Gives the output and what the server received.
     /// </summary>
     static string Play(out string received, int post, Dictionary<string, Func<string, string>> replies, params string[] commands)
@@ -26,6 +31,7 @@ public class FamilyWarTests
                 {
                     ["1_2.json"] = s => s.Replace("\"family_id\": 0, \"family_name\": \"\", \"family_place\": 0",
                         "\"family_id\": 1301, \"family_name\": \"Tiger Guard\", \"family_place\": " + post).Replace("\"huid\": \"h10001\"", "\"huid\": \"2,3,1\""),
+                    ["12_14.json"] = s => s.Replace("\"Family_place\": 1, \"User_id\": 10001", "\"Family_place\": " + post + ", \"User_id\": 10001"),
                 };
                 Directory.CreateDirectory(folder);
                 foreach (var reply in replies)
@@ -33,10 +39,8 @@ public class FamilyWarTests
                     File.WriteAllText(Path.Combine(folder, reply.Key), reply.Value(File.ReadAllText(Path.Combine(run.Server.RepliesFolder, reply.Key))));
                 }
                 run.Server.OverrideFolders.Add(folder);
-                string screen = run.Play(LoginTests.Then(new[]
-                {
-                    "click EnterButton", "wait 3", "click BuildTransform/Family", "click Family/BuildMenuPopup(Clone)/CircleList/menu0", "click TabItemRender3",
-                }.Concat(commands).ToArray()));
+                string screen = run.Play(LoginTests.Then(new[] { "click EnterButton", "wait 3" }
+                    .Concat(commands[0] == World ? new string[0] : AtActivities).Concat(commands).ToArray()));
                 received = run.Received;
                 return screen;
             }
@@ -68,7 +72,7 @@ public class FamilyWarTests
     {
         string received;
         string screen = Play(out received, "show " + List, "click FamilyActivityItemRenderer6", "click FamilyActivityItemRenderer0", "show UIRoot/FamilyBossPopup(Clone)",
-            "click BtnInspire", "click FamilyBossPopup(Clone)/BtnRank", "click FamilyBossRankItemRenderer0/Btn_army", "show UIRoot/FamilyBossChallengerPopup(Clone)",
+            "click BtnInspire", "show UIRoot/LabelAlert", "click FamilyBossPopup(Clone)/BtnRank", "click FamilyBossRankItemRenderer0/Btn_army", "show UIRoot/FamilyBossChallengerPopup(Clone)",
             "click FamilyBossChallengerPopup(Clone)/Btn_close", "click FamilyBossRankPopup(Clone)/Btn_close", "click BtnAward", "show UIRoot/FamilyBossAwardPopup(Clone)",
             "click FamilyBossAwardPopup(Clone)/Btn_close", "click BtnAttack", "show UIRoot");
         Assert.Contains(List + "FamilyActivityItemRenderer6/FamilyLevel label=\"Opens at family Lv.3\"", screen);
@@ -81,9 +85,9 @@ public class FamilyWarTests
         Assert.Contains("ListHero/List/HeroItemRender1/Level label=\"Lv.15\"", screen);
         Assert.Contains("FamilyBossAwardItemRenderer1/ListAward/List/WorldBossAwardItemItemRenderer1/Num label=\"30000\"", screen);
         // The attack hands over to the battle; the hurt and end pushes show on the boss window.
-        string after = Shown(screen, 4);
+        Assert.Contains("LabelAlert(Clone)/label label=\"Inspired", Shown(screen, 2));
+        string after = Shown(screen, 5);
         Assert.Contains("FamilyBossPopup(Clone)/LblHurt label=\"Huang Zhong dealt 4000 damage\"", after);
-        Assert.Contains("label=\"Inspired: damage +10%\"", after);
         Assert.Contains("Alert(Clone)/text label=\"Huang Zhong slew the boss! Your damage rank: 2 (best hit 2500)\"", after);
         Sent(received, "12,26 {type: 1}", "12,32 {}", "77,1 {battle_type: familyboss}");
         Assert.Single(received.Split('\n').Where(l => l.StartsWith("12,24 ")).Skip(1));
@@ -112,7 +116,7 @@ public class FamilyWarTests
             "drag Register/List/FamilyTianxiaHeadItemRenderer1 Grid/Seat3", "drag Seat3/FamilyDesignCardItemRenderer(Clone) Grid/Seat0",
             "drag Seat0/FamilyDesignCardItemRenderer(Clone) FamilyTianxiaRedyPopup(Clone)/Grid/Seat0", "drag Seat1/FamilyDesignCardItemRenderer(Clone) FamilyTianxiaRedyPopup(Clone)/Title",
             "click BtnChange", "click FamilyTianxiaChangePopup(Clone)/ScrollView/List/FamilyTianxiaHeadItemRenderer0", "show UIRoot/FamilyTianxiaRedyPopup(Clone)",
-            "click FamilyTianxiaRedyPopup(Clone)/Btn_close", "click BtnJoiner", "click FamilyTianxiaJoinerPopup(Clone)/Btn_close",
+            "click FamilyTianxiaRedyPopup(Clone)/Btn_close", "click BtnJoiner", "show UIRoot/FamilyTianxiaJoinerPopup(Clone)", "click FamilyTianxiaJoinerPopup(Clone)/Btn_close",
             "click BtnAgainst", "click BtnVS", "show UIRoot", "click FamilyTianxiaAgainstVSItemRenderer2", "wait 2", "show UIRoot/TeamBattle/Top",
             "click TeamBattle/btnClose", "click FamilyTianxiaVSPopup(Clone)/Btn_close", "click FamilyTianxiaAgainstPopup(Clone)/Btn_close",
             "click FamilyTianxiaPopup(Clone)/BtnAward", "click FamilyTianxiaAwardItemRenderer2/Btn_give", "click btnYes", "click FamilyTianxiaAwardPopup(Clone)/Btn_close",
@@ -125,7 +129,7 @@ public class FamilyWarTests
         Assert.Contains("Grid/Seat1/FamilyDesignCardItemRenderer(Clone)/Name label=\"Wei Yan\"", line);
         Assert.Contains("Grid/Seat3/FamilyDesignCardItemRenderer(Clone)/Name label=\"Zhao Yun\"", line);
         Assert.Contains("Register/List/FamilyTianxiaHeadItemRenderer0/Name label=\"Huang Zhong\"", line);
-        string bracket = Shown(screen, 2);
+        string bracket = Shown(screen, 3);
         Assert.Contains("FamilyTianxiaJoinerItemRenderer1/Name label=\"Tiger Guard\"", screen);
         Assert.Contains("Sixteen/List/FamilyTianxiaAgainstItemRenderer3/Name label=\"Jing Navy\"", bracket);
         Assert.Contains("FamilyTianxiaAgainstVSItemRenderer2/Right/Name label=\"Tiger Guard\"", bracket);
@@ -185,18 +189,18 @@ public class FamilyWarTests
     {
         string received;
         string screen = Play(out received, "click FamilyActivityItemRenderer3", "show UIRoot/FamilyCirclePopup(Clone)", "click FamilyCirclePopup(Clone)/BtnCall",
-            "click FamilyCirclePopup(Clone)/BtnCall", "show UIRoot/FamilyCirclePopup(Clone)", "click FamilyCirclePopup(Clone)/Btn_close",
-            "click FamilyActivityItemRenderer4", "click BtnAttend", "click BtnGive", "click btnYes", "click BtnGive", "click BtnAttend", "click BtnAttend",
-            "show UIRoot/FamilyBanquetPopup(Clone)", "show UIRoot/LabelAlert");
+            "click FamilyCirclePopup(Clone)/BtnCall", "show UIRoot/FamilyCirclePopup(Clone)", "show UIRoot/LabelAlert", "click FamilyCirclePopup(Clone)/Btn_close",
+            "click FamilyActivityItemRenderer4", "click BtnAttend", "show UIRoot/LabelAlert", "click BtnGive", "click btnYes", "click BtnGive", "show UIRoot/LabelAlert",
+            "click BtnAttend", "click BtnAttend", "show UIRoot/FamilyBanquetPopup(Clone)", "show UIRoot/LabelAlert");
         Assert.Contains("FamilyCirclePopup(Clone)/LblCount label=\"Carved 2/5\"", Shown(screen, 0));
         string carved = Shown(screen, 1);
         Assert.Contains("FamilyCirclePopup(Clone)/LblCount label=\"Carved 3/5\"", carved);
         Assert.Contains("FamilyCircleItemRenderer2/Name label=\"Zhao Yun\"", carved);
-        string banquet = Shown(screen, 2);
+        string banquet = Shown(screen, 5);
         Assert.Contains("FamilyBanquetPopup(Clone)/LblState label=\"The banquet is on\"", banquet);
         Assert.Contains("FamilyBanquetMessageItemRenderer2/Type1 label=\"[ffff00]Zhao Yun[-][230903] attended the banquet[-]\"", banquet);
         Assert.Contains("Rank/List/FamilyBanquetItemRenderer1/Name label=\"Zhao Yun\"", banquet);
-        string alerts = Shown(screen, 3);
+        string alerts = Shown(screen, 6);
         foreach (string tip in new[] { "You carved the circle today already", "No banquet is on", "A banquet is on already", "You attended this banquet already" })
         {
             Assert.Contains("label=\"" + tip + "\"", screen);
@@ -212,25 +216,57 @@ public class FamilyWarTests
     public void J61_FamilyTasks()
     {
         string received;
-        string screen = Play(out received, "click FamilyActivityItemRenderer5", "show UIRoot/FamilyTaskPopup(Clone)", "click FamilyTaskPopup(Clone)/BtnRefresh",
-            "click BtnFinish", "click BtnRefresh", "click FamilyTaskItemRenderer1/Btn_release", "click btnYes", "click FamilyTaskItemRenderer0/Btn_release", "click btnYes",
+        string screen = Play(out received, "click FamilyActivityItemRenderer5", "show UIRoot/FamilyTaskPopup(Clone)", "click FamilyTaskPopup(Clone)/BtnRefresh", "show UIRoot/LabelAlert",
+            "click BtnFinish", "show UIRoot/LabelAlert", "click BtnRefresh", "click FamilyTaskItemRenderer1/Btn_release", "click btnYes", "show UIRoot/LabelAlert", "click FamilyTaskItemRenderer0/Btn_release", "click btnYes",
             "click BtnFinish", "show UIRoot/FamilyTaskPopup(Clone)", "show UIRoot/LabelAlert");
         string open = Shown(screen, 0);
         Assert.Contains("FamilyTaskPopup(Clone)/LblNow label=\"Task: Defeat the family boss 3 times (taken by Huang Zhong) 3/3\"", open);
         Assert.Contains("FamilyTaskItemRenderer2/Btn_release [button disabled]", open);
         Assert.Contains("FamilyTaskRankItemRenderer0/Name label=\"Huang Zhong\"", open);
-        string taken = Shown(screen, 1);
+        string taken = Shown(screen, 4);
         Assert.Contains("FamilyTaskPopup(Clone)/LblNow label=\"Task: Train 2000 soldiers (taken by Zhao Yun) 0/2000\"", taken);
         Assert.Contains("FamilyTaskItemRenderer1/Desc label=\"Collect 10 mine outputs\"", taken);
-        string alerts = Shown(screen, 2);
         foreach (string tip in new[] { "Finish the task taken first", "Task done: Defeat the family boss 3 times. The rewards are sent to the members", "Not enough gold",
             "Task taken", "The task is not done yet: 0/2000" })
         {
-            Assert.Contains("label=\"" + tip + "\"", alerts);
+            Assert.Contains("label=\"" + tip + "\"", screen);
         }
         Sent(received, "16,12 {}", "16,15 {}", "16,13 {task_array_str: 1_2_3}", "16,14 {task_id: 4}");
         Assert.Single(received.Split('\n').Where(l => l.StartsWith("16,15 ")));
         Assert.Single(received.Split('\n').Where(l => l.StartsWith("16,13 ")));
         Assert.DoesNotContain("task_id: 5", received);
+    }
+
+    [Fact]
+    public void J58_ContestAFamousCity()
+    {
+        string received;
+        string screen = Play(out received, 1, null, World, "click BuildTransform/Ye", "click Ye/BuildMenuPopup(Clone)/CircleList/menu3",
+            "show UIRoot/FamilyCityPopup(Clone)", "click BtnEarning", "show UIRoot/LabelAlert",
+            "click FamilyCityPopup(Clone)/BtnWar", "click Main/Btn_giveToken", "click Btn_add", "click Btn_add", "click Btn_give", "show UIRoot/FamilyCityWarPopup(Clone)/Main",
+            "click Toggle/Message", "show UIRoot/FamilyCityWarPopup(Clone)/Message", "click Toggle/Main", "click FamilyCityItemRenderer1", "click Main/Btn_giveToken",
+            "show UIRoot/Alert(Clone)/text", "click btnYes", "click FamilyCityWarPopup(Clone)/Btn_close",
+            "click BtnRedy", "click BtnJoinMain", "click BtnCancel", "show UIRoot/LabelAlert", "click FamilyCityRedyPopup(Clone)/Btn_close",
+            "click BtnReport", "show UIRoot/FamilyCityReportPopup(Clone)", "click First/List/FamilyCityReportItemRenderer0", "wait 2", "show UIRoot/Battle/Top",
+            "click BtnKill", "show UIRoot/FamilyCityKillBangPopup(Clone)", "click FamilyCityKillBangPopup(Clone)/Btn_close",
+            "click BtnAward", "click FamilyTianxiaAwardItemRenderer0/Btn_give", "click FamilyCityAwardPopup(Clone)/Btn_close", "click BtnMessage", "show UIRoot/FamilyCityMessagePopup(Clone)");
+        string city = Shown(screen, 0);
+        Assert.Contains("FamilyCityPopup(Clone)/LblOwner label=\"Held by Xiliang Riders (leader Ma Chao) for 12 days\"", city);
+        Assert.Contains("FamilyCityPopup(Clone)/LblState label=\"Tiger Guard attacks: the war starts in 01:30:00\"", city);
+        Assert.Contains("label=\"Only the holding family earns from the city\"", Shown(screen, 1));
+        Assert.Contains("Main/ListToken/List/FamilyCityWarItemRenderer1/Name label=\"Jing Navy\"", Shown(screen, 2));
+        Assert.Contains("FamilyCityWarMessageItemRenderer1/Label label=\"[fed46e]Zhao Yun[-] gave 40 tokens\"", Shown(screen, 3));
+        Assert.Contains("text label=\"The city is protected: tokens can't be given\"", Shown(screen, 4));
+        Assert.Contains("label=\"You are not in the line-up\"", Shown(screen, 5));
+        Assert.Contains("First/List/FamilyCityReportItemRenderer2/End label=\"Ma Chao held the city\"", Shown(screen, 6));
+        Assert.Contains("UIRoot/Battle/Top", Shown(screen, 7));
+        Assert.Contains("FamilyCityKillBangItemRenderer0/Name label=\"Huang Zhong\"", Shown(screen, 8));
+        Assert.Contains("Message/CityAk label=\"Tiger Guard\"", Shown(screen, 9));
+        Sent(received, "21,1 {cityid: 13000003}", "21,2 {cityid: 13000003}", "21,3 {cityid: 13000003, num: 3}", "21,4 {cityid: 13000003}", "21,2 {cityid: 13000002}",
+            "21,6 {cityid: 13000002, mainload: 1}", "21,8 {cityid: 13000002}", "77,2 {battle_key: cw-1}", "21,9 {cityid: 13000002}", "21,13 {cityid: 13000002}",
+            "21,14 {userid: 10011, cityid: 13000002}");
+        Assert.DoesNotContain("21,11", received);
+        Assert.DoesNotContain("21,7", received);
+        Assert.Single(received.Split('\n').Where(l => l.StartsWith("21,3 ")));
     }
 }

@@ -46,7 +46,6 @@ public class ProgressTests
         string screen = Play(out string received, "show UIRoot/City/AnchorBottomRight/Navigations/Task", "click Navigations/Task",
             "show UIRoot/City/Task", "click TaskItemRenderer0/Go", "show UIRoot/TaskRewardPopup", "click btnConfirm",
             "show UIRoot/City/Task/TaskView", "click TaskItemRenderer2/Go", "show UIRoot/LabelAlert", "click TaskItemRenderer1/Go", "show UIRoot/City");
-        // The claimed task was the only one done: its badge goes.
         Assert.Contains("Navigations/Task/FlagSmall(Clone)", Shown(screen, 0));
         string list = Shown(screen, 1);
         Assert.Contains(Rows + "TaskItemRenderer0/showDesc/name label=\"Raise the Town Hall\"", list);
@@ -62,6 +61,7 @@ public class ProgressTests
         Assert.Contains("LabelAlert(Clone)/label label=\"CampaignOpens at lord level 99\"", Shown(screen, 4));
         Assert.Contains("UIRoot/City/Generals/Window/Canvas/Title/Label", Shown(screen, 5));
         Assert.DoesNotContain("UIRoot/City/Task/", Shown(screen, 5));
+        // The claimed task was the only one done: its badge goes.
         Assert.DoesNotContain("Navigations/Task/FlagSmall", Shown(screen, 5));
     }
 
@@ -83,6 +83,7 @@ public class ProgressTests
                 "click Navigations/More", "click MoreMenu/Achievement", "click Achievement/Window/Canvas/btnClose", "click Navigations/More",
                 "show UIRoot/City/Anchor", "click Navigations/Task", "click TaskItemRenderer0/Go", "click btnConfirm",
                 "click Task/Window/Canvas/btnClose", "click Navigations/More", "show UIRoot/City");
+            Assert.Contains("MoreMenu/Achievement/Label", Shown(screen, 0));
             Assert.DoesNotContain("MoreMenu/Achievement/FlagSmall", Shown(screen, 0));
             Assert.DoesNotContain("Events/Activity/FlagSmall", Shown(screen, 0));
             Assert.Contains("\n11,2 {id: 1, task_id: 1}", received);

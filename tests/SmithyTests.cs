@@ -24,21 +24,24 @@ public class SmithyTests
         "click Smithy/Window/ScrollView/ListContent/TabItemRender" + tab,
     }.Concat(commands).ToArray());
 
-    /// <summary>Runs commands on a game whose player data (1_2) has these replacements; gives the output and what the server received.</summary>
-    static string Play(out string received, string[] commands, params string[] replace)
+    /// <summary>
+    /// Runs commands on a game whose replies are edited by (file, old, new) triples (an empty old text
+    /// writes new as the whole file); gives the output and what the server received.
+    /// </summary>
+    static string Play(out string received, string[] commands, params string[] edits)
     {
         string folder = Path.Combine(Path.GetTempPath(), "smithy-replies-" + Guid.NewGuid().ToString("N"));
         try
         {
             using (GameRun run = new GameRun { Debug = true })
             {
-                if (replace.Length > 0)
+                Directory.CreateDirectory(folder);
+                run.Server.OverrideFolders.Add(folder);
+                for (int i = 0; i < edits.Length; i += 3)
                 {
-                    string player = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "1_2.json"));
-                    for (int i = 0; i < replace.Length; i += 2) player = player.Replace(replace[i], replace[i + 1]);
-                    Directory.CreateDirectory(folder);
-                    File.WriteAllText(Path.Combine(folder, "1_2.json"), player);
-                    run.Server.OverrideFolders.Add(folder);
+                    string text = edits[i + 1] == "" ? edits[i + 2]
+                        : File.ReadAllText(Path.Combine(run.Server.RepliesFolder, edits[i])).Replace(edits[i + 1], edits[i + 2]);
+                    File.WriteAllText(Path.Combine(folder, edits[i]), text);
                 }
                 string screen = run.Play(commands);
                 received = run.Received;
@@ -55,8 +58,8 @@ public class SmithyTests
     public void J23_StrengthenOnceAndTenTimes()
     {
         string received;
-        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment1", "click Info/BtnOnce",
-            "click Info/BtnTen", "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment3", "click Info/BtnOnce", "show UIRoot/LabelAlert"));
+        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment1", "click Info/BtnOnce", "show UIRoot/LabelAlert",
+            "click Info/BtnTen", "show UIRoot/LabelAlert", "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment3", "click Info/BtnOnce", "show UIRoot/LabelAlert"));
         const string view = "UIRoot/City/Smithy/TabView1/";
         Assert.Contains(view + "ScrollView/List/SmithyItemEquipment0/LblLv label=\"Lv.3\"", screen);
         Assert.Contains(view + "Info/LblCost label=\"Cost: 400 silver\"", screen);
@@ -77,7 +80,7 @@ public class SmithyTests
     {
         string received;
         string screen = Play(out received, AtSmithy(2, "show UIRoot/City/Smithy/TabView2", "click SmithyComposeItemRender1", "click BtnCompose",
-            "click SmithyComposeItemRender0", "click BtnCompose", "show UIRoot"));
+            "show UIRoot/LabelAlert", "click SmithyComposeItemRender0", "click BtnCompose", "show UIRoot"));
         const string list = "UIRoot/City/Smithy/TabView2/ScrollView/List/";
         Assert.Contains(list + "SmithyComposeItemRender0/LblComposeCount label=\"[00ff00]7/5[-]\"", screen);
         Assert.Contains(list + "SmithyComposeItemRender1/LblComposeCount label=\"[ff0000]3/8[-]\"", screen);
@@ -98,7 +101,7 @@ public class SmithyTests
         string screen = Play(out received, AtSmithy(3, "click BtnWash", "show UIRoot/LabelAlert", "click BtnEquip",
             "click SmithyEnchantEquipView(Clone)/ItemScrollView/ListContent/3", "click BtnRock",
             "click EquipmentPanel1/ScrollView/ListContent/0/EquipmentItemRender", "click BtnWash", "show UIRoot/City/Smithy/TabView3",
-            "click BtnReplace", "click BtnWash", "show UIRoot/LabelAlert", "click TglBuy", "click BtnWash", "click BtnKeep", "show UIRoot"));
+            "click BtnReplace", "show UIRoot/LabelAlert", "click BtnWash", "show UIRoot/LabelAlert", "click TglBuy", "click BtnWash", "click BtnKeep", "show UIRoot"));
         const string view = "UIRoot/City/Smithy/TabView3/";
         Assert.Contains("label=\"Choose a piece of equipment first\"", screen);
         Assert.Contains(view + "LblNew label=\"New: Physical attack 12%, Health 300\"", screen);
@@ -118,7 +121,7 @@ public class SmithyTests
     public void J24_J25_TabsNeedTheirLevel()
     {
         string received;
-        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/Window"), "\"level\": 12,", "\"level\": 11,");
+        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/Window"), "1_2.json", "\"level\": 12,", "\"level\": 11,");
         Assert.Contains("ListContent/TabItemRender2", screen);
         Assert.DoesNotContain("ListContent/TabItemRender3", screen);
     }
@@ -129,14 +132,14 @@ public class SmithyTests
         string received;
         string screen = Play(out received, AtHome("click Navigations/Bag", "show UIRoot/City/Bag/Content/LblNum",
             "click Bag/Window/ScrollView/ListContent/TabItemRender3", "show UIRoot/City/Bag/Content",
-            "click Bag/Content/ScrollView/List/ItemItemRender5", "show UIRoot/ItemDescPopup", "click Grid/btnUse",
-            "click Bag/Content/ScrollView/List/ItemItemRender0", "click Grid/btnUse",
+            "click Bag/Content/ScrollView/List/ItemItemRender5", "show UIRoot/ItemDescPopup", "click Grid/btnUse", "show UIRoot/LabelAlert",
+            "click Bag/Content/ScrollView/List/ItemItemRender0", "click Grid/btnUse", "show UIRoot/LabelAlert",
             "click Bag/Content/ScrollView/List/ItemItemRender4", "show UIRoot/ItemDescPopup(Clone)/Grid", "click Grid/btnUse", "show UIRoot/LabelAlert",
             "click Bag/Window/ScrollView/ListContent/TabItemRender1", "click Bag/Content/ScrollView/List/ItemItemRender0", "click Grid/btnUse",
             "show UIRoot/LabelAlert", "click Grid/btnSell", "show UIRoot/LabelAlert", "click Bag/Content/BtnSell", "click btnConfirm", "show UIRoot/LabelAlert",
             "click Bag/Content/BtnSell", "click FirstToggle/Equip", "click FirstToggle/Item", "click ScondToggle/D", "click btnConfirm", "show UIRoot/LabelAlert",
             "click Bag/Content/BtnExpand", "click Alert(Clone)/grid/btnYes", "click Bag/Content/ScrollView/List/ItemItemRender0",
-            "click ItemDescPopup(Clone)", "click Bag/Content/BtnShow", "show UIRoot"));
+            "click ItemDescPopup(Clone)", "click Bag/Content/BtnShow", "show UIRoot/LabelAlert", "show UIRoot/City/Bag"));
         Assert.Contains("Bag/Content/ScrollView/List/ItemItemRender5/lbNum label=\"5\"", screen);
         Assert.Contains("ItemDescPopup(Clone)/lbName label=\"[ffffff]Silver Pouch[-]\"", screen);
         Assert.Contains("label=\"Got: Gold x1000\"", screen);
@@ -161,6 +164,15 @@ public class SmithyTests
         Assert.DoesNotContain("5,13 {tid: 9002", received);
     }
 
+    /// <summary>A lord who owns Huang Zhong (3 stars) and the server's answer to his evocation.</summary>
+    static readonly string[] OwnHuangZhong =
+    {
+        "2_1.json", "\"status\": 1 }\n    ]", "\"status\": 1 },\n      { \"id\": 504, \"user_id\": 10001, \"hero_id\": 11000012, \"star\": 3, \"quality_id\": 3, \"level\": 4, \"skill_lv\": 1, \"talent_id_arr\": \"\", \"status\": 1 }\n    ]",
+        "2_11.hero_id=11000012.json", "", "{ \"type\": \"ResultConscribeValue\", \"data\": { \"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }, "
+            + "\"heroList\": [{ \"id\": 504, \"user_id\": 10001, \"hero_id\": 11000012, \"star\": 4, \"quality_id\": 3, \"level\": 4, \"commander_added\": 6, \"strength_added\": 8, \"intelligence_added\": 4, \"status\": 1 }], "
+            + "\"crystal\": { \"id\": 1, \"user_id\": 10001, \"b_num\": 0, \"p_num\": 3, \"status\": 1 } } }",
+    };
+
     [Fact]
     public void J20_SummonAndEvokeHeroes()
     {
@@ -169,7 +181,7 @@ public class SmithyTests
             "show UIRoot/City/Tavern/TabView1", "click TavernSummonItem1", "click BtnSummon", "show UIRoot/TavernEvoctionSuccessPopup(Clone)",
             "click TavernEvoctionSuccessPopup(Clone)", "click TavernSummonItem2", "click BtnSummon", "show UIRoot/LabelAlert",
             "click TavernSummonItem0", "click BtnSummon", "show UIRoot/TavernExchangePopup(Clone)", "click TavernExchangePopup(Clone)/BtnExchange",
-            "click BtnSummon", "show UIRoot"));
+            "show UIRoot/LabelAlert", "click BtnSummon", "show UIRoot"), OwnHuangZhong[0], OwnHuangZhong[1], OwnHuangZhong[2], OwnHuangZhong[3], OwnHuangZhong[4], OwnHuangZhong[5]);
         const string list = "UIRoot/City/Tavern/TabView1/ScrollView/List/";
         Assert.Contains(list + "TavernSummonItem0/Body/lbName label=\"Ma Chao\"", screen);
         Assert.Contains(list + "TavernSummonItem0/Price1/lbPrice label=\"2\"", screen);
@@ -192,7 +204,7 @@ public class SmithyTests
     {
         string received;
         string screen = Play(out received, AtHome("click BuildTransform/Tavern", "click Tavern/BuildMenuPopup(Clone)/CircleList/menu1",
-            "show UIRoot/City/Tavern/TabView0", "click BtnCollect", "click BtnCollect", "click BtnOrange", "show UIRoot/LabelAlert",
+            "show UIRoot/City/Tavern/TabView0", "click BtnCollect", "show UIRoot/LabelAlert", "click BtnCollect", "click BtnOrange", "show UIRoot/LabelAlert",
             "click BtnPurple", "show UIRoot/City/Tavern/TabView0", "show UIRoot/LabelAlert"));
         const string view = "UIRoot/City/Tavern/TabView0/";
         Assert.Contains(view + "LblPurple label=\"Purple crystals: 50\"", screen);

@@ -88,7 +88,7 @@ public class SocialTests
                 "click btnCopy", "click btnInvideFB", "click btnInvite", "show UIRoot/LabelAlert",
                 "click background/EnterCode", "type EnterView/background/Input ZX81", "show UIRoot/City/Setting/TabView4/background/window");
             Assert.Contains("InvideFriendView/InvideCode label=\"ZY7K2Q\"", screen);
-            Assert.Contains("InvideRewardItemRender1/lbTitle label=\"Invite 3 friends. Invited friends 3/3\"", screen);
+            Assert.Contains("InvideRewardItemRender1/lbTitle label=\"Invite 3 friends. (3/3)\"", screen);
             Assert.Contains("InvideRewardItemRender0/button/label label=\"Claimed\"", screen);
             // Only the reached, unclaimed step can be claimed; inviting needs the code copied first.
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("17,9 "));

@@ -155,12 +155,16 @@ public static class Program
     /// <summary>Runs frames until nothing is awaited (a download, a reply, an HTTP call), within a bound.</summary>
     static void Settle()
     {
-        // Game time stands still while the game waits on a download or the server (real time passes).
+        // While the game waits on a download or the server, game time follows real time (at most a frame's
+        // worth a frame), so a slow machine does not age the screen's timed popups.
         System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        double last = 0;
         int quiet = 0;
         for (int i = 0; i < SettleFrames && quiet < QuietFrames && clock.Elapsed.TotalSeconds < SettleSeconds; i++)
         {
-            EngineHost.Frame(FrameTime);
+            double now = clock.Elapsed.TotalSeconds;
+            EngineHost.Frame(EngineHost.Busy ? (float)Math.Min(FrameTime, Math.Max(0.001, now - last)) : FrameTime);
+            last = now;
             quiet = EngineHost.Busy ? 0 : quiet + 1;
             if (quiet == 0)
             {
