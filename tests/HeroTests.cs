@@ -212,8 +212,9 @@ public class HeroTests
             Assert.Contains("TabItemRender4/Icon/Sprite sprite=menu_peiyang", tabs);
             Assert.DoesNotContain("menu_fuwen", tabs);
         }
+        // Level 30; step_point 22: past the new-player guide (HomeController starts it below 22).
         string replies = Replies("1_2", "{ \"type\": \"EnterValue\", \"data\": { " + Ok + ", \"playerVO\": { \"id\": 10001, "
-            + "\"nickname\": \"Zhao Yun\", \"level\": 30, \"exp\": 10, \"max_exp\": 100, \"gold\": 1280, \"silver\": 58200, "
+            + "\"nickname\": \"Zhao Yun\", \"level\": 30, \"step_point\": 22, \"exp\": 10, \"max_exp\": 100, \"gold\": 1280, \"silver\": 58200, "
             + "\"forage\": 73500, \"army_num\": 4200, \"orders\": 36, \"orders_max\": 60, \"bag_num\": 100 } } }");
         try
         {

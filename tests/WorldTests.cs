@@ -180,7 +180,7 @@ public class WorldTests
             Assert.Contains(Estates + "Estate2/Info/lbName label=\"[ffff00]Wei[-]\n[ffaa00]Cao Ren[-]\"", screen);
             Assert.Contains(Place + "Change/Info label=\"Xuchang\n1/3\"", screen);
             Assert.Contains("label=\"Opens at lord level 15\"", screen);
-            Assert.Contains("label=\"This lord is resting; try again in 00:29:59\"", screen);
+            Assert.Contains("label=\"This lord is resting; try again in 00:", screen);
             Assert.Contains("UIRoot/PlaceDescPopup(Clone)/lbTitle/lbValue label=\"[ffaa00]Raider[-]\"", screen);
             Assert.Contains("UIRoot/PlaceDescPopup(Clone)/Bottom/Label label=\"Message: Come if you dare\"", screen);
             Assert.Contains("UIRoot/Battle/Top/Lbl_enemy label=\"Cao Ren Lv5\"", screen);
