@@ -21,6 +21,12 @@ namespace SLGLibrary
             mView = view;
         }
 
+        public void Start()
+        {
+            EventDelegate.Add(UnityHelper.GetButton(mView.transform, "btnBind").onClick, OnClickBind);
+            EventDelegate.Add(UnityHelper.GetButton(mView.transform, "btnClose").onClick, OnClickClose);
+        }
+
         public void SetView(int bindState)
         {
             Transform t = mView.transform;
@@ -32,11 +38,6 @@ namespace SLGLibrary
             UIButton btnBind = UnityHelper.GetButton(t, "btnBind");
             UnityHelper.GetLabel(btnBind.transform, "Label").text = XmlModel.GetLanguage("set_bind");
             btnBind.gameObject.SetActive(bindState == 0);
-            btnBind.onClick.Clear();
-            EventDelegate.Add(btnBind.onClick, OnClickBind);
-            UIButton btnClose = UnityHelper.GetButton(t, "btnClose");
-            btnClose.onClick.Clear();
-            EventDelegate.Add(btnClose.onClick, OnClickClose);
         }
 
         private void OnClickBind()

@@ -7,6 +7,7 @@ namespace SLGLibrary
     /// (UIBuildInfoItemRenderer) and the upgrade buttons. An upgrade needs the town hall above the
     /// building (the town hall: the lord above it), the gold of the next level and a free build
     /// queue; otherwise the game's message shows and nothing is sent. "Fast" upgrades with gems.
+    /// A building wrecked in an attack (BuildingValue.broken 1) shows only its repair button.
     /// </summary>
     public class BuildDecsController
     {
@@ -26,6 +27,7 @@ namespace SLGLibrary
             mCityModel = ModelManager.GetModel<CityModel>();
             mCityModel.AddObserver("UpGradeBuild", OnRefresh);
             mCityModel.AddObserver("GetBuildInfo", OnRefresh);
+            mCityModel.AddObserver("RepairBuiling", OnRepaired);
             mXml = mCityModel.GetXmlById(mCityModel.openBuildID);
             Transform t = mView.transform;
             mCurrent = UnityHelper.Get<UIItemRenderer>(t, "Current");
@@ -34,6 +36,8 @@ namespace SLGLibrary
             UnityHelper.GetLabel(t, "btnFast/Label").text = XmlModel.GetLanguage("city_fast");
             EventDelegate.Add(UnityHelper.GetButton(t, "btnUpgrade").onClick, delegate { OnClickUpgrade(0); });
             EventDelegate.Add(UnityHelper.GetButton(t, "btnFast").onClick, delegate { OnClickUpgrade(1); });
+            UnityHelper.GetLabel(t, "btnRepair/Label").text = XmlModel.GetLanguage("city_repair");
+            EventDelegate.Add(UnityHelper.GetButton(t, "btnRepair").onClick, delegate { mCityModel.RequestRepairBuiling(mXml.id); });
             OnRefresh(null);
         }
 
@@ -52,12 +56,16 @@ namespace SLGLibrary
             UnityHelper.GetLabel(t, "lbName").text = mXml.name;
             UnityHelper.GetLabel(t, "lbDesc").text = mXml.desc;
             mCurrent.Data = Info(Level, false);
+            BuildingValue build = mCityModel.GetBuildDataById(mXml.id);
+            bool broken = build != null && build.broken == 1;
+            UnityHelper.GetLabel(t, "lbBroken").text = broken ? XmlModel.GetLanguage("city_broken") : string.Empty;
+            UnityHelper.GetObject(t, "btnRepair").SetActive(broken);
             bool hasNext = NextCost() >= 0;
             mNext.gameObject.SetActive(hasNext);
             if (hasNext)
                 mNext.Data = Info(Level + 1, true);
-            UnityHelper.GetObject(t, "btnUpgrade").SetActive(hasNext);
-            UnityHelper.GetObject(t, "btnFast").SetActive(hasNext);
+            UnityHelper.GetObject(t, "btnUpgrade").SetActive(hasNext && !broken);
+            UnityHelper.GetObject(t, "btnFast").SetActive(hasNext && !broken);
             int busy = 0;
             if (mCityModel.buildsCache != null && mCityModel.buildsCache.coldlist != null)
             {
@@ -119,12 +127,22 @@ namespace SLGLibrary
                 mCityModel.RequsetUpGradeBuilding(mXml.id, fast);
         }
 
+        /// <summary>The server repaired the building: it works (and can be upgraded) again.</summary>
+        private void OnRepaired(object data)
+        {
+            BuildingValue build = mCityModel.GetBuildDataById(mXml.id);
+            if (build != null) build.broken = 0;
+            LabelAlert.Show(XmlModel.GetLanguage("city_repairok"));
+            OnRefresh(null);
+        }
+
         public void OnDestroy()
         {
             if (mCityModel != null)
             {
                 mCityModel.RemoveObserver("UpGradeBuild", OnRefresh);
                 mCityModel.RemoveObserver("GetBuildInfo", OnRefresh);
+                mCityModel.RemoveObserver("RepairBuiling", OnRepaired);
             }
         }
     }

@@ -16,6 +16,7 @@ namespace SLGLibrary
         private CampModel mModel;
         private GlobalModel mGlobalModel;
         private HeroValue mSelect;
+        private ListCollection mHeroes;
 
         public CampAdvancedContoller(global::CampAdvancedContoller view)
         {
@@ -33,13 +34,13 @@ namespace SLGLibrary
             EventDelegate.Add(UnityHelper.GetButton(t, "btnAdvance").onClick, OnClickAdvance);
             UIListContent list = UnityHelper.Get<UIListContent>(t, "ScrollView/ListContent");
             list.ItemRenderer = AssetManager.LoadAtControls("HeroItemRender");
-            ListCollection heroes = new ListCollection();
+            mHeroes = new ListCollection();
             foreach (HeroValue hero in mGlobalModel.Heros)
             {
-                heroes.Add(hero);
+                mHeroes.Add(hero);
                 if (mSelect == null) mSelect = hero;
             }
-            list.DataProvider = heroes;
+            list.DataProvider = mHeroes;
             // The hero heads don't report clicks themselves: a tap on one selects its hero.
             for (int i = 0; i < list.transform.childCount; i++)
             {
@@ -101,7 +102,10 @@ namespace SLGLibrary
         {
             foreach (HeroValue hero in mGlobalModel.Heros)
             {
-                if (hero.hero_id == mModel.mHeroId) hero.quality_id++;
+                if (hero.hero_id != mModel.mHeroId) continue;
+                hero.quality_id++;
+                // Nothing else tells the list (no hero push for it): its row shows the new quality.
+                mHeroes.UpdateItem(hero);
             }
             mModel.MedalData = data as MedalValue;
             OnRefresh(null);

@@ -21,13 +21,14 @@ public class UICityMessageRender : UIChatMessageRender
     }
 
     /// <summary>
-    /// Only the type check is done; nothing is rendered from the value here.
+    /// Builds the row as the chat list does.
     /// </summary>
     protected override void CommitData()
     {
         ChatValue value = mData as ChatValue;
         if (value != null)
         {
+            BuildMessage(value);
         }
     }
 }

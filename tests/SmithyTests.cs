@@ -222,4 +222,29 @@ public class SmithyTests
         Assert.Contains("2,15 {user_id: 10001, type: 10}", received);
         Assert.DoesNotContain("type: 11", received);
     }
+
+    [Fact]
+    public void J22_FanXianSummons()
+    {
+        string received;
+        string screen = Play(out received, AtHome("click BuildTransform/FanXian", "click FanXian/BuildMenuPopup(Clone)/CircleList/menu0",
+            "show UIRoot/City/FanXian/View", "click BtnOne", "show UIRoot/LabelAlert", "show UIRoot/City/FanXian/View/LblNow", "click BtnTen",
+            "click ResultScrollView/ListContent/ItemItemRender1", "show UIRoot/FanXianSummonsPopup(Clone)", "click SkillShowPopup(Clone)",
+            "click FanXianSummonsPopup(Clone)/Back", "click BtnTen", "show UIRoot/LabelAlert", "click BtnForce", "click BtnForce", "show UIRoot"),
+            "1_2.json", "\"level\": 12,", "\"level\": 15,");
+        const string view = "UIRoot/City/FanXian/View/";
+        Assert.Contains(view + "Levels/Level1/Select sprite=select", screen);
+        Assert.Contains(view + "LblInfo label=\"Summon: 2000 silver, next immortal 60%. Books: Book of Walls, Book of Gales\"", screen);
+        Assert.Contains("label=\"Got: Book of Gales x1\"", screen);
+        Assert.Contains(view + "LblNow label=\"Sage of the Clouds answers\"", screen);
+        Assert.Contains("FanXianSummonsPopup(Clone)/resultShow label=\"Summoned 10 times\"", screen);
+        Assert.Contains("FanXianSummonsPopup(Clone)/SellScrollView/ListContent/ItemItemRender0/lbNum label=\"6\"", screen);
+        Assert.Contains("SkillShowPopup(Clone)/joblimit label=\"Arms Cavalry\"", screen);
+        // 16500 silver after ten summons is short of ten more; the immortal forced is there already: messages, no requests.
+        Assert.Contains("label=\"Not enough silver: 20000 needed\"", screen);
+        Assert.Contains("label=\"The Celestial Master answers already\"", screen);
+        Assert.Contains(view + "Levels/Level4/Select sprite=select", screen);
+        Assert.Contains(view + "LblRes label=\"Silver: 16500  Gems: 1080\"", screen);
+        Assert.Equal(new[] { "25,1 {}", "25,3 {}", "25,4 {}", "25,1 {}", "25,2 {}" }, received.Split('\n').Where(l => l.StartsWith("25,")));
+    }
 }

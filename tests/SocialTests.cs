@@ -30,8 +30,10 @@ public class SocialTests
                 "click ButtonSend", "click TabFamily", "type ChatInput hi family", "click ButtonSend", "show UIRoot/LabelAlert",
                 "click TabWorld", "type ChatInput Hello all", "click ButtonSend", "show UIRoot/City/Chat/ChatArea",
                 "click other/Head#3", "show UIRoot/ChatUserPopup", "click btnFriend");
-            // Two messages pushed while the chat was closed: the city line counts them.
+            // Two messages pushed while the chat was closed: the city line shows the last and counts them.
             Assert.Contains("AnchorBottomLeft/Chat/MessageNumber/Label label=\"2\"", screen);
+            Assert.Contains("MessageRender/other/Msg label=\"[00ff00][url=1:1:12000001][Iron Sword][-][-]\"", screen);
+            Assert.Contains("MessageRender/other/Name label=\"Ma Chao\"", screen);
             Assert.Contains("other/Msg label=\"[666666]Selling iron, cheap![-]\"", screen);
             Assert.Contains("other/Msg label=\"[00ff00][url=1:1:12000001][Iron Sword][-][-]\"", screen);
             Assert.Contains("TabMenu/TabAll [on]", screen);

@@ -13,7 +13,20 @@ public class TownJobTests
     static string Play(GameRun run, params string[] commands)
     {
         string screen = run.Play(LoginTests.Then(new[] { "click EnterButton", "wait 3" }.Concat(commands).ToArray()));
+        File.WriteAllText("/tmp/town-" + commands[0].Replace("/", "_") + ".txt", screen); // DEBUG
         return screen.Substring(screen.IndexOf("> wait 3"));
+    }
+
+    /// <summary>A run whose server answers `name` with its usual reply, `from` changed to `to`.</summary>
+    static GameRun Changed(string name, string from, string to)
+    {
+        GameRun run = new GameRun { Debug = true };
+        string text = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, name + ".json"));
+        Assert.Contains(from, text);
+        string folder = Directory.CreateDirectory(Path.Combine(run.Prefs, "replies")).FullName;
+        File.WriteAllText(Path.Combine(folder, name + ".json"), text.Replace(from, to));
+        run.Server.OverrideFolders.Add(folder);
+        return run;
     }
 
     static string Last(string screen) => screen.Substring(screen.LastIndexOf("> show"));
@@ -54,6 +67,23 @@ public class TownJobTests
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("3,2 "));
             Assert.Contains("3,2 {bid: 22000005, fast: 0}", run.Received);
             Assert.Contains("3,3 {}", run.Received);
+        }
+    }
+
+    [Fact]
+    public void J5_RepairAWreckedBuildingAndSpeedUpAQueue()
+    {
+        using (GameRun run = Changed("3_1", "{ \"bid\": 22000006, \"clv\": 2 }", "{ \"bid\": 22000006, \"clv\": 2, \"broken\": 1 }"))
+        {
+            string screen = Play(run, "click BuildTransform/Storage", "click CircleList/menu1", "show UIRoot/City/Storage/TabView0",
+                "click btnRepair", "show UIRoot/City/Storage/TabView0", "click Canvas/btnClose",
+                "click BuildTransform/House", "click BuildTransform/House", "click CircleList/menu2", "click TabItemRender1",
+                "click ProcessBuildColdItemRenderer0/sub", "click btnYes", "show UIRoot/City/Process/TabView1");
+            Assert.Contains("TabView0/lbBroken label=\"Wrecked in an attack", screen);
+            Assert.Contains("label=\"Repaired\"", screen);
+            Assert.Contains("3,7 {bid: 22000006}", run.Received);
+            Assert.Contains("ProcessBuildColdItemRenderer0/Label label=\"Queue 00:00:00\"", Last(screen));
+            Assert.Contains("3,4 {id: 1, type: 0}", run.Received);
         }
     }
 
@@ -105,6 +135,21 @@ public class TownJobTests
     }
 
     [Fact]
+    public void J8_DevelopMilitaryTechnologyFromHallLevel60()
+    {
+        using (GameRun run = Changed("3_1", "{ \"bid\": 22000003, \"clv\": 2 }", "{ \"bid\": 22000003, \"clv\": 60 }"))
+        {
+            string screen = Play(run, "click BuildTransform/Meeting", "click CircleList/menu2", "click TabItemRender3",
+                "show UIRoot/City/Meeting/TabView3", "click ListContent/MeetingHeadItemRenderer1", "click btnUp", "show UIRoot/LabelAlert");
+            Assert.Contains("TabView3/lbName label=\"Drill\"", screen);
+            Assert.Contains("TabView3/lbCost label=\"Next level: 1000 gold, hall level 60\"", screen);
+            Assert.Contains("label=\"Developed\"", Last(screen));
+            Assert.Contains("8,3 {}", run.Received);
+            Assert.Contains("8,4 {tech_id: 2}", run.Received);
+        }
+    }
+
+    [Fact]
     public void J9_SwitchAndLevelUpFormations()
     {
         using (GameRun run = new GameRun { Debug = true })
@@ -142,11 +187,13 @@ public class TownJobTests
     [Fact]
     public void J11_TopBarTipsBuyOrdersAndLeadToShopAndTraining()
     {
-        using (GameRun run = new GameRun { Debug = true })
+        using (GameRun run = Changed("1_2", "\"headchange\": 0", "\"headchange\": 0, \"equip_buff\": [{ \"buff_id\": 1, \"ctime\": 3600 }], \"warcity_buff\": [{ \"buff_id\": 1, \"ctime\": 600 }]"))
         {
-            string screen = Play(run, "click InfoGrid/Orders", "show UIRoot/CityTipsPopup(Clone)", "click btnConfirm", "click btnYes",
+            string screen = Play(run, "show UIRoot/City/AnchorTopLetf", "click Buffs/CITY-1", "show BuffTipsPopup(Clone)", "click InfoGrid/Orders", "show UIRoot/CityTipsPopup(Clone)", "click btnConfirm", "click btnYes",
                 "show UIRoot/City/AnchorTopRight/InfoGrid/Orders", "click InfoGrid/Army", "click btnConfirm", "show UIRoot/City/Training",
                 "click Canvas/btnClose", "click InfoGrid/Forage", "click btnConfirm", "show UIRoot/City/Shop/TabView3/LblOwn");
+            Assert.Contains("Buffs/EQUIP-1/lbTime label=\"01:00:00\"", screen);
+            Assert.Contains("BuffTipsPopup(Clone)/View/Label label=\"[ff0000]Rich Harvest[-]\n[000000]Grain output +10%[-]\"", screen);
             Assert.Contains("View/Label label=\"Orders 36/60. One more costs 10 gems (0 bought today).\"", screen);
             Assert.Contains("Orders/Label label=\"37/60\"", screen);
             Assert.Contains("UIRoot/City/Training/TabView1/lbArmy", screen);
@@ -166,6 +213,7 @@ public class TownJobTests
             Assert.Contains("TabView1/lbMedals label=\"Medals: copper 25, silver 4, gold 0\"", screen);
             Assert.Contains("label=\"Not enough medals\"", screen);
             Assert.Contains("TabView1/lbQuality label=\"Quality 3\"", Last(screen));
+            Assert.Contains("HeroItemRender1/Quality label=\"B\"", Last(screen));
             Assert.Contains("TabView1/lbMedals label=\"Medals: copper 15, silver 4, gold 0\"", Last(screen));
             Assert.Contains("2,5 {hero_id: 11000002}", run.Received);
             Assert.DoesNotContain("2,5 {hero_id: 11000001}", run.Received);
