@@ -244,7 +244,7 @@ public class FamilyWarTests
         string screen = Play(out received, 1, null, World, "click BuildTransform/Ye", "click Ye/BuildMenuPopup(Clone)/CircleList/menu3",
             "show UIRoot/FamilyCityPopup(Clone)", "click BtnEarning", "show UIRoot/LabelAlert",
             "click FamilyCityPopup(Clone)/BtnWar", "click Main/Btn_giveToken", "click Btn_add", "click Btn_add", "click Btn_give", "show UIRoot/FamilyCityWarPopup(Clone)/Main",
-            "click Toggle/Message", "show UIRoot/FamilyCityWarPopup(Clone)/Message", "click Toggle/Main", "click FamilyCityItemRenderer1", "click Main/Btn_giveToken",
+            "click Main/Btn_desc", "show UIRoot/LabelScrollPopup(Clone)", "click LabelScrollPopup(Clone)/Btn_close", "click Toggle/Message", "show UIRoot/FamilyCityWarPopup(Clone)/Message", "click Toggle/Main", "click FamilyCityItemRenderer1", "click Main/Btn_giveToken",
             "show UIRoot/Alert(Clone)/text", "click btnYes", "click FamilyCityWarPopup(Clone)/Btn_close",
             "click BtnRedy", "click BtnJoinMain", "click BtnCancel", "show UIRoot/LabelAlert", "click FamilyCityRedyPopup(Clone)/Btn_close",
             "click BtnReport", "show UIRoot/FamilyCityReportPopup(Clone)", "click First/List/FamilyCityReportItemRenderer0", "wait 2", "show UIRoot/Battle/Top",
@@ -255,13 +255,14 @@ public class FamilyWarTests
         Assert.Contains("FamilyCityPopup(Clone)/LblState label=\"Tiger Guard attacks: the war starts in 01:30:00\"", city);
         Assert.Contains("label=\"Only the holding family earns from the city\"", Shown(screen, 1));
         Assert.Contains("Main/ListToken/List/FamilyCityWarItemRenderer1/Name label=\"Jing Navy\"", Shown(screen, 2));
-        Assert.Contains("FamilyCityWarMessageItemRenderer1/Label label=\"[fed46e]Zhao Yun[-] gave 40 tokens\"", Shown(screen, 3));
-        Assert.Contains("text label=\"The city is protected: tokens can't be given\"", Shown(screen, 4));
-        Assert.Contains("label=\"You are not in the line-up\"", Shown(screen, 5));
-        Assert.Contains("First/List/FamilyCityReportItemRenderer2/End label=\"Ma Chao held the city\"", Shown(screen, 6));
-        Assert.Contains("UIRoot/Battle/Top", Shown(screen, 7));
-        Assert.Contains("FamilyCityKillBangItemRenderer0/Name label=\"Huang Zhong\"", Shown(screen, 8));
-        Assert.Contains("Message/CityAk label=\"Tiger Guard\"", Shown(screen, 9));
+        Assert.Contains("LabelScrollPopup(Clone)/ScrollView/List/LabelScrollItem(Clone) label=\"The family that gives the most tokens attacks the city.\"", Shown(screen, 3));
+        Assert.Contains("FamilyCityWarMessageItemRenderer1/Label label=\"[fed46e]Zhao Yun[-] gave 40 tokens\"", Shown(screen, 4));
+        Assert.Contains("text label=\"The city is protected: tokens can't be given\"", Shown(screen, 5));
+        Assert.Contains("label=\"You are not in the line-up\"", Shown(screen, 6));
+        Assert.Contains("First/List/FamilyCityReportItemRenderer2/End label=\"Ma Chao held the city\"", Shown(screen, 7));
+        Assert.Contains("UIRoot/Battle/Top", Shown(screen, 8));
+        Assert.Contains("FamilyCityKillBangItemRenderer0/Name label=\"Huang Zhong\"", Shown(screen, 9));
+        Assert.Contains("Message/CityAk label=\"Tiger Guard\"", Shown(screen, 10));
         Sent(received, "21,1 {cityid: 13000003}", "21,2 {cityid: 13000003}", "21,3 {cityid: 13000003, num: 3}", "21,4 {cityid: 13000003}", "21,2 {cityid: 13000002}",
             "21,6 {cityid: 13000002, mainload: 1}", "21,8 {cityid: 13000002}", "77,2 {battle_key: cw-1}", "21,9 {cityid: 13000002}", "21,13 {cityid: 13000002}",
             "21,14 {userid: 10011, cityid: 13000002}");

@@ -80,7 +80,7 @@ public class TownJobTests
                 "click BuildTransform/House", "click BuildTransform/House", "click CircleList/menu2", "click TabItemRender1",
                 "click ProcessBuildColdItemRenderer0/sub", "click btnYes", "show UIRoot/City/Process/TabView1");
             Assert.Contains("TabView0/lbBroken label=\"Wrecked in an attack", screen);
-            Assert.Contains("label=\"Repaired\"", screen);
+            Assert.Contains("TabView0/btnUpgrade [button]", screen);
             Assert.Contains("3,7 {bid: 22000006}", run.Received);
             Assert.Contains("ProcessBuildColdItemRenderer0/Label label=\"Queue 00:00:00\"", Last(screen));
             Assert.Contains("3,4 {id: 1, type: 0}", run.Received);
@@ -189,10 +189,10 @@ public class TownJobTests
     {
         using (GameRun run = Changed("1_2", "\"headchange\": 0", "\"headchange\": 0, \"equip_buff\": [{ \"buff_id\": 1, \"ctime\": 3600 }], \"warcity_buff\": [{ \"buff_id\": 1, \"ctime\": 600 }]"))
         {
-            string screen = Play(run, "show UIRoot/City/AnchorTopLetf", "click Buffs/CITY-1", "show BuffTipsPopup(Clone)", "click InfoGrid/Orders", "show UIRoot/CityTipsPopup(Clone)", "click btnConfirm", "click btnYes",
+            string screen = Play(run, "show UIRoot/City/AnchorTopLetf", "click Buffs/CITY-1", "show UIRoot/City/BuffTipsPopup(Clone)", "click InfoGrid/Orders", "show UIRoot/CityTipsPopup(Clone)", "click btnConfirm", "click btnYes",
                 "show UIRoot/City/AnchorTopRight/InfoGrid/Orders", "click InfoGrid/Army", "click btnConfirm", "show UIRoot/City/Training",
                 "click Canvas/btnClose", "click InfoGrid/Forage", "click btnConfirm", "show UIRoot/City/Shop/TabView3/LblOwn");
-            Assert.Contains("Buffs/EQUIP-1/lbTime label=\"01:00:00\"", screen);
+            Assert.Contains("Buffs/EQUIP-1/Icon sprite=buff_equip1", screen);
             Assert.Contains("BuffTipsPopup(Clone)/View/Label label=\"[ff0000]Rich Harvest[-]\n[000000]Grain output +10%[-]\"", screen);
             Assert.Contains("View/Label label=\"Orders 36/60. One more costs 10 gems (0 bought today).\"", screen);
             Assert.Contains("Orders/Label label=\"37/60\"", screen);
