@@ -32,9 +32,9 @@ namespace SLGLibrary
             Transform t = mView.transform;
             mCurrent = UnityHelper.Get<UIItemRenderer>(t, "Current");
             mNext = UnityHelper.Get<UIItemRenderer>(t, "Next");
-            UnityHelper.GetLabel(t, "btnUpgrade/Label").text = XmlModel.GetLanguage("city_shengji");
+            UnityHelper.GetLabel(t, "Build/btnUpGrade/Label").text = XmlModel.GetLanguage("city_shengji");
             UnityHelper.GetLabel(t, "btnFast/Label").text = XmlModel.GetLanguage("city_fast");
-            EventDelegate.Add(UnityHelper.GetButton(t, "btnUpgrade").onClick, delegate { OnClickUpgrade(0); });
+            EventDelegate.Add(UnityHelper.GetButton(t, "Build/btnUpGrade").onClick, delegate { OnClickUpgrade(0); });
             EventDelegate.Add(UnityHelper.GetButton(t, "btnFast").onClick, delegate { OnClickUpgrade(1); });
             UnityHelper.GetLabel(t, "btnRepair/Label").text = XmlModel.GetLanguage("city_repair");
             EventDelegate.Add(UnityHelper.GetButton(t, "btnRepair").onClick, delegate { mCityModel.RequestRepairBuiling(mXml.id); });
@@ -64,7 +64,7 @@ namespace SLGLibrary
             mNext.gameObject.SetActive(hasNext);
             if (hasNext)
                 mNext.Data = Info(Level + 1, true);
-            UnityHelper.GetObject(t, "btnUpgrade").SetActive(hasNext && !broken);
+            UnityHelper.GetObject(t, "Build/btnUpGrade").SetActive(hasNext && !broken);
             UnityHelper.GetObject(t, "btnFast").SetActive(hasNext && !broken);
             int busy = 0;
             if (mCityModel.buildsCache != null && mCityModel.buildsCache.coldlist != null)

@@ -57,6 +57,12 @@ namespace SLGLibrary
             }
             mAwardList.DataProvider = awards;
             SetBtnState();
+
+            // During the guide, this tells the guide model that the stage popup was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenMapPopup");
+            }
         }
 
         /// <summary>

@@ -25,6 +25,12 @@ namespace SLGLibrary
             InitView();
             InitEvent();
             UpdateHeroInfo();
+
+            // During the guide, this tells the guide model that the equipment tab was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenEquip");
+            }
         }
 
         private void InitView()

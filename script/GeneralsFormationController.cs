@@ -34,6 +34,12 @@ namespace SLGLibrary
             mModel.AddObserver("UpdateFrame", UpdateFrame);
             mModel.AddObserver("JunshiOn", UpdateFrame);
             UpdateHeads();
+
+            // During the guide, this tells the guide model that the formation tab was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenFrame");
+            }
         }
 
         public void OnDestroy()

@@ -36,6 +36,12 @@ namespace SLGLibrary
             mModel.AddObserver("DeleteColdTime", OnTraningReply);
             mModel.AddObserver("ActivitePos", OnTraningReply);
             UpdateSlots();
+
+            // During the guide, this tells the guide model that the training tab was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenTraning");
+            }
         }
 
         public void OnDestroy()

@@ -15,6 +15,7 @@ namespace SLGLibrary
         private readonly TrainingModel mModel;
         private readonly ListCollection mCollection = new ListCollection();
         private object mSelect;
+        private bool mSent; // both tabs hear "UpBusiness": only the one that asked answers it
 
         public MeetingUpgradeList(Transform view, bool isBusiness)
         {
@@ -134,14 +135,20 @@ namespace SLGLibrary
                 LabelAlert.Show(string.Format(XmlModel.GetLanguage("meeting_limit"), limit));
             else if (GlobalModel.GetUser().silver < cost)
                 LabelAlert.Show(XmlModel.GetLanguage("city_nogold"));
-            else if (mIsBusiness)
-                mModel.requestUpBusiness(Id(mSelect));
             else
-                mModel.requestUpMilitary(Id(mSelect));
+            {
+                mSent = true;
+                if (mIsBusiness)
+                    mModel.requestUpBusiness(Id(mSelect));
+                else
+                    mModel.requestUpMilitary(Id(mSelect));
+            }
         }
 
         private void OnUpgraded(object data)
         {
+            if (!mSent) return;
+            mSent = false;
             LabelAlert.Show(XmlModel.GetLanguage("meeting_upok"));
             Request();
         }

@@ -26,6 +26,12 @@ namespace SLGLibrary
             InitView();
             InitEvent();
             mModel.RequestOpenView();
+
+            // During the guide, this tells the guide model that the task window was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenTask");
+            }
         }
 
         private void InitView()

@@ -33,6 +33,12 @@ namespace SLGLibrary
             InitView();
             InitEvent();
             mModel.OpenHolyWaterView();
+
+            // During the guide, this tells the guide model that the holy water tab was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenMine");
+            }
         }
 
         private void InitView()

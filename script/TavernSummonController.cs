@@ -36,6 +36,12 @@ namespace SLGLibrary
             InitView();
             RefreshList();
             mModel.OpenHolyWaterView();
+
+            // During the guide, this tells the guide model that the summon tab was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenEnlist");
+            }
         }
 
         private void InitView()

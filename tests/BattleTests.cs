@@ -36,11 +36,13 @@ public class BattleTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Expedition", "click build2/Build", "click build1/Build", "show UIRoot/City/Expedition",
-                "click ExpeditionPopup/Btn_fight", "wait 20", "show UIRoot/Battle", "click btnConfirm", "wait 3",
+            // The skill alert lives a second or two, a moment after the win: looked for every half second of the fight's 20 s.
+            string[] fight = Enumerable.Repeat(new[] { "wait 0.5", "show UIRoot/SkillAlert(Clone)/label" }, 40).SelectMany(c => c).ToArray();
+            string screen = Play(run, new[] { "click Navigations/Expedition", "click build2/Build", "click build1/Build", "show UIRoot/City/Expedition",
+                "click ExpeditionPopup/Btn_fight" }.Concat(fight).Concat(new[] { "show UIRoot/Battle", "click btnConfirm", "wait 3",
                 "show UIRoot/City/Expedition/BackGround", "click build2/Build", "click ExpeditionPopup/Btn_fight", "show UIRoot/City/Siege",
                 "click Siege/BackGround", "click Siege/BackGround", "click Siege/BackGround", "wait 3", "show UIRoot/BattleWinPopup(Clone)", "click btnConfirm",
-                "wait 1", "show UIRoot/City/Expedition");
+                "wait 1", "show UIRoot/City/Expedition" }).ToArray());
             Assert.Contains("Expedition/Top/Lbl_chapter label=\"Chapter 2: Hulao Pass\"", screen);
             // The siege stage is still locked before the stage ahead of it is beaten.
             Assert.Contains("not clickable: build2/Build", screen);
@@ -49,6 +51,10 @@ public class BattleTests
             Assert.Contains("UIRoot/Battle/Top/Lbl_round label=\"Round 3/3\"", screen);
             Assert.Contains("UIRoot/Battle/Top/Lbl_enemyHp label=\"0\"", screen);
             Assert.Contains("BattleWinPopup(Clone)/Reward/ItemScrollView/ListContent/ItemItemRender0/lbNum label=\"500\"", screen);
+            // Each hero's exp row (Zhang Fei went up a level; the bar shows the new level's share) and the skill alert.
+            Assert.Contains("HeroScrollView/ListContent/HeroExpItemRender0/HeroItemRender/Name label=\"Lv.6Zhang Fei\"", screen);
+            Assert.Contains("HeroScrollView/ListContent/HeroExpItemRender1/ExpBar value=0.73", screen);
+            Assert.Contains("SkillAlert(Clone)/label label=\"Zhang Fei's skill reached level 2!\"", screen);
             // The win gave the stage a star and opened the siege stage after it.
             Assert.Contains("builds/build1/star/star1 sprite=Star11", screen);
             Assert.Contains("builds/build2/Build sprite=city_3", screen);

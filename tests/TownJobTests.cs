@@ -13,7 +13,6 @@ public class TownJobTests
     static string Play(GameRun run, params string[] commands)
     {
         string screen = run.Play(LoginTests.Then(new[] { "click EnterButton", "wait 3" }.Concat(commands).ToArray()));
-        File.WriteAllText("/tmp/town-" + commands[0].Replace("/", "_") + ".txt", screen); // DEBUG
         return screen.Substring(screen.IndexOf("> wait 3"));
     }
 
@@ -55,7 +54,7 @@ public class TownJobTests
         using (GameRun run = new GameRun { Debug = true })
         {
             string screen = Play(run, "click BuildTransform/Training", "click CircleList/menu1", "show UIRoot/City/Training/TabView0",
-                "click btnUpgrade", "click btnUpgrade", "show UIRoot/LabelAlert", "click Canvas/btnClose", "show UIRoot/City/Home/BuildScalePanel/BuildTransform/Training",
+                "click btnUpGrade", "click btnUpGrade", "show UIRoot/LabelAlert", "click Canvas/btnClose", "show UIRoot/City/Home/BuildScalePanel/BuildTransform/Training",
                 "click BuildTransform/House", "click BuildTransform/House", "click CircleList/menu2", "click TabItemRender1", "show UIRoot/City/Process/TabView1",
                 "click ProcessBuildColdItemRenderer2/add", "click btnYes", "show UIRoot/City/Process/TabView1");
             Assert.Contains("TabView0/Current/level label=\"Level 2\"", screen);
@@ -80,7 +79,7 @@ public class TownJobTests
                 "click BuildTransform/House", "click BuildTransform/House", "click CircleList/menu2", "click TabItemRender1",
                 "click ProcessBuildColdItemRenderer0/sub", "click btnYes", "show UIRoot/City/Process/TabView1");
             Assert.Contains("TabView0/lbBroken label=\"Wrecked in an attack", screen);
-            Assert.Contains("TabView0/btnUpgrade [button]", screen);
+            Assert.Contains("TabView0/Build/btnUpGrade [button]", screen);
             Assert.Contains("3,7 {bid: 22000006}", run.Received);
             Assert.Contains("ProcessBuildColdItemRenderer0/Label label=\"Queue 00:00:00\"", Last(screen));
             Assert.Contains("3,4 {id: 1, type: 0}", run.Received);
@@ -143,7 +142,7 @@ public class TownJobTests
                 "show UIRoot/City/Meeting/TabView3", "click ListContent/MeetingHeadItemRenderer1", "click btnUp", "show UIRoot/LabelAlert");
             Assert.Contains("TabView3/lbName label=\"Drill\"", screen);
             Assert.Contains("TabView3/lbCost label=\"Next level: 1000 gold, hall level 60\"", screen);
-            Assert.Contains("label=\"Developed\"", Last(screen));
+            Assert.Single(Last(screen).Split('\n'), l => l.Contains("label=\"Developed\""));
             Assert.Contains("8,3 {}", run.Received);
             Assert.Contains("8,4 {tech_id: 2}", run.Received);
         }

@@ -52,6 +52,8 @@ public static class Program
         while (!EngineHost.Quitting && (line = Console.ReadLine()) != null)
         {
             line = line.Trim();
+            int note = line.IndexOf(" # ");
+            if (note >= 0) line = line.Substring(0, note).Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
             if (!Run(line)) break;
@@ -177,7 +179,7 @@ public static class Program
     {
         lock (sLog)
         {
-            foreach (string l in sLog) Console.WriteLine("log: " + l);
+            foreach (string l in sLog) Console.WriteLine("log: " + l.Replace("\n", "\nlog: "));
             sLog.Clear();
         }
     }
