@@ -13,6 +13,8 @@ namespace SLGLibrary
         private global::UserController mView;
         private GlobalModel mGlobalModel;
         private CityModel mCityModel;
+        private int mLevel;
+        private int mTownLevel;
 
         public UserController(global::UserController view)
         {
@@ -26,6 +28,9 @@ namespace SLGLibrary
             mCityModel = ModelManager.GetModel<CityModel>();
             mCityModel.AddObserver("ChangeName", OnUpdate);
             mCityModel.AddObserver("ChangeHead", OnUpdate);
+            mCityModel.AddObserver("GetBuildInfo", OnBuildInfo);
+            mLevel = GlobalModel.GetUser().level;
+            mTownLevel = mCityModel.townLevel;
             mGlobalModel.AddObserver("PushEquipBuff", OnUpdateBuffs);
             mGlobalModel.AddObserver("PushWarCityBuff", OnUpdateBuffs);
 
@@ -47,6 +52,37 @@ namespace SLGLibrary
         private void OnUpdate(object data)
         {
             mView.InvalidNow();
+            CheckUnlocks();
+        }
+
+        private void OnBuildInfo(object data)
+        {
+            CheckUnlocks();
+        }
+
+        /// <summary>
+        /// A new player level or town level guides the buildings and skills it opens (XmlBuild
+        /// open_point, guide_step); not while the new-player guide runs. The first building info only
+        /// sets the town level.
+        /// </summary>
+        private void CheckUnlocks()
+        {
+            UserValue user = GlobalModel.GetUser();
+            GuideModel guide = ModelManager.GetModel<GuideModel>();
+            if (user.level > mLevel)
+            {
+                mLevel = user.level;
+                if (!user.isGuide)
+                {
+                    guide.CheckUserLevel();
+                }
+            }
+            int town = mCityModel.townLevel;
+            if (town > mTownLevel && mTownLevel > 0 && !user.isGuide)
+            {
+                guide.CheckTownLevel();
+            }
+            mTownLevel = town;
         }
 
         public void CommitData()
@@ -143,6 +179,7 @@ namespace SLGLibrary
                 mGlobalModel.RemoveObserver("UpdateResource", OnUpdate);
                 mCityModel.RemoveObserver("ChangeName", OnUpdate);
                 mCityModel.RemoveObserver("ChangeHead", OnUpdate);
+                mCityModel.RemoveObserver("GetBuildInfo", OnBuildInfo);
                 mGlobalModel.RemoveObserver("PushEquipBuff", OnUpdateBuffs);
                 mGlobalModel.RemoveObserver("PushWarCityBuff", OnUpdateBuffs);
                 mGlobalModel = null;

@@ -29,13 +29,25 @@ public class LoginTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = run.Play(Then("show UIRoot/Login/Bottom", "click EnterButton", "show"));
+            string screen = run.Play(Then("show UIRoot/Login/Bottom", "click EnterButton", "show", "wait 3", "show UIRoot/City"));
             Assert.Contains("UIRoot/Login/Bottom/AccountButton/Label label=\"zhaoyun\"", screen);
-            Assert.Contains("UIRoot/Load/lbTips label=\"Loading\"", Last(screen));
-            Assert.DoesNotContain("UIRoot/Login/", Last(screen));
+            string loading = screen.Substring(0, screen.LastIndexOf("> show"));
+            Assert.Contains("UIRoot/Load/lbTips label=\"Loading\"", Last(loading));
+            Assert.DoesNotContain("UIRoot/Login/", Last(loading));
             int login = Request(run, "99,1 {userName: zhaoyun, passWord: secret"), create = Request(run, "1,1 {"), enter = Request(run, "1,2 {");
             Assert.True(login >= 0 && login < create && create < enter, run.Received);
-            Assert.True(Request(run, "2,19 ") > enter, "the second Load pass asks for the player's data");
+            // The second Load pass asks for the player's data, then the town opens with the (1,2) reply's lord.
+            foreach (string request in new[] { "2,19 ", "2,1 ", "5,1 ", "3,1 ", "1,5 ", "26,25 ", "6,1 " })
+            {
+                Assert.True(Request(run, request) > enter, request);
+            }
+            string town = Last(screen);
+            Assert.Contains("City/AnchorTopLetf/UserInfoControl/Name label=\"Zhao Yun\"", town);
+            Assert.Contains("City/AnchorTopLetf/UserInfoControl/Gem/Label label=\"1280\"", town);
+            Assert.Contains("City/AnchorTopRight/InfoGrid/Gold/Label label=\"58200\"", town);
+            // The buildings of XmlBuild, with the levels of the (Build, GetBuildInfo) reply.
+            Assert.Contains("City/Home/BuildScalePanel/BuildTransform/Town/Info/lbLevel label=\"3\"", town);
+            Assert.Contains("City/Home/BuildScalePanel/BuildTransform/Farm/Info/lbLevel label=\"2\"", town);
         }
     }
 
