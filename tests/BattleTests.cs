@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -9,28 +7,6 @@ using Xunit;
 /// </summary>
 public class BattleTests
 {
-    /// <summary>Signs in (Web target, debug build), enters the town, then runs the commands.</summary>
-    static string Play(GameRun run, params string[] commands)
-    {
-        string[] signIn =
-        {
-            "click btnConfirm", "click btnFastStart", "click EnterButton", "type Login/Form/Username/Input zhaoyun",
-            "type Login/Form/Password/Input secret", "click Login/Login", "click EnterButton", "wait 3",
-        };
-        return run.Play(signIn.Concat(commands).ToArray());
-    }
-
-    /// <summary>A folder of reply files that replace the server's own for one test.</summary>
-    static string Replies(params (string name, string json)[] files)
-    {
-        string folder = Path.Combine(Path.GetTempPath(), "battle-replies-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        foreach (var file in files) File.WriteAllText(Path.Combine(folder, file.name), file.json);
-        return folder;
-    }
-
-    static string Lose(GameRun run) => File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "77_2.json"));
-
     [Fact]
     public void J34_FightAStageThenBreachTheCity()
     {
@@ -38,7 +14,7 @@ public class BattleTests
         {
             // The skill alert lives a second or two, a moment after the win: looked for every half second of the fight's 20 s.
             string[] fight = Enumerable.Repeat(new[] { "wait 0.5", "show UIRoot/SkillAlert(Clone)/label" }, 40).SelectMany(c => c).ToArray();
-            string screen = Play(run, new[] { "click Navigations/Expedition", "click build2/Build", "click build1/Build", "show UIRoot/City/Expedition",
+            string screen = run.PlayAtHome(new[] { "click Navigations/Expedition", "click build2/Build", "click build1/Build", "show UIRoot/City/Expedition",
                 "click ExpeditionPopup/Btn_fight" }.Concat(fight).Concat(new[] { "show UIRoot/Battle", "click btnConfirm", "wait 3",
                 "show UIRoot/City/Expedition/BackGround", "click build2/Build", "click ExpeditionPopup/Btn_fight", "show UIRoot/City/Siege",
                 "click Siege/BackGround", "click Siege/BackGround", "click Siege/BackGround", "wait 3", "show UIRoot/BattleWinPopup(Clone)", "click btnConfirm",
@@ -72,10 +48,9 @@ public class BattleTests
     [Fact]
     public void J34_TooFewTroopsAsksBeforeFighting()
     {
-        string replies = Replies(("1_2.json", File.ReadAllText(Path.Combine(new GameServer().RepliesFolder, "1_2.json")).Replace("\"army_num\": 4200", "\"army_num\": 0")));
-        using (GameRun run = new GameRun(replies) { Debug = true })
+        using (GameRun run = new GameRun(("1_2.json", GameRun.Reply("1_2.json", "\"army_num\": 4200", "\"army_num\": 0"))) { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Expedition", "click build1/Build", "click ExpeditionPopup/Btn_fight", "show UIRoot/ExpeditionArmyLessPopup(Clone)");
+            string screen = run.PlayAtHome("click Navigations/Expedition", "click build1/Build", "click ExpeditionPopup/Btn_fight", "show UIRoot/ExpeditionArmyLessPopup(Clone)");
             Assert.Contains("ExpeditionArmyLessPopup(Clone)/Text label=\"Your troops are fewer than the line-up needs. Fight anyway?\"", screen);
             Assert.DoesNotContain("77,1 ", run.Received);
         }
@@ -86,7 +61,7 @@ public class BattleTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Expedition", "click build0/Build", "click ExpeditionPopup/Btn_sweep", "click Btn_all",
+            string screen = run.PlayAtHome("click Navigations/Expedition", "click build0/Build", "click ExpeditionPopup/Btn_sweep", "click Btn_all",
                 "show UIRoot/LabelAlert(Clone)", "click ExpeditionSweepPopup(Clone)/Btn_close", "click ExpeditionPopup/Btn_fight", "show UIRoot/Alert(Clone)",
                 "click btnYes", "click ExpeditionPopup/Btn_sweep", "click Btn_once", "show UIRoot/ExpeditionSweepPopup(Clone)");
             Assert.Contains("LabelAlert(Clone)/label label=\"Not enough attempts left today\"", screen);
@@ -107,7 +82,7 @@ public class BattleTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Daily", "click ListContent/DailyItemRender1", "show UIRoot/City/UnderPalace",
+            string screen = run.PlayAtHome("click Navigations/Daily", "click ListContent/DailyItemRender1", "show UIRoot/City/UnderPalace",
                 "click UnderPalaceItemRenderer0/hava/enter", "show UIRoot/UnderBattlePopup(Clone)", "click Npcs/npc0", "show UIRoot/LabelAlert(Clone)",
                 "click Npcs/npc1", "wait 1", "click Btn_skip", "wait 3", "click btnConfirm", "wait 1", "show UIRoot/UnderBattlePopup(Clone)/UnderPalaceWinPopup(Clone)",
                 "click UnderPalaceWinPopup(Clone)/close", "wait 1");
@@ -127,11 +102,10 @@ public class BattleTests
     [Fact]
     public void J36_LoseAndRevive()
     {
-        string replies = Replies();
-        using (GameRun run = new GameRun(replies) { Debug = true })
+        using (GameRun run = new GameRun { Debug = true })
         {
-            File.WriteAllText(Path.Combine(replies, "77_1.npc_id=16100002.json"), Lose(run));
-            string screen = Play(run, "click Navigations/Daily", "click ListContent/DailyItemRender1", "click UnderPalaceItemRenderer0/hava/enter",
+            run.Answer("77_1.npc_id=16100002.json", GameRun.Reply("77_2.json"));
+            string screen = run.PlayAtHome("click Navigations/Daily", "click ListContent/DailyItemRender1", "click UnderPalaceItemRenderer0/hava/enter",
                 "click Npcs/npc1", "wait 1", "click Btn_skip", "show UIRoot/BattleLosePopup(Clone)", "click btnConfirm", "wait 1",
                 "show UIRoot/UnderBattlePopup(Clone)/UnderPalaceLosePopup(Clone)", "click btnRelife", "wait 1");
             Assert.Contains("UnderPalaceLosePopup(Clone)/loseShow label=\"Tomb King was too strong.\"", screen);
@@ -145,15 +119,14 @@ public class BattleTests
     [Fact]
     public void J37_TeamBattlePushAndReplayAReport()
     {
-        string replies = Replies();
-        using (GameRun run = new GameRun(replies) { Debug = true })
+        using (GameRun run = new GameRun { Debug = true })
         {
             // The team battle comes as a push (77,3) after the map opens.
-            string map = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "4_1.map_id=24000002.json")).TrimEnd();
+            string map = GameRun.Reply("4_1.map_id=24000002.json").TrimEnd();
             map = map.Substring(0, map.LastIndexOf('}'));
-            string team = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "77_4.json")).Replace("\"type\"", "\"module\": 77, \"action\": 3, \"type\"");
-            File.WriteAllText(Path.Combine(replies, "4_1.map_id=24000002.json"), map + ", \"pushes\": [" + team + "]}");
-            string screen = Play(run, "click Navigations/Expedition", "wait 2", "show UIRoot/TeamBattle", "show UIRoot/TeamBattleResultPopup(Clone)",
+            string team = GameRun.Reply("77_4.json", "\"type\"", "\"module\": 77, \"action\": 3, \"type\"");
+            run.Answer("4_1.map_id=24000002.json", map + ", \"pushes\": [" + team + "]}");
+            string screen = run.PlayAtHome("click Navigations/Expedition", "wait 2", "show UIRoot/TeamBattle", "show UIRoot/TeamBattleResultPopup(Clone)",
                 "click TeamBattleResultPopup(Clone)/btnConfirm", "click TeamBattle/btnReport", "show UIRoot/TeamReportPopup(Clone)",
                 "click ListContent/TeamReportItemRender0", "wait 15", "show UIRoot/Battle", "show UIRoot/BattleLosePopup(Clone)", "click btnAgain", "wait 15",
                 "click btnConfirm", "show UIRoot/Battle");

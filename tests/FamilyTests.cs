@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -11,36 +9,25 @@ using Xunit;
 public class FamilyTests
 {
     /// <summary>Sign in, reach Home, enter the Family Hall, then the commands.</summary>
-    static string[] AtFamily(params string[] commands) => LoginTests.Then(new[]
+    static string[] AtFamily(params string[] commands) => GameRun.AtHome(new[]
     {
-        "click EnterButton", "wait 3", "click BuildTransform/Family", "click Family/BuildMenuPopup(Clone)/CircleList/menu0",
+        "click BuildTransform/Family", "click Family/BuildMenuPopup(Clone)/CircleList/menu0",
     }.Concat(commands).ToArray());
 
     /// <summary>Plays the commands; a member's game (leader of Tiger Guard, 12_14) when inFamily. Gives the output and what the server received.</summary>
     static string Play(out string received, bool inFamily, params string[] commands)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "family-replies-" + Guid.NewGuid().ToString("N"));
-        try
+        using (GameRun run = new GameRun { Debug = true })
         {
-            using (GameRun run = new GameRun { Debug = true })
+            if (inFamily)
             {
-                if (inFamily)
-                {
-                    string player = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "1_2.json"))
-                        .Replace("\"family_id\": 0, \"family_name\": \"\", \"family_place\": 0", "\"family_id\": 1301, \"family_name\": \"Tiger Guard\", \"family_place\": 1")
-                        .Replace("\"huid\": \"h10001\"", "\"huid\": \"2,3,1\"");
-                    Directory.CreateDirectory(folder);
-                    File.WriteAllText(Path.Combine(folder, "1_2.json"), player);
-                    run.Server.OverrideFolders.Add(folder);
-                }
-                string screen = run.Play(AtFamily(commands));
-                received = run.Received;
-                return screen;
+                run.Answer("1_2.json", GameRun.Reply("1_2.json",
+                    "\"family_id\": 0, \"family_name\": \"\", \"family_place\": 0", "\"family_id\": 1301, \"family_name\": \"Tiger Guard\", \"family_place\": 1",
+                    "\"huid\": \"h10001\"", "\"huid\": \"2,3,1\""));
             }
-        }
-        finally
-        {
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            string screen = run.Play(AtFamily(commands));
+            received = run.Received;
+            return screen;
         }
     }
 

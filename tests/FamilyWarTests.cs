@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -22,32 +21,18 @@ public class FamilyWarTests
     /// </summary>
     static string Play(out string received, int post, Dictionary<string, Func<string, string>> replies, params string[] commands)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "familywar-replies-" + Guid.NewGuid().ToString("N"));
-        try
+        using (GameRun run = new GameRun { Debug = true })
         {
-            using (GameRun run = new GameRun { Debug = true })
+            replies = new Dictionary<string, Func<string, string>>(replies ?? new Dictionary<string, Func<string, string>>())
             {
-                replies = new Dictionary<string, Func<string, string>>(replies ?? new Dictionary<string, Func<string, string>>())
-                {
-                    ["1_2.json"] = s => s.Replace("\"family_id\": 0, \"family_name\": \"\", \"family_place\": 0",
-                        "\"family_id\": 1301, \"family_name\": \"Tiger Guard\", \"family_place\": " + post).Replace("\"huid\": \"h10001\"", "\"huid\": \"2,3,1\""),
-                    ["12_14.json"] = s => s.Replace("\"Family_place\": 1, \"User_id\": 10001", "\"Family_place\": " + post + ", \"User_id\": 10001"),
-                };
-                Directory.CreateDirectory(folder);
-                foreach (var reply in replies)
-                {
-                    File.WriteAllText(Path.Combine(folder, reply.Key), reply.Value(File.ReadAllText(Path.Combine(run.Server.RepliesFolder, reply.Key))));
-                }
-                run.Server.OverrideFolders.Add(folder);
-                string screen = run.Play(LoginTests.Then(new[] { "click EnterButton", "wait 3" }
-                    .Concat(commands[0] == World ? new string[0] : AtActivities).Concat(commands).ToArray()));
-                received = run.Received;
-                return screen;
-            }
-        }
-        finally
-        {
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                ["1_2.json"] = s => s.Replace("\"family_id\": 0, \"family_name\": \"\", \"family_place\": 0",
+                    "\"family_id\": 1301, \"family_name\": \"Tiger Guard\", \"family_place\": " + post).Replace("\"huid\": \"h10001\"", "\"huid\": \"2,3,1\""),
+                ["12_14.json"] = s => s.Replace("\"Family_place\": 1, \"User_id\": 10001", "\"Family_place\": " + post + ", \"User_id\": 10001"),
+            };
+            foreach (var reply in replies) run.Answer(reply.Key, reply.Value(GameRun.Reply(reply.Key)));
+            string screen = run.PlayAtHome((commands[0] == World ? new string[0] : AtActivities).Concat(commands).ToArray());
+            received = run.Received;
+            return screen;
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// Starts the game as its users do: the server stand-in in this process on free loopback ports, the
@@ -14,11 +15,48 @@ public sealed class GameRun : IDisposable
     /// <summary>Runs the player as a debug build (--debug: the login's account window opens on Web).</summary>
     public bool Debug;
 
-    public GameRun(string replies = null)
+    /// <summary>A new player's first start on Web (debug build): download the data, close quick start, sign in.</summary>
+    public static readonly string[] SignIn =
     {
-        if (replies != null) Server.OverrideFolders.Add(replies);
+        "click btnConfirm", "click btnFastStart", "click EnterButton",
+        "type Login/Form/Username/Input zhaoyun", "type Login/Form/Password/Input secret", "click Login/Login",
+    };
+
+    /// <summary>SignIn, then the commands.</summary>
+    public static string[] Then(params string[] commands) => SignIn.Concat(commands).ToArray();
+
+    /// <summary>Sign in, enter the town (Home), then the commands.</summary>
+    public static string[] AtHome(params string[] commands) => Then(new[] { "click EnterButton", "wait 3" }.Concat(commands).ToArray());
+
+    /// <summary>The stand-in's own reply file (e.g. "1_2.json"), each text at an even index replaced by the one after it.</summary>
+    public static string Reply(string name, params string[] fromTo)
+    {
+        string text = File.ReadAllText(Path.Combine(new GameServer().RepliesFolder, name));
+        for (int i = 0; i + 1 < fromTo.Length; i += 2) text = text.Replace(fromTo[i], fromTo[i + 1]);
+        return text;
+    }
+
+    /// <summary>Folder of this run's own reply files, searched before the stand-in's; deleted on Dispose.</summary>
+    public string Replies => Path.Combine(Prefs, "replies");
+
+    /// <summary>A run whose server answers first from a folder of other replies.</summary>
+    public GameRun(string replies)
+    {
+        Server.OverrideFolders.Add(replies);
         Server.Start();
     }
+
+    /// <summary>A run whose server answers first with these reply files (name e.g. "1_2.json" or "77_1.npc_id=16100002.json").</summary>
+    public GameRun(params (string name, string json)[] replies)
+    {
+        Directory.CreateDirectory(Replies);
+        Server.OverrideFolders.Add(Replies);
+        foreach (var reply in replies) Answer(reply.name, reply.json);
+        Server.Start();
+    }
+
+    /// <summary>Writes (or rewrites) one of this run's own reply files.</summary>
+    public void Answer(string name, string json) => File.WriteAllText(Path.Combine(Replies, name), json);
 
     /// <summary>Runs the player with these commands (one a line; quit is added) and returns its output.</summary>
     public string Play(params string[] commands)
@@ -47,6 +85,9 @@ public sealed class GameRun : IDisposable
             return output + error;
         }
     }
+
+    /// <summary>Plays AtHome(commands): signs in, enters the town, then the commands.</summary>
+    public string PlayAtHome(params string[] commands) => Play(AtHome(commands));
 
     /// <summary>The requests the server received, one line each ("module,action {args}" or "HTTP ...").</summary>
     public string Received

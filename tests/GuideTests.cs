@@ -31,7 +31,9 @@ public class GuideTests
                 string screen = Play(run, "show UIRoot/City/Guide", "click Guide/Talker",
                     "type ChangeNamePopup(Clone)/Input Zhao Yun", "click Buttons/Confirm", "show UIRoot/LabelAlert",
                     "type ChangeNamePopup(Clone)/Input Liu Bei", "click Buttons/Confirm", "show UIRoot/City/Guide/Talker",
-                    "click Guide/Talker", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "show UIRoot/City/Guide");
+                    "click Guide/Talker", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "show UIRoot/City/Guide",
+                    "click Navigations/Task", "wait 1", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "wait 1",
+                    "click TaskItemRenderer0/Go", "wait 1", "show UIRoot/City/Guide/Talker");
                 Assert.Contains("Guide/Talker/girl/Name label=\"Xiao Qiao\"", screen);
                 Assert.Contains("Guide/Talker/girl/Label label=\"My lord, what shall your people call you?\"", screen);
                 // Keeping the old name is refused with the game's message, without a request.
@@ -43,10 +45,17 @@ public class GuideTests
                 Assert.Contains("Talker/girl/Label label=\"A fine name! Tasks give you rewards as you grow.\"", screen);
                 Assert.Contains("Talker/girl/Label label=\"Open the tasks to see what is waiting.\"", screen);
                 // Then the mask and the arrow point at the tasks button; the talker is gone.
-                string last = screen.Substring(screen.LastIndexOf("> show"));
-                Assert.Contains("UIRoot/City/Guide/Overlay/Top sprite=guide_black", last);
-                Assert.Contains("UIRoot/City/Guide/Arrow/Hand sprite=guide_hand", last);
-                Assert.DoesNotContain("Guide/Talker", last);
+                string mask = screen.Substring(screen.LastIndexOf("> show UIRoot/City/Guide\n"));
+                mask = mask.Substring(0, mask.IndexOf("> click Navigations/Task"));
+                Assert.Contains("UIRoot/City/Guide/Overlay/Top sprite=guide_black", mask);
+                Assert.Contains("UIRoot/City/Guide/Arrow/Hand sprite=guide_hand", mask);
+                Assert.DoesNotContain("Guide/Talker", mask);
+                // The tasks open (the task window tells the guide): the guide asks for the finished task's reward,
+                // the claim saves checkpoint 8 and the guide talks on about the town hall.
+                Assert.Contains("Talker/girl/Label label=\"Claim the reward of a finished task.\"", screen);
+                Assert.True(Got(run, "11,2 {id: 1, task_id: 1}"));
+                Assert.True(Got(run, "1,4 {step_id: 8}"));
+                Assert.Contains("Talker/girl/Label label=\"The town hall decides how far your town can grow.\"", screen);
             }
         }
         finally

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -10,28 +8,12 @@ using Xunit;
 public class HeroTests
 {
     /// <summary>Sign in (debug account window), enter, open the heroes window from the town.</summary>
-    static string[] OpenGenerals(params string[] commands) => new[]
-    {
-        "click btnConfirm", "click btnFastStart", "click EnterButton",
-        "type Login/Form/Username/Input zhaoyun", "type Login/Form/Password/Input secret", "click Login/Login",
-        "click EnterButton", "wait 2", "click Navigations/Generals",
-    }.Concat(commands).ToArray();
+    static string[] OpenGenerals(params string[] commands) =>
+        GameRun.Then(new[] { "click EnterButton", "wait 2", "click Navigations/Generals" }.Concat(commands).ToArray());
 
     /// <summary>What the show at index n (0-based) printed.</summary>
     static string Shown(string screen, int n) =>
         screen.Split("> show").Skip(n + 1).First().Split("\n> ").First();
-
-    /// <summary>A folder of reply files that take the place of the stand-in's own for one test.</summary>
-    static string Replies(params string[] nameAndJson)
-    {
-        string folder = Path.Combine(Path.GetTempPath(), "hero-replies-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        for (int i = 0; i + 1 < nameAndJson.Length; i += 2)
-        {
-            File.WriteAllText(Path.Combine(folder, nameAndJson[i] + ".json"), nameAndJson[i + 1]);
-        }
-        return folder;
-    }
 
     const string Ok = "\"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }";
 
@@ -76,36 +58,29 @@ public class HeroTests
     public void J15_TrainAHeroRaiseASlotClearTheCooldownOpenASlot()
     {
         // Slot 1 trains Guan Ping until 2033, slot 2 is open and empty, slot 3 is for sale.
-        string replies = Replies("2_6", "{ \"type\": \"TraingListValue\", \"data\": { " + Ok + ", \"traningList\": ["
+        string reply = "{ \"type\": \"TraingListValue\", \"data\": { " + Ok + ", \"traningList\": ["
             + "{ \"id\": 1, \"pos_id\": 1, \"level\": 1, \"ctime\": 2000000000, \"status\": 1, \"hero_id\": 11000002 },"
-            + "{ \"id\": 2, \"pos_id\": 2, \"level\": 2, \"status\": 1 }, { \"id\": 3, \"pos_id\": 3, \"level\": 1 } ] } }");
-        try
+            + "{ \"id\": 2, \"pos_id\": 2, \"level\": 2, \"status\": 1 }, { \"id\": 3, \"pos_id\": 3, \"level\": 1 } ] } }";
+        using (GameRun run = new GameRun(("2_6.json", reply)) { Debug = true })
         {
-            using (GameRun run = new GameRun(replies) { Debug = true })
-            {
-                string screen = run.Play(OpenGenerals("click TabItemRender1", "show UIRoot/City/Generals/TabView1",
-                    "click GeneralsTraningItemRenderer1/null/heroBg", "click Layout/1", "show UIRoot/LabelAlert",
-                    "click Layout/0", "click Btn_type2",
-                    "click GeneralsTraningItemRenderer0/Up", "click btnYes",
-                    "click GeneralsTraningItemRenderer0/body/times/time", "click btnYes",
-                    "click GeneralsTraningItemRenderer2/buy/Btn_Buy"));
+            string screen = run.Play(OpenGenerals("click TabItemRender1", "show UIRoot/City/Generals/TabView1",
+                "click GeneralsTraningItemRenderer1/null/heroBg", "click Layout/1", "show UIRoot/LabelAlert",
+                "click Layout/0", "click Btn_type2",
+                "click GeneralsTraningItemRenderer0/Up", "click btnYes",
+                "click GeneralsTraningItemRenderer0/body/times/time", "click btnYes",
+                "click GeneralsTraningItemRenderer2/buy/Btn_Buy"));
 
-                string slots = Shown(screen, 0);
-                Assert.Contains("GeneralsTraningItemRenderer0/body/lbName label=\"Guan Ping\"", slots);
-                Assert.Contains("GeneralsTraningItemRenderer1/null/exp label=\"150%\"", slots);
-                Assert.Contains("GeneralsTraningItemRenderer2/buy/Btn_Buy/Label label=\"Open\"", slots);
-                Assert.Contains("label=\"This hero is already training.\"", Shown(screen, 1));
-                string sent = run.Received;
-                Assert.DoesNotContain("2,24 {hero_id: 11000002", sent);
-                Assert.Contains("2,24 {hero_id: 11000001, training_pos_id: 2, type: 2}", sent);
-                Assert.Contains("2,23 {training_pos_id: 1}", sent);
-                Assert.Contains("2,26 {training_pos_id: 1}", sent);
-                Assert.Contains("2,31 {training_pos_id: 3}", sent);
-            }
-        }
-        finally
-        {
-            Directory.Delete(replies, true);
+            string slots = Shown(screen, 0);
+            Assert.Contains("GeneralsTraningItemRenderer0/body/lbName label=\"Guan Ping\"", slots);
+            Assert.Contains("GeneralsTraningItemRenderer1/null/exp label=\"150%\"", slots);
+            Assert.Contains("GeneralsTraningItemRenderer2/buy/Btn_Buy/Label label=\"Open\"", slots);
+            Assert.Contains("label=\"This hero is already training.\"", Shown(screen, 1));
+            string sent = run.Received;
+            Assert.DoesNotContain("2,24 {hero_id: 11000002", sent);
+            Assert.Contains("2,24 {hero_id: 11000001, training_pos_id: 2, type: 2}", sent);
+            Assert.Contains("2,23 {training_pos_id: 1}", sent);
+            Assert.Contains("2,26 {training_pos_id: 1}", sent);
+            Assert.Contains("2,31 {training_pos_id: 3}", sent);
         }
     }
 
@@ -213,37 +188,30 @@ public class HeroTests
             Assert.DoesNotContain("menu_fuwen", tabs);
         }
         // Level 30; step_point 22: past the new-player guide (HomeController starts it below 22).
-        string replies = Replies("1_2", "{ \"type\": \"EnterValue\", \"data\": { " + Ok + ", \"playerVO\": { \"id\": 10001, "
+        string player = "{ \"type\": \"EnterValue\", \"data\": { " + Ok + ", \"playerVO\": { \"id\": 10001, "
             + "\"nickname\": \"Zhao Yun\", \"level\": 30, \"step_point\": 22, \"exp\": 10, \"max_exp\": 100, \"gold\": 1280, \"silver\": 58200, "
-            + "\"forage\": 73500, \"army_num\": 4200, \"orders\": 36, \"orders_max\": 60, \"bag_num\": 100 } } }");
-        try
+            + "\"forage\": 73500, \"army_num\": 4200, \"orders\": 36, \"orders_max\": 60, \"bag_num\": 100 } } }";
+        using (GameRun run = new GameRun(("1_2.json", player)) { Debug = true })
         {
-            using (GameRun run = new GameRun(replies) { Debug = true })
-            {
-                string screen = run.Play(OpenGenerals("click TabItemRender5", "show UIRoot/City/Generals/TabView5/RunesInfo",
-                    "click TabView5/RunesInfo/Runes1", "click ScrollView/ListContent/0", "click EquipRunes/BtnEquip",
-                    "show UIRoot/GeneralsRunesPopup(Clone)/RunesInfo/RunesDise",
-                    "click Toggle/Toggle0", "click RunesEquip/BtnStrengthen", "wait 3",
-                    "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip/LblRunesName",
-                    "click RunesEquip/BtnUnload", "click btnYes",
-                    "click ScrollView/ListContent/0", "click EquipRunes/BtnSale",
-                    "show UIRoot/City/AnchorTopRight/InfoGrid/Gold", "show UIRoot/GeneralsRunesPopup(Clone)/LblBagNum"));
+            string screen = run.Play(OpenGenerals("click TabItemRender5", "show UIRoot/City/Generals/TabView5/RunesInfo",
+                "click TabView5/RunesInfo/Runes1", "click ScrollView/ListContent/0", "click EquipRunes/BtnEquip",
+                "show UIRoot/GeneralsRunesPopup(Clone)/RunesInfo/RunesDise",
+                "click Toggle/Toggle0", "click RunesEquip/BtnStrengthen", "wait 3",
+                "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip/LblRunesName",
+                "click RunesEquip/BtnUnload", "click btnYes",
+                "click ScrollView/ListContent/0", "click EquipRunes/BtnSale",
+                "show UIRoot/City/AnchorTopRight/InfoGrid/Gold", "show UIRoot/GeneralsRunesPopup(Clone)/LblBagNum"));
 
-                Assert.Contains("RunesInfo/Runes0/SprRunesIcon/Icon sprite=runes_1", Shown(screen, 0));
-                Assert.Contains("RunesDise/Runes1/SprRunesIcon/Icon sprite=runes_2", Shown(screen, 1));
-                Assert.Contains("LblRunesName label=\"[00ff00]Rune of Might+2[-]\"", Shown(screen, 2));
-                Assert.Contains("Gold/Label label=\"58300\"", Shown(screen, 3));
-                Assert.Contains("LblBagNum label=\"1/200\"", Shown(screen, 4));
-                string sent = run.Received;
-                Assert.Contains("30,2 {id: 702, heroid: 11000001, pos: 2}", sent);
-                Assert.Contains("30,4 {id: 701}", sent);
-                Assert.Contains("30,3 {id: 701}", sent);
-                Assert.Contains("30,5 {id: 703}", sent);
-            }
-        }
-        finally
-        {
-            Directory.Delete(replies, true);
+            Assert.Contains("RunesInfo/Runes0/SprRunesIcon/Icon sprite=runes_1", Shown(screen, 0));
+            Assert.Contains("RunesDise/Runes1/SprRunesIcon/Icon sprite=runes_2", Shown(screen, 1));
+            Assert.Contains("LblRunesName label=\"[00ff00]Rune of Might+2[-]\"", Shown(screen, 2));
+            Assert.Contains("Gold/Label label=\"58300\"", Shown(screen, 3));
+            Assert.Contains("LblBagNum label=\"1/200\"", Shown(screen, 4));
+            string sent = run.Received;
+            Assert.Contains("30,2 {id: 702, heroid: 11000001, pos: 2}", sent);
+            Assert.Contains("30,4 {id: 701}", sent);
+            Assert.Contains("30,3 {id: 701}", sent);
+            Assert.Contains("30,5 {id: 703}", sent);
         }
     }
 }

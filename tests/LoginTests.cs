@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -9,14 +7,7 @@ using Xunit;
 /// </summary>
 public class LoginTests
 {
-    /// <summary>A new player's first start: download the data, close quick start, sign in.</summary>
-    internal static readonly string[] SignIn =
-    {
-        "click btnConfirm", "click btnFastStart", "click EnterButton",
-        "type Login/Form/Username/Input zhaoyun", "type Login/Form/Password/Input secret", "click Login/Login",
-    };
-
-    internal static string[] Then(params string[] commands) => SignIn.Concat(commands).ToArray();
+    internal static string[] Then(params string[] commands) => GameRun.Then(commands); // TEMP until GuideTests moves
 
     /// <summary>Index of the first request line that starts with prefix ("module,action {..."), -1 if none.</summary>
     static int Request(GameRun run, string prefix) => Array.FindIndex(run.Received.Split('\n'), l => l.StartsWith(prefix));
@@ -29,7 +20,7 @@ public class LoginTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = run.Play(Then("show UIRoot/Login/Bottom", "click EnterButton", "show", "wait 3", "show UIRoot/City"));
+            string screen = run.Play(GameRun.Then("show UIRoot/Login/Bottom", "click EnterButton", "show", "wait 3", "show UIRoot/City"));
             Assert.Contains("UIRoot/Login/Bottom/AccountButton/Label label=\"zhaoyun\"", screen);
             string loading = screen.Substring(0, screen.LastIndexOf("> show"));
             Assert.Contains("UIRoot/Load/lbTips label=\"Loading\"", Last(loading));
@@ -56,7 +47,7 @@ public class LoginTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string first = run.Play(Then("click ChannelButton", "show UIRoot/Login/ChannelWindow(Clone)/ScrollView",
+            string first = run.Play(GameRun.Then("click ChannelButton", "show UIRoot/Login/ChannelWindow(Clone)/ScrollView",
                 "click Layout/1", "show UIRoot/Login/Bottom", "click EnterButton"));
             Assert.Contains("ScrollView/Layout/0/label label=\"S1 Red Cliff\"", first);
             Assert.Contains("ScrollView/Layout/1/label label=\"S2 Luoyang\"", first);
@@ -89,23 +80,14 @@ public class LoginTests
     [Fact]
     public void RefusedLoginShowsTheServersMessageAndStaysOnLogin()
     {
-        string replies = Path.Combine(Path.GetTempPath(), "login-refused-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(replies);
-        File.WriteAllText(Path.Combine(replies, "99_1.json"), "{\"type\": \"LoginValue\", \"data\": {\"actionResult\": "
-            + "{\"status\": 1, \"result\": 0, \"msg\": \"Wrong account or password.\"}, \"info\": {\"type\": \"error\"}}}");
-        try
+        string refused = "{\"type\": \"LoginValue\", \"data\": {\"actionResult\": "
+            + "{\"status\": 1, \"result\": 0, \"msg\": \"Wrong account or password.\"}, \"info\": {\"type\": \"error\"}}}";
+        using (GameRun run = new GameRun(("99_1.json", refused)) { Debug = true })
         {
-            using (GameRun run = new GameRun(replies) { Debug = true })
-            {
-                string screen = Last(run.Play(Then("show")));
-                Assert.Contains("UIRoot/Alert(Clone)/text label=\"Wrong account or password.\"", screen);
-                Assert.Contains("UIRoot/Login/Bottom/EnterButton", screen);
-                Assert.True(Request(run, "99,1 ") >= 0 && Request(run, "1,2 ") < 0, run.Received);
-            }
-        }
-        finally
-        {
-            Directory.Delete(replies, true);
+            string screen = Last(run.Play(GameRun.Then("show")));
+            Assert.Contains("UIRoot/Alert(Clone)/text label=\"Wrong account or password.\"", screen);
+            Assert.Contains("UIRoot/Login/Bottom/EnterButton", screen);
+            Assert.True(Request(run, "99,1 ") >= 0 && Request(run, "1,2 ") < 0, run.Received);
         }
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -14,12 +12,10 @@ public class MarketTests
     const string Shop = "UIRoot/City/Shop/";
 
     /// <summary>Sign in as a new player, reach Home, open the Market from its building menu (weapons tab), then commands.</summary>
-    static string[] AtMarket(params string[] commands) => new[]
+    static string[] AtMarket(params string[] commands) => GameRun.AtHome(new[]
     {
-        "click btnConfirm", "click btnFastStart", "click EnterButton",
-        "type Login/Form/Username/Input trader", "type Login/Form/Password/Input secret", "click Login/Login",
-        "click EnterButton", "wait 3", "click BuildTransform/Market", "click Market/BuildMenuPopup(Clone)/CircleList/menu2",
-    }.Concat(commands).ToArray();
+        "click BuildTransform/Market", "click Market/BuildMenuPopup(Clone)/CircleList/menu2",
+    }.Concat(commands).ToArray());
 
     /// <summary>From the weapons tab: the Dragon Halberd costs more gems than the player has; "Recharge now?" → the shop, then its tab.</summary>
     static string[] AtShop(int tab, params string[] commands) => AtMarket(new[]
@@ -31,27 +27,11 @@ public class MarketTests
     /// <summary>Runs commands on a game whose player data (1_2) has these replacements; gives the output and what the server received.</summary>
     static string Play(out string received, string[] commands, params string[] replace)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "market-replies-" + Guid.NewGuid().ToString("N"));
-        try
+        using (GameRun run = new GameRun(("1_2.json", GameRun.Reply("1_2.json", replace))) { Debug = true })
         {
-            using (GameRun run = new GameRun { Debug = true })
-            {
-                if (replace.Length > 0)
-                {
-                    string player = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "1_2.json"));
-                    for (int i = 0; i < replace.Length; i += 2) player = player.Replace(replace[i], replace[i + 1]);
-                    Directory.CreateDirectory(folder);
-                    File.WriteAllText(Path.Combine(folder, "1_2.json"), player);
-                    run.Server.OverrideFolders.Add(folder);
-                }
-                string screen = run.Play(commands);
-                received = run.Received;
-                return screen;
-            }
-        }
-        finally
-        {
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            string screen = run.Play(commands);
+            received = run.Received;
+            return screen;
         }
     }
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -9,23 +7,15 @@ using Xunit;
 /// </summary>
 public class ProgressTests
 {
-    /// <summary>Sign in as a new player, reach Home, then the commands.</summary>
-    static string[] AtHome(params string[] commands) => new[]
-    {
-        "click btnConfirm", "click btnFastStart", "click EnterButton",
-        "type Login/Form/Username/Input achiever", "type Login/Form/Password/Input secret", "click Login/Login",
-        "click EnterButton", "wait 3",
-    }.Concat(commands).ToArray();
+    /// <summary>Runs the commands after sign-in (at Home); gives the output and what the server received.</summary>
+    static string Play(out string received, params string[] commands) => Play(new (string, string)[0], out received, commands);
 
-    /// <summary>Runs the commands after sign-in; gives the output and what the server received.</summary>
-    static string Play(out string received, params string[] commands) => Play(null, out received, commands);
-
-    /// <summary>The same with a replies folder that overrides the stand-in's own.</summary>
-    static string Play(string replies, out string received, params string[] commands)
+    /// <summary>The same with reply files that override the stand-in's own.</summary>
+    static string Play((string name, string json)[] replies, out string received, params string[] commands)
     {
         using (GameRun run = new GameRun(replies) { Debug = true })
         {
-            string screen = run.Play(AtHome(commands));
+            string screen = run.Play(GameRun.AtHome(commands));
             received = run.Received;
             return screen;
         }
@@ -70,31 +60,22 @@ public class ProgressTests
     {
         // Claiming a task finishes the next one (push "task" = 2), reaches an achievement (100/116)
         // and opens an activity (100/119).
-        string replies = Path.Combine(Path.GetTempPath(), "progress-pushes-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(replies);
-        File.WriteAllText(Path.Combine(replies, "11_2.json"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "11_2.json")).TrimEnd().TrimEnd('}')
+        string claim = GameRun.Reply("11_2.json").TrimEnd().TrimEnd('}')
             + @", ""pushes"": [ { ""module"": 100, ""action"": 101, ""type"": ""ResultPushResourceValue"", ""data"": { ""listvo"": [ { ""type"": ""task"", ""value"": 2 } ] } },
                 { ""module"": 100, ""action"": 116, ""type"": ""ActionResult"", ""data"": { ""status"": 1, ""result"": 1 } },
-                { ""module"": 100, ""action"": 119, ""type"": ""ActivityPushTypeValue"", ""data"": { ""type"": ""activity"", ""userid"": 10001 } } ] }");
-        try
-        {
-            // Opening the achievements and the activities clears their badges.
-            string screen = Play(replies, out string received, "click Events/Activity", "click background/btnClose",
-                "click Navigations/More", "click MoreMenu/Achievement", "click Achievement/Window/Canvas/btnClose", "click Navigations/More",
-                "show UIRoot/City/Anchor", "click Navigations/Task", "click TaskItemRenderer0/Go", "click btnConfirm",
-                "click Task/Window/Canvas/btnClose", "click Navigations/More", "show UIRoot/City");
-            Assert.Contains("MoreMenu/Achievement/Label", Shown(screen, 0));
-            Assert.DoesNotContain("MoreMenu/Achievement/FlagSmall", Shown(screen, 0));
-            Assert.DoesNotContain("Events/Activity/FlagSmall", Shown(screen, 0));
-            Assert.Contains("\n11,2 {id: 1, task_id: 1}", received);
-            Assert.Contains("Navigations/Task/FlagSmall(Clone)", Shown(screen, 1));
-            Assert.Contains("MoreMenu/Achievement/FlagSmall(Clone)", Shown(screen, 1));
-            Assert.Contains("Events/Activity/FlagSmall(Clone)", Shown(screen, 1));
-        }
-        finally
-        {
-            Directory.Delete(replies, true);
-        }
+                { ""module"": 100, ""action"": 119, ""type"": ""ActivityPushTypeValue"", ""data"": { ""type"": ""activity"", ""userid"": 10001 } } ] }";
+        // Opening the achievements and the activities clears their badges.
+        string screen = Play(new[] { ("11_2.json", claim) }, out string received, "click Events/Activity", "click background/btnClose",
+            "click Navigations/More", "click MoreMenu/Achievement", "click Achievement/Window/Canvas/btnClose", "click Navigations/More",
+            "show UIRoot/City/Anchor", "click Navigations/Task", "click TaskItemRenderer0/Go", "click btnConfirm",
+            "click Task/Window/Canvas/btnClose", "click Navigations/More", "show UIRoot/City");
+        Assert.Contains("MoreMenu/Achievement/Label", Shown(screen, 0));
+        Assert.DoesNotContain("MoreMenu/Achievement/FlagSmall", Shown(screen, 0));
+        Assert.DoesNotContain("Events/Activity/FlagSmall", Shown(screen, 0));
+        Assert.Contains("\n11,2 {id: 1, task_id: 1}", received);
+        Assert.Contains("Navigations/Task/FlagSmall(Clone)", Shown(screen, 1));
+        Assert.Contains("MoreMenu/Achievement/FlagSmall(Clone)", Shown(screen, 1));
+        Assert.Contains("Events/Activity/FlagSmall(Clone)", Shown(screen, 1));
     }
 
     [Fact]

@@ -59,7 +59,7 @@ public class SmithyTests
     {
         string received;
         string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment1", "click Info/BtnOnce", "show UIRoot/LabelAlert",
-            "click Info/BtnTen", "show UIRoot/LabelAlert", "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment3", "click Info/BtnOnce", "show UIRoot/LabelAlert"));
+            "click Info/BtnTen", "show UIRoot/LabelAlert", "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment3", "show UIRoot/City/Smithy/TabView1/Info/LblName", "click Info/BtnOnce", "show UIRoot/LabelAlert"));
         const string view = "UIRoot/City/Smithy/TabView1/";
         Assert.Contains(view + "ScrollView/List/SmithyItemEquipment0/LblLv label=\"Lv.3\"", screen);
         Assert.Contains(view + "Info/LblCost label=\"Cost: 400 silver\"", screen);
@@ -67,7 +67,8 @@ public class SmithyTests
         Assert.Contains("label=\"Critical strengthen! Now Lv.11\"", screen);
         Assert.Contains(view + "ScrollView/List/SmithyItemEquipment1/LblLv label=\"Lv.11\"", screen);
         Assert.Contains(view + "Info/LblSilver label=\"Silver: 51600\"", screen);
-        // The fourth piece is at the lord's level already: the game says so and asks nothing.
+        // The fourth piece (the bag's Dragon Blade) is at the lord's level already: the game says so and asks nothing.
+        Assert.Contains(view + "Info/LblName label=\"[ff00ff]Dragon Blade[-]\"", screen);
         Assert.Contains("label=\"Equipment can't be stronger than your lord level\"", screen);
         Assert.Contains("5,6 {type: 1}", received);
         Assert.Contains("5,7 {tid: 9002}", received);

@@ -6,18 +6,6 @@ using Xunit;
 /// </summary>
 public class SocialTests
 {
-    /// <summary>A new player signs in (a debug build on the Web target) and reaches the town.</summary>
-    static string Play(GameRun run, params string[] commands)
-    {
-        string[] login =
-        {
-            "click btnConfirm", "click btnFastStart", "click EnterButton",
-            "type Login/Form/Username/Input zhaoyun", "type Login/Form/Password/Input secret", "click Login/Login",
-            "click EnterButton", "wait 3",
-        };
-        return run.Play(login.Concat(commands).ToArray());
-    }
-
     static bool Got(GameRun run, string request) => ("\n" + run.Received).Contains("\n" + request);
 
     [Fact]
@@ -25,7 +13,7 @@ public class SocialTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click More", "click MoreMenu/Friend", "click Friend/Window/Canvas/btnClose",
+            string screen = run.PlayAtHome("click More", "click MoreMenu/Friend", "click Friend/Window/Canvas/btnClose",
                 "show UIRoot/City/AnchorBottomLeft", "click AnchorBottomLeft/Chat", "show UIRoot/City/Chat",
                 "click ButtonSend", "click TabFamily", "type ChatInput hi family", "click ButtonSend", "show UIRoot/LabelAlert",
                 "click TabWorld", "type ChatInput Hello all", "click ButtonSend", "show UIRoot/City/Chat/ChatArea",
@@ -58,7 +46,7 @@ public class SocialTests
         {
             const string list = "UIRoot/City/Friend/FriendView/ScrollView/ListContent/";
             const string popup = "FriendViewPopup(Clone)/ScrollView/ListContent/";
-            string screen = Play(run, "click More", "click MoreMenu/Friend", "show UIRoot/City/Friend/FriendView",
+            string screen = run.PlayAtHome("click More", "click MoreMenu/Friend", "show UIRoot/City/Friend/FriendView",
                 "click Search/btnAdd", "show UIRoot/LabelAlert", "type Search/Input Cao Cao", "click Search/btnAdd",
                 "click btnApply", "show UIRoot/City/Friend/FriendViewPopup", "click " + popup + "FriendItemRenderer0/send",
                 "click btnRefuseAll", "click FriendViewPopup(Clone)/btnClose",
@@ -84,7 +72,7 @@ public class SocialTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click More", "click MoreMenu/Setting", "click TabItemRender4",
+            string screen = run.PlayAtHome("click More", "click MoreMenu/Setting", "click TabItemRender4",
                 "show UIRoot/City/Setting/TabView4", "click button#1", "click button#2",
                 "click btnInvideFB", "click btnInvite", "show UIRoot/LabelAlert", "click InvideFBFriendPopup(Clone)/btnClose",
                 "click btnCopy", "click btnInvideFB", "click btnInvite", "show UIRoot/LabelAlert",
@@ -108,7 +96,7 @@ public class SocialTests
         using (GameRun run = new GameRun { Debug = true })
         {
             const string sys = "UIRoot/City/Mail/TabView0/";
-            string screen = Play(run, "click More", "click MoreMenu/Mail", "show UIRoot/City/Mail",
+            string screen = run.PlayAtHome("click More", "click MoreMenu/Mail", "show UIRoot/City/Mail",
                 "click MailHeadItemRenderer0", "click btnGet", "show " + sys + "Content",
                 "click MailHeadItemRenderer1", "click TabView0/Content/btnDelete", "click TabView0/btnDeleteRead",
                 "click TabItemRender1", "click MailHeadItemRenderer0", "show UIRoot/City/Mail/TabView1/Content", "click lbContent");
@@ -131,7 +119,7 @@ public class SocialTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click More", "click MoreMenu/Mail", "click TabItemRender2", "click MailHeadItemRenderer0",
+            string screen = run.PlayAtHome("click More", "click MoreMenu/Mail", "click TabItemRender2", "click MailHeadItemRenderer0",
                 "click btnReply", "click btnSend", "show UIRoot/LabelAlert", "type Title/Input Re: Alliance", "type Content/Input Gladly",
                 "click btnSend", "click btnFriend", "click MailLabelItemRenderer1", "show UIRoot/City/Mail/TabView3",
                 "click btnReview", "show UIRoot/MailReviewPopup", "click MailReviewPopup(Clone)/btnClose", "click btnFamily", "show UIRoot/LabelAlert");
@@ -154,7 +142,7 @@ public class SocialTests
         using (GameRun run = new GameRun { Debug = true })
         {
             const string rows = "UIRoot/City/Ranking/RankingView/ScrollView/ListContent/";
-            string screen = Play(run, "click More", "click MoreMenu/Ranking", "show UIRoot/City/Ranking",
+            string screen = run.PlayAtHome("click More", "click MoreMenu/Ranking", "show UIRoot/City/Ranking",
                 "click RankingOptionItemRender1", "show " + rows, "click RankingOptionItemRender2",
                 "click RankingUserPowerItemRender1/Btn", "show UIRoot/ArenaPlayerInfoPopup");
             Assert.Contains(rows + "RankingFamilyItemRender1/LblFamilyName label=\"Shu Han\"", screen);

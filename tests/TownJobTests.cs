@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -12,20 +9,16 @@ public class TownJobTests
     /// <summary>Signs in, enters the town, runs the commands; returns the screen (from the town on).</summary>
     static string Play(GameRun run, params string[] commands)
     {
-        string screen = run.Play(LoginTests.Then(new[] { "click EnterButton", "wait 3" }.Concat(commands).ToArray()));
+        string screen = run.PlayAtHome(commands);
         return screen.Substring(screen.IndexOf("> wait 3"));
     }
 
     /// <summary>A run whose server answers `name` with its usual reply, `from` changed to `to`.</summary>
     static GameRun Changed(string name, string from, string to)
     {
-        GameRun run = new GameRun { Debug = true };
-        string text = File.ReadAllText(Path.Combine(run.Server.RepliesFolder, name + ".json"));
+        string text = GameRun.Reply(name + ".json");
         Assert.Contains(from, text);
-        string folder = Directory.CreateDirectory(Path.Combine(run.Prefs, "replies")).FullName;
-        File.WriteAllText(Path.Combine(folder, name + ".json"), text.Replace(from, to));
-        run.Server.OverrideFolders.Add(folder);
-        return run;
+        return new GameRun((name + ".json", text.Replace(from, to))) { Debug = true };
     }
 
     static string Last(string screen) => screen.Substring(screen.LastIndexOf("> show"));

@@ -9,8 +9,8 @@ public class TownTests
         using (GameRun run = new GameRun { Debug = true })
         {
             // A second window closes the first; closing it leaves the map.
-            string screen = run.Play(LoginTests.Then("click EnterButton", "wait 3", "click Navigations/Bag", "show UIRoot/City/Bag/Window",
-                "click Navigations/Task", "show UIRoot/City", "click Task/Window/Canvas/btnClose", "show UIRoot/City"));
+            string screen = run.PlayAtHome("click Navigations/Bag", "show UIRoot/City/Bag/Window",
+                "click Navigations/Task", "show UIRoot/City", "click Task/Window/Canvas/btnClose", "show UIRoot/City");
             string[] shows = screen.Split("> show");
             Assert.Contains("UIRoot/City/Bag/Window/Canvas/btnClose", shows[1]);
             Assert.DoesNotContain("UIRoot/City/Bag/", shows[2]);

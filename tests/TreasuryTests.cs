@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -9,22 +7,9 @@ using Xunit;
 /// </summary>
 public class TreasuryTests
 {
-    /// <summary>Signs in, enters the town (as a level-30 lord when asked), then runs the commands.</summary>
-    static string Play(GameRun run, params string[] commands)
-    {
-        return run.Play(LoginTests.Then("click EnterButton", "wait 3").Concat(commands).ToArray());
-    }
-
-    /// <summary>Reply files replacing the server's own for one test; the lord is level 30 (alchemy, world boss).</summary>
-    static string Replies(params (string name, string json)[] files)
-    {
-        string folder = Path.Combine(Path.GetTempPath(), "treasury-replies-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        string login = File.ReadAllText(Path.Combine(new GameServer().RepliesFolder, "1_2.json"));
-        File.WriteAllText(Path.Combine(folder, "1_2.json"), login.Replace("\"level\": 12,", "\"level\": 30,"));
-        foreach (var file in files) File.WriteAllText(Path.Combine(folder, file.name), file.json);
-        return folder;
-    }
+    /// <summary>A run with reply files replacing the server's own; the lord is level 30 (alchemy, world boss).</summary>
+    static GameRun LevelThirtyRun(params (string name, string json)[] files) => new GameRun(files
+        .Prepend(("1_2.json", GameRun.Reply("1_2.json", "\"level\": 12,", "\"level\": 30,"))).ToArray()) { Debug = true };
 
     static readonly string[] OpenAlchemy = { "click BuildTransform/Alchemy", "click Alchemy/BuildMenuPopup(Clone)/CircleList/menu0" };
 
@@ -33,7 +18,7 @@ public class TreasuryTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Daily", "click ListContent/DailyItemRender3", "click TreasuryItemRender2", "click btnEnter",
+            string screen = run.PlayAtHome("click Navigations/Daily", "click ListContent/DailyItemRender3", "click TreasuryItemRender2", "click btnEnter",
                 "show UIRoot/LabelAlert(Clone)", "click TreasuryItemRender0", "click btnEnter", "wait 2", "click cell_3_1", "show UIRoot/LabelAlert(Clone)",
                 "click cell_2_1", "wait 2", "click Btn_skip", "wait 3", "click btnConfirm", "wait 1", "show UIRoot/RewardPopup(Clone)", "wait 3",
                 "show UIRoot/TreasuryView(Clone)", "click btnBack", "show UIRoot/City/Treasury/View/Info", "click btnEnter", "wait 2",
@@ -63,10 +48,9 @@ public class TreasuryTests
     [Fact]
     public void J39_CollectSowAddFieldAndBrew()
     {
-        string replies = Replies();
-        using (GameRun run = new GameRun(replies) { Debug = true })
+        using (GameRun run = LevelThirtyRun())
         {
-            string screen = Play(run, OpenAlchemy.Concat(new[] { "show UIRoot/City/Alchemy/TabView0", "click AlchemyItemRenderer0/Normal/Btn_get", "wait 1",
+            string screen = run.PlayAtHome(OpenAlchemy.Concat(new[] { "show UIRoot/City/Alchemy/TabView0", "click AlchemyItemRenderer0/Normal/Btn_get", "wait 1",
                 "show UIRoot/AlchemyMaterialRewardPopup(Clone)", "click AlchemyItemRenderer2", "click AlchemyMaterialItemRenderer1", "click btnYes", "wait 1",
                 "click AlchemyItemRenderer3", "click btnYes", "click TabItemRender1", "show UIRoot/City/Alchemy/TabView1",
                 "click AlchemyMedicineItemRenderer0/Btn_make", "wait 1", "show UIRoot/AlchemyMaterialRewardPopup(Clone)" }).ToArray());
@@ -88,10 +72,9 @@ public class TreasuryTests
     [Fact]
     public void J40_RobAMaterialThenBuyAnotherRob()
     {
-        string replies = Replies();
-        using (GameRun run = new GameRun(replies) { Debug = true })
+        using (GameRun run = LevelThirtyRun())
         {
-            string screen = Play(run, OpenAlchemy.Concat(new[] { "click TabItemRender1", "click AlchemyMedicineItemRenderer1/Btn_rob",
+            string screen = run.PlayAtHome(OpenAlchemy.Concat(new[] { "click TabItemRender1", "click AlchemyMedicineItemRenderer1/Btn_rob",
                 "show UIRoot/AlchemyRobPopup(Clone)", "click AlchemyRobItemRenderer0/Btn_rob", "wait 2", "click Btn_skip", "wait 3", "click btnConfirm",
                 "wait 1", "show UIRoot/AlchemyMaterialRewardPopup(Clone)", "click AlchemyRobItemRenderer1/Btn_rob", "show UIRoot/LabelAlert(Clone)",
                 "click Btn_buy", "show UIRoot/Alert(Clone)/text", "click btnYes", "show UIRoot/AlchemyRobPopup(Clone)" }).ToArray());
@@ -115,13 +98,12 @@ public class TreasuryTests
     public void J41_InspireAttackCooldownRankingAndEnd()
     {
         // The boss falls while the ranking is open: the server pushes the end after the ranking.
-        string rank = File.ReadAllText(Path.Combine(new GameServer().RepliesFolder, "14_8.json")).TrimEnd().TrimEnd('}')
+        string rank = GameRun.Reply("14_8.json").TrimEnd().TrimEnd('}')
             + ", \"pushes\": [{\"module\":100,\"action\":110,\"type\":\"BossEndRewardValue\",\"data\":{\"Kill_name\":\"Ma Chao\",\"Order_num\":2,"
             + "\"Hurt_hp\":33000,\"Reward\":[{\"bid\":7,\"id\":12000002,\"num\":1}]}}] }";
-        string replies = Replies(("14_8.json", rank));
-        using (GameRun run = new GameRun(replies) { Debug = true })
+        using (GameRun run = LevelThirtyRun(("14_8.json", rank)))
         {
-            string screen = Play(run, "click Navigations/Daily", "click ListContent/DailyItemRender2", "show UIRoot/City/WorldBoss", "click btnInspire",
+            string screen = run.PlayAtHome("click Navigations/Daily", "click ListContent/DailyItemRender2", "show UIRoot/City/WorldBoss", "click btnInspire",
                 "show UIRoot/City/WorldBoss/lbInspire", "click btnRevive", "show UIRoot/LabelAlert(Clone)", "click btnAttack", "wait 2", "click Btn_skip",
                 "wait 3", "click Buttons/btnConfirm", "wait 1", "show UIRoot/City/WorldBoss", "click btnAttack", "show UIRoot/LabelAlert(Clone)",
                 "click btnRank", "show UIRoot/WorldBossRankPopup(Clone)", "show UIRoot/WorldBossEndPopup(Clone)", "click WorldBossEndPopup(Clone)/btnConfirm",

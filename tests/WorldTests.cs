@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -9,21 +8,6 @@ using Xunit;
 /// </summary>
 public class WorldTests
 {
-    /// <summary>Signs in (Web target, debug build), enters the town, then runs the commands in one start.</summary>
-    static string Play(GameRun run, params string[] commands)
-    {
-        return run.Play(LoginTests.Then(new[] { "click EnterButton", "wait 3" }.Concat(commands).ToArray()));
-    }
-
-    /// <summary>A folder of reply files that replace the server's own for one test.</summary>
-    static string Replies(params (string name, string json)[] files)
-    {
-        string folder = Path.Combine(Path.GetTempPath(), "world-replies-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(folder);
-        foreach (var file in files) File.WriteAllText(Path.Combine(folder, file.name), file.json);
-        return folder;
-    }
-
     static int Line(GameRun run, string prefix) => Array.FindIndex(run.Received.Split('\n'), l => l.StartsWith(prefix));
 
     const string Arena = "UIRoot/City/Arena/View/";
@@ -34,7 +18,7 @@ public class WorldTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Daily", "click DailyItemRender0", "show UIRoot/City/Arena",
+            string screen = run.PlayAtHome("click Navigations/Daily", "click DailyItemRender0", "show UIRoot/City/Arena",
                 "click BtnRefresh", "show " + Arena + "ScrollView/ListContent/ArenaItemRender0/LblName",
                 "click ArenaItemRender0/Info/Btn", "wait 20", "show UIRoot/Battle/Top", "click btnConfirm", "wait 1",
                 "click BtnRanking", "click ArenaRankingItemRender1/Btn", "show UIRoot/ArenaPlayerInfoPopup(Clone)",
@@ -67,26 +51,18 @@ public class WorldTests
     [Fact]
     public void J42_TooFewGemsAndAChangedRankAreToldByTheGame()
     {
-        string user = File.ReadAllText(Path.Combine(new GameServer().RepliesFolder, "1_2.json")).Replace("\"gold\": 1280", "\"gold\": 5");
-        string replies = Replies(("1_2.json", user), ("24_4.json",
-            "{\"type\": \"ResultAthleticsFightValue\", \"data\": {\"actionResult\": {\"status\": 1, \"result\": 0, \"msg\": \"24_8\"}}}"));
-        try
+        string user = GameRun.Reply("1_2.json", "\"gold\": 1280", "\"gold\": 5");
+        using (GameRun run = new GameRun(("1_2.json", user), ("24_4.json",
+            "{\"type\": \"ResultAthleticsFightValue\", \"data\": {\"actionResult\": {\"status\": 1, \"result\": 0, \"msg\": \"24_8\"}}}")) { Debug = true })
         {
-            using (GameRun run = new GameRun(replies) { Debug = true })
-            {
-                string screen = Play(run, "click Navigations/Daily", "click DailyItemRender0", "click BtnBuy",
-                    "click ArenaItemRender1/Info/Btn", "show UIRoot/LabelAlert", "show " + Arena + "ScrollView/ListContent/ArenaItemRender0/LblName");
-                Assert.Contains("label=\"Not enough gems.\"", screen);
-                Assert.Contains("label=\"That rank has changed; here are new opponents\"", screen);
-                Assert.Contains(Arena + "ScrollView/ListContent/ArenaItemRender0/LblName label=\"Sima Yi\"", screen);
-                Assert.DoesNotContain("\n24,7 ", "\n" + run.Received);
-                Assert.DoesNotContain("\n77,2 ", "\n" + run.Received);
-                Assert.True(Line(run, "24,4 {user_id: 10001, order_num: 13, opponentid: 20012}") < Line(run, "24,2 "), run.Received);
-            }
-        }
-        finally
-        {
-            Directory.Delete(replies, true);
+            string screen = run.PlayAtHome("click Navigations/Daily", "click DailyItemRender0", "click BtnBuy",
+                "click ArenaItemRender1/Info/Btn", "show UIRoot/LabelAlert", "show " + Arena + "ScrollView/ListContent/ArenaItemRender0/LblName");
+            Assert.Contains("label=\"Not enough gems.\"", screen);
+            Assert.Contains("label=\"That rank has changed; here are new opponents\"", screen);
+            Assert.Contains(Arena + "ScrollView/ListContent/ArenaItemRender0/LblName label=\"Sima Yi\"", screen);
+            Assert.DoesNotContain("\n24,7 ", "\n" + run.Received);
+            Assert.DoesNotContain("\n77,2 ", "\n" + run.Received);
+            Assert.True(Line(run, "24,4 {user_id: 10001, order_num: 13, opponentid: 20012}") < Line(run, "24,2 "), run.Received);
         }
     }
 
@@ -98,7 +74,7 @@ public class WorldTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click Navigations/Mine", "show " + Mine, "click BuildTransform/Mine4", "show UIRoot/LabelAlert",
+            string screen = run.PlayAtHome("click Navigations/Mine", "show " + Mine, "click BuildTransform/Mine4", "show UIRoot/LabelAlert",
                 "click Change/Back", "click BuildTransform/Mine2", "show " + MineDesc, "click btnLeft", "click btnYes", "wait 20",
                 "show UIRoot/Battle/Top", "click btnConfirm", "wait 1",
                 "click BuildTransform/Mine1", "show " + MineDesc + "Buttons", "click btnLeft", "click btnYes",
@@ -133,7 +109,7 @@ public class WorldTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click CityToggle/World", "show " + World, "click BuildTransform/Xuchang",
+            string screen = run.PlayAtHome("click CityToggle/World", "show " + World, "click BuildTransform/Xuchang",
                 "click Xuchang/BuildMenuPopup(Clone)/CircleList/menu2", "show UIRoot/WorldDescPopup(Clone)", "click UIRoot/WorldDescPopup(Clone)",
                 "click BuildTransform/Xuchang", "click Xuchang/BuildMenuPopup(Clone)/CircleList/menu1", "show UIRoot/LabelAlert",
                 "click BuildTransform/Ye", "click Ye/BuildMenuPopup(Clone)/CircleList/menu1", "show UIRoot/Alert(Clone)/text", "click btnYes",
@@ -165,7 +141,7 @@ public class WorldTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = Play(run, "click CityToggle/World", "click BuildTransform/Xuchang", "click Xuchang/BuildMenuPopup(Clone)/CircleList/menu0",
+            string screen = run.PlayAtHome("click CityToggle/World", "click BuildTransform/Xuchang", "click Xuchang/BuildMenuPopup(Clone)/CircleList/menu0",
                 "show " + Place, "click BuildTransform/Estate4", "click BuildTransform/Estate3", "click Estate3/BuildMenuPopup(Clone)/CircleList/menu1",
                 "show UIRoot/LabelAlert",
                 "click BuildTransform/Estate2", "click Estate2/BuildMenuPopup(Clone)/CircleList/menu0", "show UIRoot/PlaceDescPopup(Clone)",
