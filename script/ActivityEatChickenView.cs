@@ -6,40 +6,31 @@ namespace SLGLibrary
     /// The stamina meal: (26,28) says whether the kitchen is open now; Eat sends (26,29) and shows
     /// the stamina gained. Outside meal time Eat only shows the game's message.
     /// </summary>
-    public class ActivityEatChickenView
+    public class ActivityEatChickenView : ActivityTabView
     {
-        private global::ActivityEatChickenView mView;
-        private ActivityModel mModel;
         private bool mCanEat;
 
-        public ActivityEatChickenView(global::ActivityEatChickenView view)
+        public ActivityEatChickenView(global::ActivityEatChickenView view) : base(view, "GetEatChicken", "GetEatChickenSuccess")
         {
-            mView = view;
         }
 
-        public void Start()
+        protected override void Init()
         {
-            mModel = ModelManager.GetModel<ActivityModel>();
             UIButton btnEat = UnityHelper.GetButton(mView.transform, "btnEat");
             UnityHelper.GetLabel(btnEat.transform, "Label").text = XmlModel.GetLanguage("activity_eat");
             EventDelegate.Add(btnEat.onClick, OnEat);
-            mModel.AddObserver("GetEatChicken", OnInfo);
-            mModel.AddObserver("GetEatChickenSuccess", OnEaten);
+        }
+
+        protected override void Open()
+        {
             mModel.RequestGetEatChicken();
         }
 
-        public void OnDestroy()
-        {
-            mModel.RemoveObserver("GetEatChicken", OnInfo);
-            mModel.RemoveObserver("GetEatChickenSuccess", OnEaten);
-        }
-
-        private void OnInfo(object data)
+        protected override void OnInfo(object data)
         {
             PresultGetOrderValue value = data as PresultGetOrderValue;
             mCanEat = value.get == 1;
-            UnityHelper.GetLabel(mView.transform, "lbTime").text = value.time_str;
-            UnityHelper.GetLabel(mView.transform, "lbDesc").text = value.active_desc;
+            SetInfo(value.time_str, value.active_desc);
         }
 
         private void OnEat()
@@ -53,7 +44,7 @@ namespace SLGLibrary
             mModel.EatChicken();
         }
 
-        private void OnEaten(object addorder)
+        protected override void OnDone(object addorder)
         {
             mCanEat = false;
             GlobalModel.GetUser().orders += (int)addorder;

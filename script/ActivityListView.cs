@@ -7,37 +7,20 @@ namespace SLGLibrary
     /// the tiers when shown, fill time, description and rows, send a row's claim, and on success
     /// show what the claimed row gives and ask again.
     /// </summary>
-    public abstract class ActivityListView
+    public abstract class ActivityListView : ActivityTabView
     {
-        protected Component mView;
-        protected ActivityModel mModel;
         protected UIListContent mList;
         private object mClaimed;
-        private string mOpenEvent;
-        private string mClaimEvent;
 
-        protected ActivityListView(Component view, string openEvent, string claimEvent)
+        protected ActivityListView(Component view, string openEvent, string claimEvent) : base(view, openEvent, claimEvent)
         {
-            mView = view;
-            mOpenEvent = openEvent;
-            mClaimEvent = claimEvent;
         }
 
-        public void Start()
+        protected override void Init()
         {
-            mModel = ModelManager.GetModel<ActivityModel>();
             mList = UnityHelper.Get<UIListContent>(mView.transform, "ScrollView/ListContent");
             mList.ItemRenderer = AssetManager.LoadAtModule(Renderer, "Activity");
             mList.eventHandler = OnItemEvent;
-            mModel.AddObserver(mOpenEvent, OnOpen);
-            mModel.AddObserver(mClaimEvent, OnClaimed);
-            Open();
-        }
-
-        public void OnDestroy()
-        {
-            mModel.RemoveObserver(mOpenEvent, OnOpen);
-            mModel.RemoveObserver(mClaimEvent, OnClaimed);
         }
 
         /// <summary>The row view, in the Activity module.</summary>
@@ -45,8 +28,6 @@ namespace SLGLibrary
         {
             get { return "item/ActivityCommonItemRenderer"; }
         }
-
-        protected abstract void Open();
 
         /// <summary>Fills the rows from the open reply; returns them.</summary>
         protected abstract ListCollection Rows(object data);
@@ -56,13 +37,7 @@ namespace SLGLibrary
 
         protected abstract CommonRewardValue[] Rewards(object row);
 
-        protected void SetInfo(string time, string desc)
-        {
-            UnityHelper.GetLabel(mView.transform, "lbTime").text = time;
-            UnityHelper.GetLabel(mView.transform, "lbDesc").text = desc;
-        }
-
-        private void OnOpen(object data)
+        protected override void OnInfo(object data)
         {
             mList.DataProvider = Rows(data);
         }
@@ -73,7 +48,7 @@ namespace SLGLibrary
             Claim(data);
         }
 
-        private void OnClaimed(object data)
+        protected override void OnDone(object data)
         {
             if (mClaimed != null)
             {

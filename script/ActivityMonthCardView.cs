@@ -5,36 +5,28 @@ namespace SLGLibrary
     /// <summary>
     /// Month card: days left and the daily reward; Claim (28,3) once a day while the card runs.
     /// </summary>
-    public class ActivityMonthCardView
+    public class ActivityMonthCardView : ActivityTabView
     {
-        private global::ActivityMonthCardView mView;
-        private ActivityModel mModel;
         private MonthCardValue mValue;
         private UIButton mBtnGet;
 
-        public ActivityMonthCardView(global::ActivityMonthCardView view)
+        public ActivityMonthCardView(global::ActivityMonthCardView view) : base(view, "OpenMonthCard", "GetMonthCardAward")
         {
-            mView = view;
         }
 
-        public void Start()
+        protected override void Init()
         {
-            mModel = ModelManager.GetModel<ActivityModel>();
             mBtnGet = UnityHelper.GetButton(mView.transform, "btnGet");
             EventDelegate.Add(mBtnGet.onClick, OnGet);
             UnityHelper.Get<UIListContent>(mView.transform, "ScrollView/ListContent").ItemRenderer = AssetManager.LoadAtControls("ItemItemRender");
-            mModel.AddObserver("OpenMonthCard", OnInfo);
-            mModel.AddObserver("GetMonthCardAward", OnGot);
+        }
+
+        protected override void Open()
+        {
             mModel.RequestOpenMonthCard();
         }
 
-        public void OnDestroy()
-        {
-            mModel.RemoveObserver("OpenMonthCard", OnInfo);
-            mModel.RemoveObserver("GetMonthCardAward", OnGot);
-        }
-
-        private void OnInfo(object data)
+        protected override void OnInfo(object data)
         {
             mValue = data as MonthCardValue;
             bool hasCard = mValue.Buy_status == 1 && mValue.Left_day > 0;
@@ -56,7 +48,7 @@ namespace SLGLibrary
             mModel.RequestGetMonthCardAward();
         }
 
-        private void OnGot(object data)
+        protected override void OnDone(object data)
         {
             RewardPopup.Show(mValue.Comm_reward, XmlModel.GetLanguage("com_getreward"));
             mModel.RequestOpenMonthCard();

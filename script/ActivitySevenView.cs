@@ -6,23 +6,19 @@ namespace SLGLibrary
     /// Seven-day login: a button per day (reached, claimed), the chosen day's rewards and Claim
     /// (26,27){day}; the claim reply redraws the days and the rewards pop up.
     /// </summary>
-    public class ActivitySevenView
+    public class ActivitySevenView : ActivityTabView
     {
-        private global::ActivitySevenView mView;
-        private ActivityModel mModel;
         private UIListContent mDays;
         private UIListContent mRewards;
         private UIButton mBtnGet;
         private DaySevenListValue mSelected;
 
-        public ActivitySevenView(global::ActivitySevenView view)
+        public ActivitySevenView(global::ActivitySevenView view) : base(view, "OpenSeven", "GetSeven")
         {
-            mView = view;
         }
 
-        public void Start()
+        protected override void Init()
         {
-            mModel = ModelManager.GetModel<ActivityModel>();
             mDays = UnityHelper.Get<UIListContent>(mView.transform, "Days/ListContent");
             mDays.ItemRenderer = AssetManager.LoadAtModule("item/ActivitySevenItemRenderer", "Activity");
             mDays.eventHandler = OnSelect;
@@ -30,22 +26,17 @@ namespace SLGLibrary
             mRewards.ItemRenderer = AssetManager.LoadAtControls("ItemItemRender");
             mBtnGet = UnityHelper.GetButton(mView.transform, "btnGet");
             EventDelegate.Add(mBtnGet.onClick, OnGet);
-            mModel.AddObserver("OpenSeven", OnInfo);
-            mModel.AddObserver("GetSeven", OnGot);
+        }
+
+        protected override void Open()
+        {
             mModel.RequestOpenSeven();
         }
 
-        public void OnDestroy()
-        {
-            mModel.RemoveObserver("OpenSeven", OnInfo);
-            mModel.RemoveObserver("GetSeven", OnGot);
-        }
-
-        private void OnInfo(object data)
+        protected override void OnInfo(object data)
         {
             ResultDaySevenListValue value = data as ResultDaySevenListValue;
-            UnityHelper.GetLabel(mView.transform, "lbTime").text = value.time_str;
-            UnityHelper.GetLabel(mView.transform, "lbDesc").text = value.active_desc;
+            SetInfo(value.time_str, value.active_desc);
             ListCollection days = new ListCollection();
             DaySevenListData first = null;
             foreach (DaySevenListValue day in value.listValue)
@@ -90,7 +81,7 @@ namespace SLGLibrary
             mModel.RequestGetSevenAward(mSelected.day);
         }
 
-        private void OnGot(object data)
+        protected override void OnDone(object data)
         {
             RewardPopup.Show(mSelected.award, XmlModel.GetLanguage("com_getreward"));
         }

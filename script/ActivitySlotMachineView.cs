@@ -6,42 +6,33 @@ namespace SLGLibrary
     /// Slot machine: one Spin per bet of the (26,9) reply (its gem cost), the odds in
     /// SlotMachinePopup; a spin the player can pay sends (26,10){id} and shows the reels and the win.
     /// </summary>
-    public class ActivitySlotMachineView
+    public class ActivitySlotMachineView : ActivityTabView
     {
-        private global::ActivitySlotMachineView mView;
-        private ActivityModel mModel;
         private TigerMachineListValue mValue;
         private UIListContent mReels;
 
-        public ActivitySlotMachineView(global::ActivitySlotMachineView view)
+        public ActivitySlotMachineView(global::ActivitySlotMachineView view) : base(view, "OpenSlot", "StartSlot")
         {
-            mView = view;
         }
 
-        public void Start()
+        protected override void Init()
         {
-            mModel = ModelManager.GetModel<ActivityModel>();
             mReels = UnityHelper.Get<UIListContent>(mView.transform, "Reels/ListContent");
             mReels.ItemRenderer = AssetManager.LoadAtModule("item/ActivitySlotMachineItemRender", "Activity");
             UIButton btnDesc = UnityHelper.GetButton(mView.transform, "btnDesc");
             UnityHelper.GetLabel(btnDesc.transform, "Label").text = XmlModel.GetLanguage("activity_slotshuomingtips");
             EventDelegate.Add(btnDesc.onClick, OnDesc);
-            mModel.AddObserver("OpenSlot", OnInfo);
-            mModel.AddObserver("StartSlot", OnSpun);
+        }
+
+        protected override void Open()
+        {
             mModel.RequestOpenTigerMachine();
         }
 
-        public void OnDestroy()
-        {
-            mModel.RemoveObserver("OpenSlot", OnInfo);
-            mModel.RemoveObserver("StartSlot", OnSpun);
-        }
-
-        private void OnInfo(object data)
+        protected override void OnInfo(object data)
         {
             mValue = data as TigerMachineListValue;
-            UnityHelper.GetLabel(mView.transform, "lbTime").text = mValue.time_str;
-            UnityHelper.GetLabel(mView.transform, "lbDesc").text = mValue.active_desc;
+            SetInfo(mValue.time_str, mValue.active_desc);
             for (int i = 0; i < mValue.votetype.Length; i++)
             {
                 VoteGoldMachineValue bet = mValue.votetype[i];
@@ -62,7 +53,7 @@ namespace SLGLibrary
             mModel.RequestTigerAward(bet.id);
         }
 
-        private void OnSpun(object data)
+        protected override void OnDone(object data)
         {
             TigerChooseValue value = data as TigerChooseValue;
             ListCollection reels = new ListCollection();

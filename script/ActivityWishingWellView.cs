@@ -6,39 +6,30 @@ namespace SLGLibrary
     /// Wishing well: wishes left, the gem cost and what comes back, others' wishes; Wish sends
     /// (26,8) when wishes and gems allow, else the game's message.
     /// </summary>
-    public class ActivityWishingWellView
+    public class ActivityWishingWellView : ActivityTabView
     {
-        private global::ActivityWishingWellView mView;
-        private ActivityModel mModel;
         private WishingWellValue mValue;
 
-        public ActivityWishingWellView(global::ActivityWishingWellView view)
+        public ActivityWishingWellView(global::ActivityWishingWellView view) : base(view, "OpenWishingWell", "GetWishingWellAward")
         {
-            mView = view;
         }
 
-        public void Start()
+        protected override void Init()
         {
-            mModel = ModelManager.GetModel<ActivityModel>();
             UIButton btnWish = UnityHelper.GetButton(mView.transform, "btnWish");
             UnityHelper.GetLabel(btnWish.transform, "Label").text = XmlModel.GetLanguage("activity_wish");
             EventDelegate.Add(btnWish.onClick, OnWish);
-            mModel.AddObserver("OpenWishingWell", OnInfo);
-            mModel.AddObserver("GetWishingWellAward", OnWished);
+        }
+
+        protected override void Open()
+        {
             mModel.RequestOpenWIshingWell();
         }
 
-        public void OnDestroy()
-        {
-            mModel.RemoveObserver("OpenWishingWell", OnInfo);
-            mModel.RemoveObserver("GetWishingWellAward", OnWished);
-        }
-
-        private void OnInfo(object data)
+        protected override void OnInfo(object data)
         {
             mValue = data as WishingWellValue;
-            UnityHelper.GetLabel(mView.transform, "lbTime").text = mValue.time_str;
-            UnityHelper.GetLabel(mView.transform, "lbDesc").text = mValue.active_desc;
+            SetInfo(mValue.time_str, mValue.active_desc);
             UnityHelper.GetLabel(mView.transform, "lbTimes").text = string.Format(XmlModel.GetLanguage("activity_wish_times"), mValue.maxNum - mValue.curNum);
             UnityHelper.GetLabel(mView.transform, "lbCost").text = mValue.goldConsume + " → " + mValue.goldRestore;
             UnityHelper.GetLabel(mView.transform, "lbNotice").text = string.Join("\n", mValue.notice ?? new string[0]);
@@ -60,7 +51,7 @@ namespace SLGLibrary
             mModel.RequstGetWishingAward();
         }
 
-        private void OnWished(object data)
+        protected override void OnDone(object data)
         {
             OnInfo((data as ResultWishingWellListValue).listValue);
         }

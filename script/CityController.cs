@@ -11,7 +11,7 @@ namespace SLGLibrary
         private global::CityController mView;
         private GlobalModel mGlobalModel;
         private GameObject mMoreMenu;
-        private GameObject mCityToggle;
+        private bool mNoWorld;
 
         public CityController(global::CityController view)
         {
@@ -22,7 +22,6 @@ namespace SLGLibrary
         {
             mGlobalModel = ModelManager.GetModel<GlobalModel>();
             mMoreMenu = UnityHelper.GetObject(mView.transform, "AnchorBottomRight/MoreMenu");
-            mCityToggle = UnityHelper.GetObject(mView.transform, "AnchorBottomLeft/CityToggle");
 
             foreach (GameObject go in mView.mNavigations)
             {
@@ -74,17 +73,19 @@ namespace SLGLibrary
         private void RefreshToggle(string map)
         {
             mView.GetNavigationByName("Home").SetActive(map != "Home");
-            mView.GetNavigationByName("World").SetActive(map == "Home");
+            mView.GetNavigationByName("World").SetActive(map == "Home" && !mNoWorld);
         }
 
+        /// <summary>While the guide leads (it hides the toggle), the toggle offers no way to the world; the way home stays.</summary>
         public void HideCityToggle()
         {
-            mCityToggle.SetActive(false);
+            mNoWorld = true;
+            mView.GetNavigationByName("World").SetActive(false);
         }
 
         public void ShowCityToggle()
         {
-            mCityToggle.SetActive(true);
+            mNoWorld = false;
             RefreshToggle(ModuleManager.CurDrag != null ? ModuleManager.CurDrag.name : "Home");
         }
 

@@ -5,15 +5,19 @@ namespace SLGLibrary
 {
     /// <summary>
     /// Generals tab 0: the hero heads (click selects, clicking the selected one opens GeneralsHeroPopup),
-    /// the selected hero's level, power and worn gear.
+    /// the selected hero's level, power and worn gear; its six gear places (empty: GeneralsItemPopup with
+    /// the free gear of that place; worn: take it off) and one-key equip.
     /// </summary>
     public class GeneralsEquipmentController
     {
+        /// <summary>The gear places 1..6 (ItemValue.place) under Middle/Equipment/EquipGroup, as Equip&lt;name&gt;Item.</summary>
+        private static readonly string[] PLACES = { "Weapon", "Armor", "Helmet", "Boots", "Ring", "Amulet" };
         private global::GeneralsEquipmentController view;
         private GeneralsModel mModel;
         private GlobalModel mGlobalModel;
         private UIListContent mHeadList;
         private UILabel mLblName, mLblLevel, mLblPower, mLblEquip;
+        private UILabel[] mLblPlaces;
 
         public GeneralsEquipmentController(global::GeneralsEquipmentController view)
         {
@@ -49,12 +53,31 @@ namespace SLGLibrary
             mLblPower = UnityHelper.GetLabel(view.transform, "HeroInfo/LblPower");
             mLblEquip = UnityHelper.GetLabel(view.transform, "HeroInfo/LblEquip");
             UnityHelper.GetLabel(view.transform, "BtnDetail/Label").text = XmlModel.GetLanguage("generalsHeroPopu_info");
+            UnityHelper.GetLabel(view.transform, "Middle/BtnGroup/Btn_anto/Label").text = XmlModel.GetLanguage("generalsHeroPopu_auto");
+            mLblPlaces = new UILabel[PLACES.Length];
+            for (int i = 0; i < PLACES.Length; i++)
+            {
+                mLblPlaces[i] = UnityHelper.GetLabel(view.transform, PlacePath(i + 1) + "/Label");
+            }
+        }
+
+        private static string PlacePath(int place)
+        {
+            return "Middle/Equipment/EquipGroup/Equip" + PLACES[place - 1] + "Item";
         }
 
         private void InitEvent()
         {
             mHeadList.eventHandler = OnClickHead;
             EventDelegate.Add(UnityHelper.GetButton(view.transform, "BtnDetail").onClick, () => OpenHeroDetail(null));
+            for (int i = 0; i < PLACES.Length; i++)
+            {
+                UIEventListener.Get(UnityHelper.GetObject(view.transform, PlacePath(i + 1))).onClick = OnClickPlace;
+            }
+            EventDelegate.Add(UnityHelper.GetButton(view.transform, "Middle/BtnGroup/Btn_anto").onClick, OnClickAuto);
+            mModel.AddObserver("requestUpdateItemData", OnTakeOn);
+            mModel.AddObserver("TakeDownItem", OnTakeDown);
+            mModel.AddObserver("AutoPutOn", OnAutoPutOn);
             mModel.AddObserver("OpenHeroDetail", OpenHeroDetail);
             mModel.AddObserver("Update_hero_runes_info", UpdateHeroInfo);
             mModel.AddObserver("DownHero", UpdateHeroInfo);
@@ -62,6 +85,9 @@ namespace SLGLibrary
 
         public void OnDestroy()
         {
+            mModel.RemoveObserver("requestUpdateItemData", OnTakeOn);
+            mModel.RemoveObserver("TakeDownItem", OnTakeDown);
+            mModel.RemoveObserver("AutoPutOn", OnAutoPutOn);
             mModel.RemoveObserver("OpenHeroDetail", OpenHeroDetail);
             mModel.RemoveObserver("Update_hero_runes_info", UpdateHeroInfo);
             mModel.RemoveObserver("DownHero", UpdateHeroInfo);
@@ -95,6 +121,10 @@ namespace SLGLibrary
             if (hero == null || mGlobalModel.GetHeroByHeroid(hero.hero.hero_id) == null)
             {
                 mLblName.text = mLblLevel.text = mLblPower.text = mLblEquip.text = string.Empty;
+                for (int i = 0; i < mLblPlaces.Length; i++)
+                {
+                    mLblPlaces[i].text = string.Empty;
+                }
                 return;
             }
             mModel.mCurHeroItem = mGlobalModel.GetItemByHeroID(hero.hero.hero_id);
@@ -108,6 +138,114 @@ namespace SLGLibrary
                 names.Add(mModel.mCurHeroItem[i].item_name);
             }
             mLblEquip.text = string.Join(", ", names.ToArray());
+            for (int i = 0; i < mLblPlaces.Length; i++)
+            {
+                ItemValue item = GetWorn(i + 1);
+                mLblPlaces[i].text = item != null ? item.item_name : XmlModel.GetLanguage("generalsHeroPopu_empty");
+            }
+        }
+
+        private ItemValue GetWorn(int place)
+        {
+            for (int i = 0; i < mModel.mCurHeroItem.Count; i++)
+            {
+                if (mModel.mCurHeroItem[i].place == place)
+                {
+                    return mModel.mCurHeroItem[i];
+                }
+            }
+            return null;
+        }
+
+        /// <summary>Worn gear comes off; an empty place lists the free gear of that place.</summary>
+        private void OnClickPlace(GameObject go)
+        {
+            if (mGlobalModel.selectHero == null)
+            {
+                return;
+            }
+            int place = System.Array.IndexOf(PLACES, go.name.Substring("Equip".Length, go.name.Length - "EquipItem".Length)) + 1;
+            ItemValue worn = GetWorn(place);
+            if (worn != null)
+            {
+                mModel.RequestTakeDown(worn.tid);
+                return;
+            }
+            List<ItemValue> free = new List<ItemValue>();
+            for (int i = 0; i < mGlobalModel.Items.Count; i++)
+            {
+                ItemValue item = mGlobalModel.Items[i];
+                if (item.hero_id == 0 && item.place == place && XmlModel.Get<XmlEquip>(item.item_id) != null)
+                {
+                    free.Add(item);
+                }
+            }
+            if (free.Count == 0)
+            {
+                LabelAlert.Show(XmlModel.GetLanguage("generalsHeroPopu_noequip"));
+                return;
+            }
+            global::GeneralsItemPopup.Show(new List<ItemValue>(), free, null, place);
+        }
+
+        private void OnClickAuto()
+        {
+            if (mGlobalModel.selectHero != null)
+            {
+                mModel.ResquestAutoPut(mGlobalModel.selectHero.hero.hero_id);
+            }
+        }
+
+        private void OnTakeOn(object data)
+        {
+            SetHero(mGlobalModel.GetEquipByTID(((int[])data)[0]));
+        }
+
+        private void OnTakeDown(object data)
+        {
+            ItemValue item = mGlobalModel.GetEquipByTID((int)data);
+            if (item != null)
+            {
+                item.hero_id = 0;
+            }
+            Changed();
+        }
+
+        private void OnAutoPutOn(object data)
+        {
+            AutoPutItemValue value = data as AutoPutItemValue;
+            for (int i = 0; value.oldItems != null && i < value.oldItems.Length; i++)
+            {
+                ItemValue item = mGlobalModel.GetEquipByTID(value.oldItems[i].tid);
+                if (item != null)
+                {
+                    item.hero_id = 0;
+                }
+            }
+            for (int i = 0; value.newItems != null && i < value.newItems.Length; i++)
+            {
+                SetHero(mGlobalModel.GetEquipByTID(value.newItems[i].tid), false);
+            }
+            LabelAlert.Show(XmlModel.GetLanguage("generalsHeroPopu_on"));
+            Changed();
+        }
+
+        private void SetHero(ItemValue item, bool changed = true)
+        {
+            if (item != null && mGlobalModel.selectHero != null)
+            {
+                item.hero_id = mGlobalModel.selectHero.hero.hero_id;
+            }
+            if (changed)
+            {
+                Changed();
+            }
+        }
+
+        private void Changed()
+        {
+            UpdateHeroInfo();
+            mModel.UpdataHeroInfo();
         }
 
         /// <summary>The hero's power as the lineup counts it (GlobalModel.setAllPower, one hero).</summary>

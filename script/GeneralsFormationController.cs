@@ -25,9 +25,9 @@ namespace SLGLibrary
         {
             mModel = ModelManager.GetModel<GeneralsModel>();
             mGlobalModel = ModelManager.GetModel<GlobalModel>();
-            mHeadList = UnityHelper.Get<UIListContent>(view.transform, "HeadScrollView/ListContent");
-            mHeadList.ItemRenderer = AssetManager.LoadAtModule("GeneralHeadDragItemRenderer", "Generals");
-            mGrid = UnityHelper.Get<GeneralsGridController>(view.transform, "Grid");
+            mHeadList = UnityHelper.Get<UIListContent>(view.transform, "HeadPanel/ScrollView/ListContent");
+            mHeadList.ItemRenderer = AssetManager.LoadAtModule("GeneralHeadItemRenderer", "Generals");
+            mGrid = UnityHelper.Get<GeneralsGridController>(view.transform, "heroDecs/ZhenFaView/Grid");
             mLblForm = UnityHelper.GetLabel(view.transform, "LblForm");
             mLblPower = UnityHelper.GetLabel(view.transform, "LblPower");
             EventDelegate.Add(UnityHelper.GetButton(view.transform, "BtnZuHe").onClick, () => GeneralsZuHePopup.Show(null));

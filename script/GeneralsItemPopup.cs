@@ -3,13 +3,14 @@ using UnityEngine;
 namespace SLGLibrary
 {
     /// <summary>
-    /// The free gear of one place; a row's equip button opens GeneralsItemShowPopup (worn against new),
-    /// which checks the hero's level and arms and puts it on.
+    /// The free gear of one place (item cells); a cell opens GeneralsItemShowPopup (worn against new), which
+    /// checks the hero's level and arms and puts it on. Stays open (the list loses what was put on) until close.
     /// </summary>
     public class GeneralsItemPopup
     {
         private global::GeneralsItemPopup view;
         private UIListContent mList;
+        private GeneralsModel mModel;
 
         public GeneralsItemPopup(global::GeneralsItemPopup view)
         {
@@ -20,11 +21,13 @@ namespace SLGLibrary
         {
             if (mList == null)
             {
+                mModel = ModelManager.GetModel<GeneralsModel>();
                 UnityHelper.GetLabel(view.transform, "LblTitle").text = XmlModel.GetLanguage("generalsHeroPopu_weizhuang");
-                mList = UnityHelper.Get<UIListContent>(view.transform, "ScrollView/ListContent");
-                mList.ItemRenderer = AssetManager.LoadAtModule("GeneralsItemRow", "Generals");
+                mList = UnityHelper.Get<UIListContent>(view.transform, "ScrollView/Layout");
+                mList.ItemRenderer = AssetManager.LoadAtControls("ItemItemRender");
                 mList.eventHandler = OnClickItem;
-                EventDelegate.Add(UnityHelper.GetButton(view.transform, "btnClose").onClick, Close);
+                EventDelegate.Add(UnityHelper.GetButton(view.transform, "close").onClick, Close);
+                mModel.AddObserver("requestUpdateItemData", OnTakeOn);
             }
             ListCollection items = new ListCollection();
             for (int i = 0; i < view.mItemData.Count; i++)
@@ -36,11 +39,11 @@ namespace SLGLibrary
 
         private void OnClickItem(string type, object data)
         {
-            if (type == "OnClickEquip")
+            if (type == "Select")
             {
-                Close();
                 if (view.eventHandler != null)
                 {
+                    Close();
                     view.eventHandler(data);
                 }
                 else
@@ -50,8 +53,15 @@ namespace SLGLibrary
             }
         }
 
+        private void OnTakeOn(object data)
+        {
+            view.mItemData.RemoveAll(item => item.tid == ((int[])data)[0]);
+            view.InvalidNow();
+        }
+
         private void Close()
         {
+            mModel.RemoveObserver("requestUpdateItemData", OnTakeOn);
             PopupManager.RemovePopup(view.gameObject, true);
         }
     }

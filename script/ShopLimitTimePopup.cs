@@ -1,45 +1,22 @@
-using UnityEngine;
-
 namespace SLGLibrary
 {
     /// <summary>
     /// Buy popup of a limited-time discount item: name, description, discounted price, a count with
     /// -/+ and the buy button (ShopModel.BuyLimitedTimeGoods, 18/2); closes once bought.
     /// </summary>
-    public class ShopLimitTimePopup
+    public class ShopLimitTimePopup : ShopBuyPopup
     {
         private global::ShopLimitTimePopup mView;
-        private ShopModel mModel;
-        private UIItemItemRenderer mItem;
-        private UILabel mLblName;
-        private UILabel mLblDesc;
-        private UILabel mLblCost;
-        private UILabel mLblNum;
-        private int mNum = 1;
         private int mPrice;
 
-        public ShopLimitTimePopup(global::ShopLimitTimePopup view)
+        public ShopLimitTimePopup(global::ShopLimitTimePopup view) : base(view, ShopEventType.LIMITED_SHOP_BUY_NON_EXISTENT_EQUIP)
         {
             mView = view;
         }
 
-        public void Start()
+        protected override int Price
         {
-            mModel = ModelManager.GetModel<ShopModel>();
-            mModel.AddObserver(ShopEventType.BUY_SUCCESS, OnBuySuccess);
-            mModel.AddObserver(ShopEventType.LIMITED_SHOP_BUY_NON_EXISTENT_EQUIP, OnBuySuccess);
-            Transform t = mView.transform;
-            mItem = UnityHelper.Get<UIItemItemRenderer>(t, "ItemItemRender");
-            mLblName = UnityHelper.GetLabel(t, "LblName");
-            mLblDesc = UnityHelper.GetLabel(t, "LblDesc");
-            mLblCost = UnityHelper.GetLabel(t, "LblCost");
-            mLblNum = UnityHelper.GetLabel(t, "LblNum");
-            UIButton btnBuy = UnityHelper.GetButton(t, "BtnBuy");
-            UnityHelper.GetLabel(btnBuy, "Label").text = XmlModel.GetLanguage("shop_buy");
-            EventDelegate.Add(btnBuy.onClick, OnClickBuy);
-            EventDelegate.Add(UnityHelper.GetButton(t, "BtnAdd").onClick, delegate { SetNum(mNum + 1); });
-            EventDelegate.Add(UnityHelper.GetButton(t, "BtnSub").onClick, delegate { SetNum(mNum - 1); });
-            EventDelegate.Add(UnityHelper.GetButton(t, "BtnClose").onClick, OnClose);
+            get { return mPrice; }
         }
 
         public void CommitData()
@@ -56,34 +33,9 @@ namespace SLGLibrary
             SetNum(1);
         }
 
-        private void SetNum(int num)
+        protected override void Buy()
         {
-            mNum = Mathf.Max(1, num);
-            mLblNum.text = mNum.ToString();
-            mLblCost.text = string.Format(XmlModel.GetLanguage("shop_cost"), mPrice * mNum);
-        }
-
-        private void OnClickBuy()
-        {
-            AudioManager.PlayButtonSound();
-            if (GlobalModel.GetUser().gold < mPrice * mNum)
-            {
-                LabelAlert.Show(XmlModel.GetLanguage("shop_nogold"));
-                return;
-            }
             mModel.BuyLimitedTimeGoods(mView.mEquipValue.item_id, mNum);
-        }
-
-        private void OnBuySuccess(object data)
-        {
-            OnClose();
-        }
-
-        private void OnClose()
-        {
-            mModel.RemoveObserver(ShopEventType.BUY_SUCCESS, OnBuySuccess);
-            mModel.RemoveObserver(ShopEventType.LIMITED_SHOP_BUY_NON_EXISTENT_EQUIP, OnBuySuccess);
-            PopupManager.RemovePopup(mView.gameObject);
         }
     }
 }

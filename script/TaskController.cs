@@ -10,7 +10,6 @@ namespace SLGLibrary
     {
         private global::TaskController mView;
         private TaskModel mModel;
-        private GameObject mContent;
         private UIListContent mList;
         private TaskListValue mClaimed;
 
@@ -36,12 +35,7 @@ namespace SLGLibrary
 
         private void InitView()
         {
-            mContent = Object.Instantiate(AssetManager.LoadAtModule("TaskView", "Task")) as GameObject;
-            mContent.name = "TaskView";
-            mContent.transform.parent = mView.transform;
-            mContent.transform.localScale = Vector3.one;
-            mContent.transform.localPosition = new Vector3(100f, -40f);
-            mList = UnityHelper.Get<UIListContent>(mContent, "ScrollView/ListContent");
+            mList = UnityHelper.Get<UIListContent>(mView.transform, "ScrollView/ListContent");
             mList.ItemRenderer = AssetManager.LoadAtModule("TaskItemRenderer", "Task");
             mList.eventHandler = OnItemEvent;
         }

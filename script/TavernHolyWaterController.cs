@@ -48,17 +48,17 @@ namespace SLGLibrary
             mLblState = UnityHelper.GetLabel(mView.transform, "LblState");
             XmlCrystalCost purple = XmlModel.Get<XmlCrystalCost>("10");
             XmlCrystalCost orange = XmlModel.Get<XmlCrystalCost>("11");
-            UnityHelper.GetLabel(mView.transform, "BtnPurple/Label").text = string.Format(XmlModel.GetLanguage("tavern_fire_purple"), purple.cost1);
-            UnityHelper.GetLabel(mView.transform, "BtnOrange/Label").text = string.Format(XmlModel.GetLanguage("tavern_fire_orange"), orange.cost2);
-            UnityHelper.GetLabel(mView.transform, "BtnCollect/Label").text = XmlModel.GetLanguage("tavern_collect");
+            UnityHelper.GetLabel(mView.transform, "Type2/BtnGold/Label").text = string.Format(XmlModel.GetLanguage("tavern_fire_purple"), purple.cost1);
+            UnityHelper.GetLabel(mView.transform, "Type1/BtnGem/Label").text = string.Format(XmlModel.GetLanguage("tavern_fire_orange"), orange.cost2);
+            UnityHelper.GetLabel(mView.transform, "Type2/BtnHarvest/Label").text = XmlModel.GetLanguage("tavern_collect");
             UnityHelper.GetLabel(mView.transform, "BtnExchange/Label").text = string.Format(XmlModel.GetLanguage("tavern_exchange"), orange.cost3);
         }
 
         private void InitEvent()
         {
-            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "BtnPurple")).onClick = delegate { OnClickFire(10); };
-            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "BtnOrange")).onClick = delegate { OnClickFire(11); };
-            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "BtnCollect")).onClick = OnClickCollect;
+            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "Type2/BtnGold")).onClick = delegate { OnClickFire(10); };
+            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "Type1/BtnGem")).onClick = delegate { OnClickFire(11); };
+            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "Type2/BtnHarvest")).onClick = OnClickCollect;
             UIEventListener.Get(UnityHelper.GetObject(mView.transform, "BtnExchange")).onClick = OnClickExchange;
         }
 

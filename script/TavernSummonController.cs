@@ -46,16 +46,16 @@ namespace SLGLibrary
 
         private void InitView()
         {
-            mList = UnityHelper.Get<UIListContent>(mView.transform, "ScrollView/List");
-            mList.ItemRenderer = AssetManager.LoadAtModule("TavernSummonItem", "Tavern");
+            mList = UnityHelper.Get<UIListContent>(mView.transform, "EquipmentPanel/ScrollView/ListContent");
+            mList.ItemRenderer = AssetManager.LoadAtModule("TavernSummonItemRenderer", "Tavern");
             mList.eventHandler = OnSelectItem;
             mCollection = new ListCollection();
             mList.DataProvider = mCollection;
             mLblCrystal = UnityHelper.GetLabel(mView.transform, "LblCrystal");
             mLblInfo = UnityHelper.GetLabel(mView.transform, "LblInfo");
             mLblInfo.text = string.Empty;
-            UnityHelper.GetLabel(mView.transform, "BtnSummon/Label").text = XmlModel.GetLanguage("tavern_summon");
-            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "BtnSummon")).onClick = OnClickSummon;
+            UnityHelper.GetLabel(mView.transform, "up/Label").text = XmlModel.GetLanguage("tavern_summon");
+            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "up")).onClick = OnClickSummon;
         }
 
         public void OnDestroy()

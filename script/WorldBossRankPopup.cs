@@ -5,22 +5,19 @@ namespace SLGLibrary
     /// <summary>
     /// The damage ranking (UIWorldBossRankItemRenderer per player) and the player's own damage and place.
     /// </summary>
-    public class WorldBossRankPopup
+    public class WorldBossRankPopup : WorldBossListPopup
     {
         private global::WorldBossRankPopup view;
-        private UIListContent mList;
 
-        public WorldBossRankPopup(global::WorldBossRankPopup view)
+        public WorldBossRankPopup(global::WorldBossRankPopup view) : base(view, "worldboss_btnRank", "WorldBossRankItemRenderer")
         {
             this.view = view;
         }
 
-        public void Start()
+        protected override Component Instance
         {
-            UnityHelper.GetLabel(view.transform, "Title").text = XmlModel.GetLanguage("worldboss_btnRank");
-            EventDelegate.Add(UnityHelper.GetButton(view.transform, "btnClose").onClick, Close);
-            mList = UnityHelper.Get<UIListContent>(view.transform, "ScrollView/ListContent");
-            mList.ItemRenderer = AssetManager.LoadAtModule("WorldBossRankItemRenderer", "WorldBoss");
+            get { return global::WorldBossRankPopup.mInstance; }
+            set { global::WorldBossRankPopup.mInstance = value as global::WorldBossRankPopup; }
         }
 
         public void CommitData()
@@ -40,17 +37,6 @@ namespace SLGLibrary
             WorldBossValue boss = view.mValue as WorldBossValue;
             if (boss != null && boss.Self_hurt != null) foreach (int h in boss.Self_hurt) hurt += h;
             UnityHelper.GetLabel(view.transform, "lbMine").text = string.Format(XmlModel.GetLanguage("worldboss_myrank"), place, hurt);
-        }
-
-        public void Close()
-        {
-            global::WorldBossRankPopup.mInstance = null;
-            PopupManager.RemovePopup(view.gameObject, true);
-        }
-
-        public void OnDestroy()
-        {
-            if (global::WorldBossRankPopup.mInstance == view) global::WorldBossRankPopup.mInstance = null;
         }
     }
 }

@@ -6,22 +6,19 @@ namespace SLGLibrary
     /// The world boss rules and the rank rewards for the player's level (UIWorldBossAwardItemRenderer per
     /// XmlWorldBossReward).
     /// </summary>
-    public class WorldBossRulePopup
+    public class WorldBossRulePopup : WorldBossListPopup
     {
         private global::WorldBossRulePopup view;
-        private UIListContent mList;
 
-        public WorldBossRulePopup(global::WorldBossRulePopup view)
+        public WorldBossRulePopup(global::WorldBossRulePopup view) : base(view, "worldboss_btnRule", "WorldBossAwardItemRenderer")
         {
             this.view = view;
         }
 
-        public void Start()
+        protected override Component Instance
         {
-            UnityHelper.GetLabel(view.transform, "Title").text = XmlModel.GetLanguage("worldboss_btnRule");
-            EventDelegate.Add(UnityHelper.GetButton(view.transform, "btnClose").onClick, Close);
-            mList = UnityHelper.Get<UIListContent>(view.transform, "ScrollView/ListContent");
-            mList.ItemRenderer = AssetManager.LoadAtModule("WorldBossAwardItemRenderer", "WorldBoss");
+            get { return global::WorldBossRulePopup.mInstance; }
+            set { global::WorldBossRulePopup.mInstance = value as global::WorldBossRulePopup; }
         }
 
         public void CommitData()
@@ -39,17 +36,6 @@ namespace SLGLibrary
                 if (xml.player_lv == band) list.Add(xml);
             }
             mList.DataProvider = list;
-        }
-
-        public void Close()
-        {
-            global::WorldBossRulePopup.mInstance = null;
-            PopupManager.RemovePopup(view.gameObject, true);
-        }
-
-        public void OnDestroy()
-        {
-            if (global::WorldBossRulePopup.mInstance == view) global::WorldBossRulePopup.mInstance = null;
         }
     }
 }

@@ -95,6 +95,12 @@ public sealed class GameRun : IDisposable
         get { lock (Server.Received) return string.Join("\n", Server.Received); }
     }
 
+    /// <summary>Whether a received request line starts with request.</summary>
+    public bool Got(string request) => ("\n" + Received).Contains("\n" + request);
+
+    /// <summary>Index of the first received request line that starts with prefix ("module,action {..."), -1 if none.</summary>
+    public int RequestIndex(string prefix) => Array.FindIndex(Received.Split('\n'), l => l.StartsWith(prefix));
+
     public void Dispose()
     {
         Server.Stop();

@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -8,59 +5,40 @@ using Xunit;
 /// </summary>
 public class GuideTests
 {
-    /// <summary>A player signs in (a debug build on the Web target) and reaches the town.</summary>
-    static string Play(GameRun run, params string[] commands)
-    {
-        return run.Play(LoginTests.Then(new[] { "click EnterButton", "wait 3" }.Concat(commands).ToArray()));
-    }
-
-    static bool Got(GameRun run, string request) => ("\n" + run.Received).Contains("\n" + request);
-
     [Fact]
     public void J68_NewPlayerFollowsTheGuideFromHome()
     {
         // A new player whose last saved checkpoint is 5 (the first battles): the guide resumes at the naming block.
-        string replies = Path.Combine(Path.GetTempPath(), "guide-replies-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(replies);
-        try
+        using (GameRun run = new GameRun(("1_2.json", GameRun.Reply("1_2.json", "\"step_point\": 22", "\"step_point\": 5"))) { Debug = true })
         {
-            using (GameRun run = new GameRun(replies) { Debug = true })
-            {
-                File.WriteAllText(Path.Combine(replies, "1_2.json"), File.ReadAllText(Path.Combine(run.Server.RepliesFolder, "1_2.json"))
-                    .Replace("\"step_point\": 22", "\"step_point\": 5"));
-                string screen = Play(run, "show UIRoot/City/Guide", "click Guide/Talker",
-                    "type ChangeNamePopup(Clone)/Input Zhao Yun", "click Buttons/Confirm", "show UIRoot/LabelAlert",
-                    "type ChangeNamePopup(Clone)/Input Liu Bei", "click Buttons/Confirm", "show UIRoot/City/Guide/Talker",
-                    "click Guide/Talker", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "show UIRoot/City/Guide",
-                    "click Navigations/Task", "wait 1", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "wait 1",
-                    "click TaskItemRenderer0/Go", "wait 1", "show UIRoot/City/Guide/Talker");
-                Assert.Contains("Guide/Talker/girl/Name label=\"Xiao Qiao\"", screen);
-                Assert.Contains("Guide/Talker/girl/Label label=\"My lord, what shall your people call you?\"", screen);
-                // Keeping the old name is refused with the game's message, without a request.
-                Assert.Contains("label=\"That is already your name\"", screen);
-                Assert.Single(run.Received.Split('\n'), l => l.StartsWith("1,3 "));
-                Assert.True(Got(run, "1,3 {nickname: Liu Bei}"));
-                // Named: the guide saves checkpoint 7 and talks on, a click a step.
-                Assert.True(Got(run, "1,4 {step_id: 7}"));
-                Assert.Contains("Talker/girl/Label label=\"A fine name! Tasks give you rewards as you grow.\"", screen);
-                Assert.Contains("Talker/girl/Label label=\"Open the tasks to see what is waiting.\"", screen);
-                // Then the mask and the arrow point at the tasks button; the talker is gone.
-                string mask = screen.Substring(screen.LastIndexOf("> show UIRoot/City/Guide\n"));
-                mask = mask.Substring(0, mask.IndexOf("> click Navigations/Task"));
-                Assert.Contains("UIRoot/City/Guide/Overlay/Top sprite=guide_black", mask);
-                Assert.Contains("UIRoot/City/Guide/Arrow/Hand sprite=guide_hand", mask);
-                Assert.DoesNotContain("Guide/Talker", mask);
-                // The tasks open (the task window tells the guide): the guide asks for the finished task's reward,
-                // the claim saves checkpoint 8 and the guide talks on about the town hall.
-                Assert.Contains("Talker/girl/Label label=\"Claim the reward of a finished task.\"", screen);
-                Assert.True(Got(run, "11,2 {id: 1, task_id: 1}"));
-                Assert.True(Got(run, "1,4 {step_id: 8}"));
-                Assert.Contains("Talker/girl/Label label=\"The town hall decides how far your town can grow.\"", screen);
-            }
-        }
-        finally
-        {
-            Directory.Delete(replies, true);
+            string screen = run.PlayAtHome("show UIRoot/City/Guide", "click Guide/Talker",
+                "type ChangeNamePopup(Clone)/Input Zhao Yun", "click Buttons/Confirm", "show UIRoot/LabelAlert",
+                "type ChangeNamePopup(Clone)/Input Liu Bei", "click Buttons/Confirm", "show UIRoot/City/Guide/Talker",
+                "click Guide/Talker", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "show UIRoot/City/Guide",
+                "click Navigations/Task", "wait 1", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "wait 1",
+                "click TaskItemRenderer0/Go", "wait 1", "show UIRoot/City/Guide/Talker");
+            Assert.Contains("Guide/Talker/girl/Name label=\"Xiao Qiao\"", screen);
+            Assert.Contains("Guide/Talker/girl/Label label=\"My lord, what shall your people call you?\"", screen);
+            // Keeping the old name is refused with the game's message, without a request.
+            Assert.Contains("label=\"That is already your name\"", screen);
+            Assert.Single(run.Received.Split('\n'), l => l.StartsWith("1,3 "));
+            Assert.True(run.Got("1,3 {nickname: Liu Bei}"));
+            // Named: the guide saves checkpoint 7 and talks on, a click a step.
+            Assert.True(run.Got("1,4 {step_id: 7}"));
+            Assert.Contains("Talker/girl/Label label=\"A fine name! Tasks give you rewards as you grow.\"", screen);
+            Assert.Contains("Talker/girl/Label label=\"Open the tasks to see what is waiting.\"", screen);
+            // Then the mask and the arrow point at the tasks button; the talker is gone.
+            string mask = screen.Substring(screen.LastIndexOf("> show UIRoot/City/Guide\n"));
+            mask = mask.Substring(0, mask.IndexOf("> click Navigations/Task"));
+            Assert.Contains("UIRoot/City/Guide/Overlay/Top sprite=guide_black", mask);
+            Assert.Contains("UIRoot/City/Guide/Arrow/Hand sprite=guide_hand", mask);
+            Assert.DoesNotContain("Guide/Talker", mask);
+            // The tasks open (the task window tells the guide): the guide asks for the finished task's reward,
+            // the claim saves checkpoint 8 and the guide talks on about the town hall.
+            Assert.Contains("Talker/girl/Label label=\"Claim the reward of a finished task.\"", screen);
+            Assert.True(run.Got("11,2 {id: 1, task_id: 1}"));
+            Assert.True(run.Got("1,4 {step_id: 8}"));
+            Assert.Contains("Talker/girl/Label label=\"The town hall decides how far your town can grow.\"", screen);
         }
     }
 
@@ -70,7 +48,7 @@ public class GuideTests
         using (GameRun run = new GameRun { Debug = true })
         {
             const string tab = "UIRoot/City/Setting/TabView";
-            string first = Play(run, "click More", "click MoreMenu/Setting", "click togMusic", "click btnBBS", "click btnKefu",
+            string first = run.PlayAtHome("click More", "click MoreMenu/Setting", "click togMusic", "click btnBBS", "click btnKefu",
                 "click TabItemRender2", "click TabView2/ToggleView/listContent/1/Toggle", "click lbAllPush/Toggle", "show " + tab + "2",
                 "click TabItemRender3", "click TabView3/ToggleView/listContent/0/Toggle", "show " + tab + "3",
                 "click Setting/Window/Canvas/btnClose");
@@ -79,8 +57,8 @@ public class GuideTests
             // The server's push settings (boss off) show; each change is sent, the master switch with its own id.
             Assert.Contains("listContent/2 label=\"World boss appears\"", first);
             Assert.Contains("TabView2/ToggleView/listContent/2/Toggle [off]", first);
-            Assert.True(Got(run, "1,6 {id: 2, val: 0, batch: 0}"));
-            Assert.True(Got(run, "1,6 {id: 1, val: 0, batch: 0}"));
+            Assert.True(run.Got("1,6 {id: 2, val: 0, batch: 0}"));
+            Assert.True(run.Got("1,6 {id: 1, val: 0, batch: 0}"));
             Assert.Contains("TabView3/ToggleView/listContent/0 label=\"Confirm gold for mines\"", first);
             Assert.Contains("TabView3/ToggleView/listContent/0/Toggle [off]", first);
 
@@ -103,7 +81,7 @@ public class GuideTests
         using (GameRun run = new GameRun { Debug = true })
         {
             const string help = "UIRoot/City/Help/View/";
-            string screen = Play(run, "click More", "click MoreMenu/Setting", "click btnHelp", "show UIRoot/City/Help",
+            string screen = run.PlayAtHome("click More", "click MoreMenu/Setting", "click btnHelp", "show UIRoot/City/Help",
                 "click Title2", "click Title2/Tween/1", "show UIRoot/City/Help/View", "click Help/Window/Canvas/btnClose",
                 "click TabItemRender1", "show UIRoot/City/Setting/TabView1", "click btnBind", "show UIRoot/BindAccountPopup",
                 "click BindAccountPopup(Clone)/btnBind", "show UIRoot/LabelAlert", "click BindAccountPopup(Clone)/btnClose",

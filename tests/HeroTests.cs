@@ -17,6 +17,8 @@ public class HeroTests
 
     const string Ok = "\"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }";
 
+    const string Gear = "UIRoot/City/Generals/TabView0/Middle/Equipment/EquipGroup";
+
     [Fact]
     public void J13_PutGearOnAndOffEquipAllAndDismiss()
     {
@@ -24,24 +26,24 @@ public class HeroTests
         {
             string screen = run.Play(OpenGenerals(
                 "show UIRoot/City/Generals/TabView0/HeroInfo",
+                "click EquipArmorItem", "click ItemItemRender0", "click Grid/right/BtnEquipment", "click GeneralsItemPopup(Clone)/close",
+                "show " + Gear,
+                "click EquipWeaponItem",                                 // worn: take it off
+                "click EquipWeaponItem", "click ItemItemRender1", "click Grid/right/BtnEquipment",
+                "show UIRoot/LabelAlert", "click Grid/right/close", "click GeneralsItemPopup(Clone)/close", // Dragon Blade needs level 20
+                "click Btn_anto", "show " + Gear,
                 "click GeneralHeadItemRenderer0",                        // the selected head again: details
-                "click Place2", "click GeneralsItemRow0/BtnEquipment", "click Grid/right/BtnEquipment",
-                "show UIRoot/GeneralsHeroView",
-                "click Place1",                                          // worn: take it off
-                "click Place1", "click GeneralsItemRow1/BtnEquipment", "click Grid/right/BtnEquipment",
-                "show UIRoot/LabelAlert", "click Grid/right/close",      // Dragon Blade needs level 20
-                "click BtnAuto", "show UIRoot/GeneralsHeroView",
                 "click BtnFire", "show UIRoot/LabelAlert",               // in the lineup: refused
                 "click GeneralsHeroView(Clone)/btnClose", "click GeneralHeadItemRenderer2", "click GeneralHeadItemRenderer2",
                 "click BtnFire", "click btnYes", "show UIRoot/City/Generals/TabView0"));
 
             Assert.Contains("HeroInfo/LblName label=\"Zhang Fei\"", Shown(screen, 0));
             Assert.Contains("HeroInfo/LblEquip label=\"Iron Sword\"", Shown(screen, 0));
-            Assert.Contains("Place1/Label label=\"Iron Sword\"", Shown(screen, 1));
-            Assert.Contains("Place2/Label label=\"Leather Armor\"", Shown(screen, 1));
+            Assert.Contains("EquipWeaponItem/Label label=\"Iron Sword\"", Shown(screen, 1));
+            Assert.Contains("EquipArmorItem/Label label=\"Leather Armor\"", Shown(screen, 1));
             Assert.Contains("label=\"The hero's level is too low for this gear.\"", Shown(screen, 2));
-            Assert.Contains("Place3/Label label=\"Bronze Helmet\"", Shown(screen, 3));
-            Assert.Contains("Place1/Label label=\"(empty)\"", Shown(screen, 3));
+            Assert.Contains("EquipHelmetItem/Label label=\"Bronze Helmet\"", Shown(screen, 3));
+            Assert.Contains("EquipWeaponItem/Label label=\"(empty)\"", Shown(screen, 3));
             Assert.Contains("label=\"A hero in the lineup or a counsellor cannot be dismissed.\"", Shown(screen, 4));
             Assert.DoesNotContain("Xu Shu", Shown(screen, 5));
             string sent = run.Received;
@@ -155,12 +157,12 @@ public class HeroTests
     {
         using (GameRun run = new GameRun { Debug = true })
         {
-            const string Heads = "TabView2/HeadScrollView/ListContent/GeneralHeadDragItemRenderer";
-            string screen = run.Play(OpenGenerals("click TabItemRender2", "show UIRoot/City/Generals/TabView2/Grid",
+            const string Heads = "TabView2/HeadPanel/ScrollView/ListContent/GeneralHeadItemRenderer";
+            string screen = run.Play(OpenGenerals("click TabItemRender2", "show UIRoot/City/Generals/TabView2/heroDecs/ZhenFaView/Grid",
                 "drag " + Heads + "0 TabView2/JunShi/Cell1", "show UIRoot/Alert", "click btnYes",    // in the lineup: the server refuses
                 "drag " + Heads + "2 TabView2/JunShi/Cell2", "show UIRoot/City/Generals/TabView2/JunShi/Cell2",
-                "drag " + Heads + "2 TabView2/Grid/Cell1", "show UIRoot/LabelAlert",                  // a counsellor: refused here
-                "drag " + Heads + "1 TabView2/Grid/Cell1", "show UIRoot/City/Generals/TabView2/Grid"));
+                "drag " + Heads + "2 ZhenFaView/Grid/Cell1", "show UIRoot/LabelAlert",                  // a counsellor: refused here
+                "drag " + Heads + "1 ZhenFaView/Grid/Cell1", "show UIRoot/City/Generals/TabView2/heroDecs/ZhenFaView/Grid"));
 
             Assert.Contains("Grid/Cell4/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Guan Ping\"", Shown(screen, 0));
             Assert.Contains("Grid/Cell5/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Zhang Fei\"", Shown(screen, 0));

@@ -7,11 +7,6 @@ using Xunit;
 /// </summary>
 public class LoginTests
 {
-    internal static string[] Then(params string[] commands) => GameRun.Then(commands); // TEMP until GuideTests moves
-
-    /// <summary>Index of the first request line that starts with prefix ("module,action {..."), -1 if none.</summary>
-    static int Request(GameRun run, string prefix) => Array.FindIndex(run.Received.Split('\n'), l => l.StartsWith(prefix));
-
     /// <summary>What the last show printed.</summary>
     static string Last(string screen) => screen.Substring(screen.LastIndexOf("> show"));
 
@@ -25,12 +20,12 @@ public class LoginTests
             string loading = screen.Substring(0, screen.LastIndexOf("> show"));
             Assert.Contains("UIRoot/Load/lbTips label=\"Loading\"", Last(loading));
             Assert.DoesNotContain("UIRoot/Login/", Last(loading));
-            int login = Request(run, "99,1 {userName: zhaoyun, passWord: secret"), create = Request(run, "1,1 {"), enter = Request(run, "1,2 {");
+            int login = run.RequestIndex("99,1 {userName: zhaoyun, passWord: secret"), create = run.RequestIndex("1,1 {"), enter = run.RequestIndex("1,2 {");
             Assert.True(login >= 0 && login < create && create < enter, run.Received);
             // The second Load pass asks for the player's data, then the town opens with the (1,2) reply's lord.
             foreach (string request in new[] { "2,19 ", "2,1 ", "5,1 ", "3,1 ", "1,5 ", "26,25 ", "6,1 " })
             {
-                Assert.True(Request(run, request) > enter, request);
+                Assert.True(run.RequestIndex(request) > enter, request);
             }
             string town = Last(screen);
             Assert.Contains("City/AnchorTopLetf/UserInfoControl/Name label=\"Zhao Yun\"", town);
@@ -52,7 +47,7 @@ public class LoginTests
             Assert.Contains("ScrollView/Layout/0/label label=\"S1 Red Cliff\"", first);
             Assert.Contains("ScrollView/Layout/1/label label=\"S2 Luoyang\"", first);
             Assert.Contains("UIRoot/Login/Bottom/ChannelButton/Label label=\"S2 Luoyang\"", first);
-            Assert.True(Request(run, "1,2 {") >= 0, run.Received);
+            Assert.True(run.RequestIndex("1,2 {") >= 0, run.Received);
 
             string second = run.Play("show UIRoot/Login/Bottom", "click ChannelButton", "show UIRoot/Login/ChannelWindow(Clone)/LastChannel");
             Assert.Contains("UIRoot/Login/Bottom/ChannelButton/Label label=\"S2 Luoyang\"", second);
@@ -87,7 +82,7 @@ public class LoginTests
             string screen = Last(run.Play(GameRun.Then("show")));
             Assert.Contains("UIRoot/Alert(Clone)/text label=\"Wrong account or password.\"", screen);
             Assert.Contains("UIRoot/Login/Bottom/EnterButton", screen);
-            Assert.True(Request(run, "99,1 ") >= 0 && Request(run, "1,2 ") < 0, run.Received);
+            Assert.True(run.RequestIndex("99,1 ") >= 0 && run.RequestIndex("1,2 ") < 0, run.Received);
         }
     }
 }

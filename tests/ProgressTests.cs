@@ -32,10 +32,10 @@ public class ProgressTests
     [Fact]
     public void J62_TasksClaimJumpAndLockedTarget()
     {
-        const string Rows = "UIRoot/City/Task/TaskView/ScrollView/ListContent/";
+        const string Rows = "UIRoot/City/Task/ScrollView/ListContent/";
         string screen = Play(out string received, "show UIRoot/City/AnchorBottomRight/Navigations/Task", "click Navigations/Task",
             "show UIRoot/City/Task", "click TaskItemRenderer0/Go", "show UIRoot/TaskRewardPopup", "click btnConfirm",
-            "show UIRoot/City/Task/TaskView", "click TaskItemRenderer2/Go", "show UIRoot/LabelAlert", "click TaskItemRenderer1/Go", "show UIRoot/City");
+            "show UIRoot/City/Task/ScrollView", "click TaskItemRenderer2/Go", "show UIRoot/LabelAlert", "click TaskItemRenderer1/Go", "show UIRoot/City");
         Assert.Contains("Navigations/Task/FlagSmall(Clone)", Shown(screen, 0));
         string list = Shown(screen, 1);
         Assert.Contains(Rows + "TaskItemRenderer0/showDesc/name label=\"Raise the Town Hall\"", list);

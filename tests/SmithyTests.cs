@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -9,16 +7,8 @@ using Xunit;
 /// </summary>
 public class SmithyTests
 {
-    /// <summary>Sign in as a new player, reach Home, then the commands.</summary>
-    static string[] AtHome(params string[] commands) => new[]
-    {
-        "click btnConfirm", "click btnFastStart", "click EnterButton",
-        "type Login/Form/Username/Input smith", "type Login/Form/Password/Input secret", "click Login/Login",
-        "click EnterButton", "wait 3",
-    }.Concat(commands).ToArray();
-
     /// <summary>From Home: the Smithy's menu "Strengthen" (tab 1), then tab `tab` of its window.</summary>
-    static string[] AtSmithy(int tab, params string[] commands) => AtHome(new[]
+    static string[] AtSmithy(int tab, params string[] commands) => GameRun.AtHome(new[]
     {
         "click BuildTransform/Smithy", "click Smithy/BuildMenuPopup(Clone)/CircleList/menu1",
         "click Smithy/Window/ScrollView/ListContent/TabItemRender" + tab,
@@ -30,27 +20,15 @@ public class SmithyTests
     /// </summary>
     static string Play(out string received, string[] commands, params string[] edits)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "smithy-replies-" + Guid.NewGuid().ToString("N"));
-        try
+        using (GameRun run = new GameRun { Debug = true })
         {
-            using (GameRun run = new GameRun { Debug = true })
+            for (int i = 0; i < edits.Length; i += 3)
             {
-                Directory.CreateDirectory(folder);
-                run.Server.OverrideFolders.Add(folder);
-                for (int i = 0; i < edits.Length; i += 3)
-                {
-                    string text = edits[i + 1] == "" ? edits[i + 2]
-                        : File.ReadAllText(Path.Combine(run.Server.RepliesFolder, edits[i])).Replace(edits[i + 1], edits[i + 2]);
-                    File.WriteAllText(Path.Combine(folder, edits[i]), text);
-                }
-                string screen = run.Play(commands);
-                received = run.Received;
-                return screen;
+                run.Answer(edits[i], edits[i + 1] == "" ? edits[i + 2] : GameRun.Reply(edits[i], edits[i + 1], edits[i + 2]));
             }
-        }
-        finally
-        {
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+            string screen = run.Play(commands);
+            received = run.Received;
+            return screen;
         }
     }
 
@@ -131,7 +109,7 @@ public class SmithyTests
     public void J26_UseOpenSellExpandShow()
     {
         string received;
-        string screen = Play(out received, AtHome("click Navigations/Bag", "show UIRoot/City/Bag/Content/LblNum",
+        string screen = Play(out received, GameRun.AtHome("click Navigations/Bag", "show UIRoot/City/Bag/Content/LblNum",
             "click Bag/Window/ScrollView/ListContent/TabItemRender3", "show UIRoot/City/Bag/Content",
             "click Bag/Content/ScrollView/List/ItemItemRender5", "show UIRoot/ItemDescPopup", "click Grid/btnUse", "show UIRoot/LabelAlert",
             "click Bag/Content/ScrollView/List/ItemItemRender0", "click Grid/btnUse", "show UIRoot/LabelAlert",
@@ -178,14 +156,14 @@ public class SmithyTests
     public void J20_SummonAndEvokeHeroes()
     {
         string received;
-        string screen = Play(out received, AtHome("click BuildTransform/Tavern", "click Tavern/BuildMenuPopup(Clone)/CircleList/menu0",
-            "show UIRoot/City/Tavern/TabView1", "click TavernSummonItem1", "click BtnSummon", "show UIRoot/TavernEvoctionSuccessPopup(Clone)",
-            "click TavernEvoctionSuccessPopup(Clone)", "click TavernSummonItem2", "click BtnSummon", "show UIRoot/LabelAlert",
-            "click TavernSummonItem0", "click BtnSummon", "show UIRoot/TavernExchangePopup(Clone)", "click TavernExchangePopup(Clone)/BtnExchange",
-            "show UIRoot/LabelAlert", "click BtnSummon", "show UIRoot"), OwnHuangZhong[0], OwnHuangZhong[1], OwnHuangZhong[2], OwnHuangZhong[3], OwnHuangZhong[4], OwnHuangZhong[5]);
-        const string list = "UIRoot/City/Tavern/TabView1/ScrollView/List/";
-        Assert.Contains(list + "TavernSummonItem0/Body/lbName label=\"Ma Chao\"", screen);
-        Assert.Contains(list + "TavernSummonItem0/Price1/lbPrice label=\"2\"", screen);
+        string screen = Play(out received, GameRun.AtHome("click BuildTransform/Tavern", "click Tavern/BuildMenuPopup(Clone)/CircleList/menu0",
+            "show UIRoot/City/Tavern/TabView1", "click TavernSummonItemRenderer1", "click TabView1/up", "show UIRoot/TavernEvoctionSuccessPopup(Clone)",
+            "click TavernEvoctionSuccessPopup(Clone)", "click TavernSummonItemRenderer2", "click TabView1/up", "show UIRoot/LabelAlert",
+            "click TavernSummonItemRenderer0", "click TabView1/up", "show UIRoot/TavernExchangePopup(Clone)", "click TavernExchangePopup(Clone)/BtnExchange",
+            "show UIRoot/LabelAlert", "click TabView1/up", "show UIRoot"), OwnHuangZhong[0], OwnHuangZhong[1], OwnHuangZhong[2], OwnHuangZhong[3], OwnHuangZhong[4], OwnHuangZhong[5]);
+        const string list = "UIRoot/City/Tavern/TabView1/EquipmentPanel/ScrollView/ListContent/";
+        Assert.Contains(list + "TavernSummonItemRenderer0/Body/lbName label=\"Ma Chao\"", screen);
+        Assert.Contains(list + "TavernSummonItemRenderer0/Price1/lbPrice label=\"2\"", screen);
         Assert.Contains("TabView1/LblCrystal label=\"Crystals: 50 purple, 3 orange\"", screen);
         Assert.Contains("TavernEvoctionSuccessPopup(Clone)/LblStar label=\"Stars 3 → 4\"", screen);
         // Lu Bu needs lord level 30: the game says so and asks nothing.
@@ -204,9 +182,9 @@ public class SmithyTests
     public void J21_CrystalHall()
     {
         string received;
-        string screen = Play(out received, AtHome("click BuildTransform/Tavern", "click Tavern/BuildMenuPopup(Clone)/CircleList/menu1",
-            "show UIRoot/City/Tavern/TabView0", "click BtnCollect", "show UIRoot/LabelAlert", "click BtnCollect", "click BtnOrange", "show UIRoot/LabelAlert",
-            "click BtnPurple", "show UIRoot/City/Tavern/TabView0", "show UIRoot/LabelAlert"));
+        string screen = Play(out received, GameRun.AtHome("click BuildTransform/Tavern", "click Tavern/BuildMenuPopup(Clone)/CircleList/menu1",
+            "show UIRoot/City/Tavern/TabView0", "click BtnHarvest", "show UIRoot/LabelAlert", "click BtnHarvest", "click BtnGem", "show UIRoot/LabelAlert",
+            "click BtnGold", "show UIRoot/City/Tavern/TabView0", "show UIRoot/LabelAlert"));
         const string view = "UIRoot/City/Tavern/TabView0/";
         Assert.Contains(view + "LblPurple label=\"Purple crystals: 50\"", screen);
         Assert.Contains(view + "Slots/Slot1 label=\"1 orange\"", screen);
@@ -228,7 +206,7 @@ public class SmithyTests
     public void J22_FanXianSummons()
     {
         string received;
-        string screen = Play(out received, AtHome("click BuildTransform/FanXian", "click FanXian/BuildMenuPopup(Clone)/CircleList/menu0",
+        string screen = Play(out received, GameRun.AtHome("click BuildTransform/FanXian", "click FanXian/BuildMenuPopup(Clone)/CircleList/menu0",
             "show UIRoot/City/FanXian/View", "click BtnOne", "show UIRoot/LabelAlert", "show UIRoot/City/FanXian/View/LblNow", "click BtnTen",
             "click ResultScrollView/ListContent/ItemItemRender1", "show UIRoot/FanXianSummonsPopup(Clone)", "click SkillShowPopup(Clone)",
             "click FanXianSummonsPopup(Clone)/Back", "click BtnTen", "show UIRoot/LabelAlert", "click BtnForce", "click BtnForce", "show UIRoot"),

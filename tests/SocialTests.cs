@@ -6,8 +6,6 @@ using Xunit;
 /// </summary>
 public class SocialTests
 {
-    static bool Got(GameRun run, string request) => ("\n" + run.Received).Contains("\n" + request);
-
     [Fact]
     public void J46_ChatOnWorldAndFamilyChannels()
     {
@@ -35,7 +33,7 @@ public class SocialTests
             Assert.Contains("other/Msg label=\"[666666]Welcome! Anyone for the arena tonight?[-]\"", screen);
             Assert.Contains("ChatUserPopup(Clone)/Info/lbName label=\"Ma Chao\"", screen);
             Assert.Contains("ChatUserPopup(Clone)/Info/lbPlace label=\"Luoyang2 region\"", screen);
-            Assert.True(Got(run, "17,2 {name: Ma Chao}"));
+            Assert.True(run.Got("17,2 {name: Ma Chao}"));
         }
     }
 
@@ -57,12 +55,12 @@ public class SocialTests
             Assert.Contains("btnApply/Label label=\"Applications (2)\"", screen);
             Assert.Contains("label=\"Enter a player's name\"", screen);
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("17,2 "));
-            Assert.True(Got(run, "17,2 {name: Cao Cao}"));
+            Assert.True(run.Got("17,2 {name: Cao Cao}"));
             Assert.Contains("FriendViewPopup(Clone)/ScrollView/ListContent/FriendItemRenderer1/heroShow/Label label=\"Name: Gan Ning", screen);
             Assert.Contains("FriendItemRenderer0/send/Label label=\"Accept\"", screen);
-            Assert.True(Got(run, "17,4 {is_batch: 0, apply_id: 10004}"));
-            Assert.True(Got(run, "17,5 {is_batch: 1, apply_id: 0}"));
-            Assert.True(Got(run, "17,6 {del_uid: 10003}"));
+            Assert.True(run.Got("17,4 {is_batch: 0, apply_id: 10004}"));
+            Assert.True(run.Got("17,5 {is_batch: 1, apply_id: 0}"));
+            Assert.True(run.Got("17,6 {del_uid: 10003}"));
             Assert.Contains("ChatUserPopup(Clone)/Info/lbName label=\"Ma Chao\"", screen);
         }
     }
@@ -82,10 +80,10 @@ public class SocialTests
             Assert.Contains("InvideRewardItemRender0/button/label label=\"Claimed\"", screen);
             // Only the reached, unclaimed step can be claimed; inviting needs the code copied first.
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("17,9 "));
-            Assert.True(Got(run, "17,9 {num: 3}"));
+            Assert.True(run.Got("17,9 {num: 3}"));
             Assert.Contains("label=\"Copy your code first\"", screen);
             Assert.Contains("label=\"Invitation sent\"", screen);
-            Assert.True(Got(run, "17,8 {code: ZX81}"));
+            Assert.True(run.Got("17,8 {code: ZX81}"));
             Assert.Contains("InvidedView/background/lbCharacter label=\"Name: Ma Chao\"", screen);
         }
     }
@@ -104,13 +102,13 @@ public class SocialTests
             Assert.Contains(sys + "ScrollView/ListContent/MailHeadItemRenderer0/icon sprite=unread", screen);
             Assert.Contains(sys + "Content/lbTitle label=\"Welcome, lord\"", screen);
             Assert.Contains(sys + "Content/Reward/ListContent/ItemItemRender0/lbNum label=\"500\"", screen);
-            Assert.True(Got(run, "20,2 {type: 0, id: 101}"));
-            Assert.True(Got(run, "20,7 {type: 0, id: 101}"));
+            Assert.True(run.Got("20,2 {type: 0, id: 101}"));
+            Assert.True(run.Got("20,7 {type: 0, id: 101}"));
             Assert.DoesNotContain(sys + "Content/btnGet ", screen.Substring(screen.LastIndexOf("> show " + sys)));
-            Assert.True(Got(run, "20,4 {id: 102, type: 0}"));
-            Assert.True(Got(run, "20,5 {type: 0}"));
+            Assert.True(run.Got("20,4 {id: 102, type: 0}"));
+            Assert.True(run.Got("20,5 {type: 0}"));
             Assert.Contains("TabView1/Content/lbContent label=\"Ma Chao attacked your city and was beaten back.\n[url=bk201]", screen);
-            Assert.True(Got(run, "77,2 {battle_key: bk201}"));
+            Assert.True(run.Got("77,2 {battle_key: bk201}"));
         }
     }
 
@@ -125,14 +123,14 @@ public class SocialTests
                 "click btnReview", "show UIRoot/MailReviewPopup", "click MailReviewPopup(Clone)/btnClose", "click btnFamily", "show UIRoot/LabelAlert");
             Assert.Contains("label=\"Please enter some text\"", screen);
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("20,3 "));
-            Assert.True(Got(run, "20,3 {to_user: Ma Chao, title: Re: Alliance, content: Gladly}"));
+            Assert.True(run.Got("20,3 {to_user: Ma Chao, title: Re: Alliance, content: Gladly}"));
             // The new-mail push that follows makes the game fetch the player mail again.
             Assert.Equal(3, run.Received.Split('\n').Count(l => l.StartsWith("20,1 {type: 1}")));
             Assert.Contains("TabView3/To/Input input=\"Ma Chao,Huang Zhong\"", screen);
             Assert.Contains("MailReviewItemRenderer0/titleBg/text label=\"Re: Alliance?\"", screen);
             Assert.Contains("MailReviewItemRenderer1/nameBg/text label=\"Huang Zhong\"", screen);
             Assert.Contains("label=\"Join a family first\"", screen);
-            Assert.False(Got(run, "20,8 "));
+            Assert.False(run.Got("20,8 "));
         }
     }
 
@@ -148,8 +146,8 @@ public class SocialTests
             Assert.Contains(rows + "RankingFamilyItemRender1/LblFamilyName label=\"Shu Han\"", screen);
             Assert.Contains(rows + "ProsperityItemRender0/LblNickName label=\"Huang Zhong\"", screen);
             Assert.Contains(rows + "ProsperityItemRender2/Bg sprite=GreenBar", screen);
-            Assert.True(Got(run, "23,1 {}") && Got(run, "23,2 {}") && Got(run, "23,3 {}"));
-            Assert.True(Got(run, "23,4 {deuserid: 10002}"));
+            Assert.True(run.Got("23,1 {}") && run.Got("23,2 {}") && run.Got("23,3 {}"));
+            Assert.True(run.Got("23,4 {deuserid: 10002}"));
             Assert.Contains("ArenaPlayerInfoPopup(Clone)/LblName label=\"Ma Chao\"", screen);
             Assert.Contains("ArenaPlayerInfoPopup(Clone)/LblFormationInfo label=\"Square Formation\"", screen);
             Assert.Contains("ArenaPlayerInfoPopup(Clone)/LblRankingNum label=\"2\"", screen);

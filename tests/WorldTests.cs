@@ -8,8 +8,6 @@ using Xunit;
 /// </summary>
 public class WorldTests
 {
-    static int Line(GameRun run, string prefix) => Array.FindIndex(run.Received.Split('\n'), l => l.StartsWith(prefix));
-
     const string Arena = "UIRoot/City/Arena/View/";
     const string Rewards = "UIRoot/ArenaRewardPopup(Clone)/ScrollView/ListContent/";
 
@@ -44,7 +42,7 @@ public class WorldTests
             }
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("24,6 "));
             // The arena is fetched again once the fight is over.
-            Assert.True(Line(run, "24,1 ") < Line(run, "24,4 ") && run.Received.Split('\n').Count(l => l.StartsWith("24,1 ")) == 2, run.Received);
+            Assert.True(run.RequestIndex("24,1 ") < run.RequestIndex("24,4 ") && run.Received.Split('\n').Count(l => l.StartsWith("24,1 ")) == 2, run.Received);
         }
     }
 
@@ -62,7 +60,7 @@ public class WorldTests
             Assert.Contains(Arena + "ScrollView/ListContent/ArenaItemRender0/LblName label=\"Sima Yi\"", screen);
             Assert.DoesNotContain("\n24,7 ", "\n" + run.Received);
             Assert.DoesNotContain("\n77,2 ", "\n" + run.Received);
-            Assert.True(Line(run, "24,4 {user_id: 10001, order_num: 13, opponentid: 20012}") < Line(run, "24,2 "), run.Received);
+            Assert.True(run.RequestIndex("24,4 {user_id: 10001, order_num: 13, opponentid: 20012}") < run.RequestIndex("24,2 "), run.Received);
         }
     }
 

@@ -57,7 +57,8 @@ namespace UnityEngine
 
         static float Div(float a, float b) => b == 0 ? a : a / b;
 
-        // Finds a descendant by a path of child names ("a/b/c"). Below a view's object a missing child is made as a blank placeholder.
+        // Finds a descendant by a path of child names ("a/b/c"). Below a view's object a missing child is made as a blank placeholder
+        // (but not a missing "(Clone)").
         public Transform Find(string path)
         {
             Transform t = this;
@@ -68,7 +69,8 @@ namespace UnityEngine
                 foreach (Transform c in t.children) if (c.go.name == seg && !c.destroyed) { next = c; break; }
                 if (next == null)
                 {
-                    if (!t.go.fromView) return null;
+                    // A clone (made at run time, "X(Clone)") is never a child a view forgot: missing is missing.
+                    if (!t.go.fromView || seg.EndsWith("(Clone)")) return null;
                     var g = new GameObject(seg, true) { fromView = true, placeholder = true };
                     g.transform.mParent = t;
                     t.children.Add(g.transform);
