@@ -26,7 +26,7 @@ namespace SLGLibrary
         {
             mModel = ModelManager.GetModel<GeneralsModel>();
             mGlobalModel = ModelManager.GetModel<GlobalModel>();
-            mList = UnityHelper.Get<UIListContent>(view.transform, "ListContent");
+            mList = UnityHelper.Get<UIListContent>(view.transform, "ScrollView/ListContent");
             mList.ItemRenderer = AssetManager.LoadAtModule("GeneralsTraningItemRenderer", "Generals");
             mList.eventHandler = OnSlotEvent;
             UnityHelper.GetLabel(view.transform, "LblTip").text = XmlModel.GetLanguage("generalsHeroPopu_traning");

@@ -35,12 +35,18 @@ namespace SLGLibrary
             InitView();
             InitEvent();
             mModel.RequestOpenSmithyStrengthenView();
+
+            // During the guide, this tells the guide model that the strengthen tab was opened.
+            if (GlobalModel.GetUser().isGuide)
+            {
+                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenSmithy");
+            }
         }
 
         private void InitView()
         {
-            mList = UnityHelper.Get<UIListContent>(mView.transform, "ScrollView/List");
-            mList.ItemRenderer = AssetManager.LoadAtModule("SmithyItemEquipment", "Smithy");
+            mList = UnityHelper.Get<UIListContent>(mView.transform, "ScrollView/ListContent");
+            mList.ItemRenderer = AssetManager.LoadAtModule("SmithyItemEquipmentRender", "Smithy");
             mList.eventHandler = OnSelectItem;
             mCollection = new ListCollection();
             mList.DataProvider = mCollection;
@@ -48,14 +54,14 @@ namespace SLGLibrary
             mLblLv = UnityHelper.GetLabel(mView.transform, "Info/LblLv");
             mLblCost = UnityHelper.GetLabel(mView.transform, "Info/LblCost");
             mLblSilver = UnityHelper.GetLabel(mView.transform, "Info/LblSilver");
-            UnityHelper.GetLabel(mView.transform, "Info/BtnOnce/Label").text = XmlModel.GetLanguage("smithy_btn_once");
+            UnityHelper.GetLabel(mView.transform, "Button/Label").text = XmlModel.GetLanguage("smithy_btn_once");
             UnityHelper.GetLabel(mView.transform, "Info/BtnTen/Label").text = XmlModel.GetLanguage("smithy_btn_ten");
             OnUpdateResource(null);
         }
 
         private void InitEvent()
         {
-            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "Info/BtnOnce")).onClick = OnClickOnce;
+            UIEventListener.Get(UnityHelper.GetObject(mView.transform, "Button")).onClick = OnClickOnce;
             UIEventListener.Get(UnityHelper.GetObject(mView.transform, "Info/BtnTen")).onClick = OnClickTen;
         }
 

@@ -276,7 +276,7 @@ public class UIListLayout : MonoBehaviour
             t.localPosition = Vector3.zero;
             t.localRotation = Quaternion.identity;
             t.localScale = Vector3.one;
-            child.name = mChildren.size.ToString();
+            child.name = mItemRenderer.name + mChildren.size;
             child.SetActive(true);
             UIItemRenderer item = child.GetComponent<UIItemRenderer>();
             if (item != null)

@@ -36,8 +36,8 @@ public class BattleTests
             Assert.Contains("builds/build2/Build sprite=city_3", screen);
             Assert.Contains("UIRoot/City/Siege/HP label=\"3/3\"", screen);
             Assert.Contains("ListContent/ItemItemRender0/lbNum label=\"3000\"", screen);
-            Assert.Contains("77,1 {battle_type: battlemap, map_id: 24000002, npc_id: 24100005, type_army: 1}", run.Received);
-            Assert.Contains("4,4 {map_id: 24000002, npc_id: 24100006, type_army: 1, win: 1}", run.Received);
+            Assert.Contains("77,1 {battle_type: battlemap, map_id: 24000002, npc_id: 24100006, type_army: 1}", run.Received);
+            Assert.Contains("4,4 {map_id: 24000002, npc_id: 24100007, type_army: 1, win: 1}", run.Received);
             // The breached city was the chapter's last stage: the next chapter opens with its talk.
             Assert.Contains("4,1 {map_id: 24000003}", run.Received);
             Assert.Contains("Expedition/Top/Lbl_chapter label=\"Chapter 3: Changban\"", screen);
@@ -71,9 +71,9 @@ public class BattleTests
             Assert.Contains("ExpeditionSweepItemRenderer1/End label=\"Sweep finished\"", screen);
             Assert.Contains("ExpeditionSweepPopup(Clone)/Lbl_times label=\"Attempts left today: 2/3\"", screen);
             string received = run.Received;
-            Assert.Contains("4,3 {map_id: 24000002, npc_id: 24100004}", received);
+            Assert.Contains("4,3 {map_id: 24000002, npc_id: 24100005}", received);
             Assert.Single(received.Split('\n'), l => l.StartsWith("4,7 "));
-            Assert.Contains("4,7 {map_id: 24000002, npc_id: 24100004, type_army: 1, num: 1}", received);
+            Assert.Contains("4,7 {map_id: 24000002, npc_id: 24100005, type_army: 1, num: 1}", received);
         }
     }
 

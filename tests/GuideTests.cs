@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -5,40 +6,99 @@ using Xunit;
 /// </summary>
 public class GuideTests
 {
+    /// <summary>A brand-new player's data: guide checkpoint 0, the first map's stages unbeaten, the hero's sword in
+    /// the bag, a finished first task above the town hall task, a crystal vein that yields at once, a free training slot.</summary>
+    static (string, string)[] NewPlayer() => new[]
+    {
+        ("1_2.json", GameRun.Reply("1_2.json", "\"step_point\": 22", "\"step_point\": 0", "\"map_id\": 24000002", "\"map_id\": 24000001")),
+        ("4_1.map_id=24000001.json", GameRun.Reply("4_1.map_id=24000001.json", "\"is_beat\": 1", "\"is_beat\": 0", "\"cur_star\": 7", "\"cur_star\": 0")),
+        ("5_1.json", GameRun.Reply("5_1.json", "\"hero_id\": 11000001, \"equip_phy_att\": 30", "\"hero_id\": 0, \"equip_phy_att\": 30")),
+        ("2_6.json", "{ \"type\": \"TraingListValue\", \"data\": { \"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }, "
+            + "\"traningList\": [{ \"id\": 1, \"pos_id\": 1, \"level\": 1, \"status\": 1 }] } }"),
+        ("2_15.json", GameRun.Reply("2_15.json", "\"p_num\": 4, \"status\": 0", "\"p_num\": 4, \"status\": 1")),
+        ("11_1.json", Tasks("{ \"id\": 1, \"task_id\": 3, \"task_status\": 1, \"task_type\": 1, \"cur_num\": 3, \"max_num\": 3 }")),
+        ("11_2.json", Tasks("{ \"id\": 3, \"task_id\": 2, \"task_status\": 0, \"task_type\": 1, \"cur_num\": 1, \"max_num\": 2 }")),
+    };
+
+    /// <summary>A task list: this task, then the town hall task (its Go opens the Town).</summary>
+    static string Tasks(string first) => "{ \"type\": \"RresultTaskListValue\", \"data\": { \"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }, "
+        + "\"listValue\": [" + first + ", { \"id\": 2, \"task_id\": 1, \"task_status\": 0, \"task_type\": 1, \"cur_num\": 1, \"max_num\": 3 }] } }";
+
+    /// <summary>One guided campaign fight: the talks, the stage the mask points at, Fight, the win's OK.</summary>
+    static string[] Fight(string stage) => new[] { "click Guide/Talker", "click Guide/Talker", "click " + stage + "/Build",
+        "click ExpeditionPopup/Btn_fight", "wait 25", "click btnConfirm", "wait 2" };
+
     [Fact]
     public void J68_NewPlayerFollowsTheGuideFromHome()
     {
-        // A new player whose last saved checkpoint is 5 (the first battles): the guide resumes at the naming block.
-        using (GameRun run = new GameRun(("1_2.json", GameRun.Reply("1_2.json", "\"step_point\": 22", "\"step_point\": 5"))) { Debug = true })
+        using (GameRun run = new GameRun(NewPlayer()) { Debug = true })
         {
-            string screen = run.PlayAtHome("show UIRoot/City/Guide", "click Guide/Talker",
+            string[] commands = new[] { "wait 2", "show UIRoot/City/Guide/Talker" }.Concat(Fight("build0")).Concat(Fight("build1")).Concat(new[]
+            {
+                // 300/400: the hero's weapon from the gear place of the heroes tab, then equip all.
+                "click Guide/Talker", "wait 1", "click Guide/Talker", "click Navigations/Generals", "wait 1", "click EquipWeaponItem", "wait 0.5",
+                "show UIRoot/GeneralsItemPopup", "click ItemItemRender0", "wait 0.5", "click Grid/right/BtnEquipment",
+                "click GeneralsItemPopup(Clone)/close", "wait 1", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "wait 0.5",
+                "click Btn_anto", "wait 1", "click Generals/Window/Canvas/btnClose", "wait 1", "click Guide/Talker",
+            }).Concat(Fight("build2").Skip(2)).Concat(new[]
+            {
+                // 500-800: home, a name (the old one refused), the tasks and the finished task's reward.
+                "click Guide/Talker", "click CityToggle/Home", "wait 1", "click Guide/Talker",
                 "type ChangeNamePopup(Clone)/Input Zhao Yun", "click Buttons/Confirm", "show UIRoot/LabelAlert",
-                "type ChangeNamePopup(Clone)/Input Liu Bei", "click Buttons/Confirm", "show UIRoot/City/Guide/Talker",
-                "click Guide/Talker", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "show UIRoot/City/Guide",
-                "click Navigations/Task", "wait 1", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "wait 1",
-                "click TaskItemRenderer0/Go", "wait 1", "show UIRoot/City/Guide/Talker");
-            Assert.Contains("Guide/Talker/girl/Name label=\"Xiao Qiao\"", screen);
-            Assert.Contains("Guide/Talker/girl/Label label=\"My lord, what shall your people call you?\"", screen);
+                "type ChangeNamePopup(Clone)/Input Liu Bei", "click Buttons/Confirm", "wait 1", "click Guide/Talker", "click Guide/Talker",
+                "click Navigations/Task", "wait 1", "click Guide/Talker", "wait 1", "click TaskItemRenderer0/Finish", "wait 1", "click btnConfirm",
+                // 900/1000: the town hall task's Go opens the Town, its upgrade; the tasks again.
+                "click Guide/Talker", "wait 1", "click TaskItemRenderer1/Go", "wait 1", "click Guide/Talker", "wait 1",
+                "click Town/TabView0/Build/btnUpGrade", "wait 2", "click Town/Window/Canvas/btnClose", "wait 2", "click Guide/Talker", "wait 1",
+                "click Navigations/Task", "wait 1", "click TaskItemRenderer0/Finish", "wait 1", "click btnConfirm", "click Task/Window/Canvas/btnClose",
+                // 1100-1400: the tavern's gold vein twice, the harvest, a summon.
+                "wait 1", "click Guide/Talker", "wait 1", "click Guide/Talker", "wait 1", "click Type2/BtnGold", "wait 1", "click Guide/Talker",
+                "wait 1", "click Type2/BtnGold", "wait 1", "click Guide/Talker", "wait 1", "click Type2/BtnHarvest", "wait 1", "click Guide/Talker",
+                "wait 1", "click Tavern/Window/ScrollView/ListContent/TabItemRender1", "wait 1", "click Guide/Talker", "wait 1",
+                "click TavernSummonItemRenderer0", "wait 1", "click TabView1/up", "wait 1", "click Tavern/Window/Canvas/btnClose", "wait 1",
+                // 1500: the formation tab, a hero dragged into the lineup.
+                "click Guide/Talker", "click Guide/Talker", "click Navigations/Generals", "wait 1",
+                "click Generals/Window/ScrollView/ListContent/TabItemRender2", "wait 1", "click Guide/Talker", "wait 1", "show UIRoot/City/Guide/Hand",
+                "drag TabView2/HeadPanel/ScrollView/ListContent/GeneralHeadItemRenderer1 ZhenFaView/Grid/Cell2", "wait 1", "show UIRoot/City/Guide/Talker",
+                // 1600/1700: training a hero in the free slot; a task reward.
+                "click Guide/Talker", "wait 1", "click Guide/Talker", "click Generals/Window/ScrollView/ListContent/TabItemRender1", "wait 1",
+                "click Guide/Talker", "wait 1", "click GeneralsTraningItemRenderer0/null/heroBg", "wait 1", "click Layout/GeneralHeadItemRenderer0",
+                "wait 1", "click GeneralsTraningTypePopup(Clone)/Btn_type1", "wait 1", "click Generals/Window/Canvas/btnClose", "wait 1",
+                "click Guide/Talker", "wait 1", "click Navigations/Task", "wait 1", "click TaskItemRenderer0/Finish", "wait 1", "click btnConfirm",
+                "click Task/Window/Canvas/btnClose", "wait 1",
+                // 1800/1900: the chapter's fourth stage, then home; the smithy block begins.
+                "click Guide/Talker", "click Navigations/Expedition", "wait 1", "click build3/Build", "click ExpeditionPopup/Btn_fight", "wait 25",
+                "click btnConfirm", "wait 2", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "click Guide/Talker", "click CityToggle/Home", "wait 2",
+                "show UIRoot/City/Guide",
+            }).ToArray();
+            string screen = run.PlayAtHome(commands);
+            string[] sent = run.Received.Split('\n');
+            // Each block saved its checkpoint with the server, in order (block 6 has no steps).
+            Assert.Equal("1 2 3 4 5 7 8 9 10 11 12 13 14 15 16 17 18 19",
+                string.Join(" ", sent.Where(l => l.StartsWith("1,4 ")).Select(l => l.Substring("1,4 {step_id: ".Length).TrimEnd('}'))));
+            Assert.Contains("Guide/Talker/girl/Label label=\"Rebels near our walls! Let us drive them off.\"", screen);
+            Assert.Equal(new[] { "24100001", "24100002", "24100003", "24100004" }, sent.Where(l => l.StartsWith("77,1 ")).Select(l => l.Split("npc_id: ")[1].Split(',')[0]));
+            Assert.Contains("GeneralsItemPopup(Clone)/ScrollView/Layout/ItemItemRender0/Icon sprite=equip_12000001", screen);
+            Assert.True(run.Got("5,16 {tid: 9001, hero_id: 11000001, place: 1}"));
+            Assert.Contains("Guide/Talker/girl/Label label=\"Equip all your generals at once.\"", screen);
+            Assert.True(run.Got("5,18 {hero_id: 11000001}"));
             // Keeping the old name is refused with the game's message, without a request.
             Assert.Contains("label=\"That is already your name\"", screen);
-            Assert.Single(run.Received.Split('\n'), l => l.StartsWith("1,3 "));
+            Assert.Single(sent, l => l.StartsWith("1,3 "));
             Assert.True(run.Got("1,3 {nickname: Liu Bei}"));
-            // Named: the guide saves checkpoint 7 and talks on, a click a step.
-            Assert.True(run.Got("1,4 {step_id: 7}"));
-            Assert.Contains("Talker/girl/Label label=\"A fine name! Tasks give you rewards as you grow.\"", screen);
-            Assert.Contains("Talker/girl/Label label=\"Open the tasks to see what is waiting.\"", screen);
-            // Then the mask and the arrow point at the tasks button; the talker is gone.
-            string mask = screen.Substring(screen.LastIndexOf("> show UIRoot/City/Guide\n"));
-            mask = mask.Substring(0, mask.IndexOf("> click Navigations/Task"));
-            Assert.Contains("UIRoot/City/Guide/Overlay/Top sprite=guide_black", mask);
-            Assert.Contains("UIRoot/City/Guide/Arrow/Hand sprite=guide_hand", mask);
-            Assert.DoesNotContain("Guide/Talker", mask);
-            // The tasks open (the task window tells the guide): the guide asks for the finished task's reward,
-            // the claim saves checkpoint 8 and the guide talks on about the town hall.
-            Assert.Contains("Talker/girl/Label label=\"Claim the reward of a finished task.\"", screen);
-            Assert.True(run.Got("11,2 {id: 1, task_id: 1}"));
-            Assert.True(run.Got("1,4 {step_id: 8}"));
-            Assert.Contains("Talker/girl/Label label=\"The town hall decides how far your town can grow.\"", screen);
+            Assert.True(run.Got("11,2 {id: 1, task_id: 3}"));
+            Assert.True(run.Got("3,2 {bid: 22000001, fast: 0}"));
+            Assert.Equal(2, sent.Count(l => l == "2,15 {user_id: 10001, type: 10}"));
+            Assert.True(run.Got("2,17 {user_id: 10001}"));
+            Assert.True(run.Got("2,11 {hero_id: 11000011}"));
+            // The hand shows the drag with a copy of the second head; the drop seats the hero.
+            Assert.Contains("Guide/Hand/HeroItemRender(Clone)/Name label=\"Guan Ping\"", screen);
+            Assert.True(run.Got("6,2 {hero_id: 11000002, pos: 2, isAdd: 1, form_id: 1}"));
+            Assert.Contains("Guide/Talker/girl/Label label=\"A strong formation wins battles.\"", screen);
+            Assert.True(run.Got("2,24 {hero_id: 11000001, training_pos_id: 1, type: 1}"), run.Received);
+            Assert.Contains("Guide/Talker/girl/Label label=\"A famous general stands in the way.\"", screen);
+            // Home again, the guide points at the smithy.
+            Assert.Contains("UIRoot/City/Guide/Arrow/Hand sprite=guide_hand", screen.Substring(screen.LastIndexOf("> show")));
         }
     }
 
@@ -49,18 +109,18 @@ public class GuideTests
         {
             const string tab = "UIRoot/City/Setting/TabView";
             string first = run.PlayAtHome("click More", "click MoreMenu/Setting", "click togMusic", "click btnBBS", "click btnKefu",
-                "click TabItemRender2", "click TabView2/ToggleView/listContent/1/Toggle", "click lbAllPush/Toggle", "show " + tab + "2",
-                "click TabItemRender3", "click TabView3/ToggleView/listContent/0/Toggle", "show " + tab + "3",
+                "click TabItemRender2", "click TabView2/ToggleView/listContent/SetToggleItemRender1/Toggle", "click lbAllPush/Toggle", "show " + tab + "2",
+                "click TabItemRender3", "click TabView3/ToggleView/listContent/SetToggleItemRender0/Toggle", "show " + tab + "3",
                 "click Setting/Window/Canvas/btnClose");
             Assert.Contains("OpenURL: https://forum.example.org/", first);
             Assert.Contains("OpenURL: https://support.example.org/", first);
             // The server's push settings (boss off) show; each change is sent, the master switch with its own id.
-            Assert.Contains("listContent/2 label=\"World boss appears\"", first);
-            Assert.Contains("TabView2/ToggleView/listContent/2/Toggle [off]", first);
+            Assert.Contains("listContent/SetToggleItemRender2 label=\"World boss appears\"", first);
+            Assert.Contains("TabView2/ToggleView/listContent/SetToggleItemRender2/Toggle [off]", first);
             Assert.True(run.Got("1,6 {id: 2, val: 0, batch: 0}"));
             Assert.True(run.Got("1,6 {id: 1, val: 0, batch: 0}"));
-            Assert.Contains("TabView3/ToggleView/listContent/0 label=\"Confirm gold for mines\"", first);
-            Assert.Contains("TabView3/ToggleView/listContent/0/Toggle [off]", first);
+            Assert.Contains("TabView3/ToggleView/listContent/SetToggleItemRender0 label=\"Confirm gold for mines\"", first);
+            Assert.Contains("TabView3/ToggleView/listContent/SetToggleItemRender0/Toggle [off]", first);
 
             // Restarted (a release build: the last button changes server): the choices are kept.
             run.Debug = false;
@@ -68,8 +128,8 @@ public class GuideTests
                 "click TabItemRender3", "show " + tab + "3", "click TabItemRender0", "click btnReport", "show UIRoot/Login/Bottom");
             Assert.Contains("TabView0/togMusic [off]", second);
             Assert.Contains("TabView0/togSound [on]", second);
-            Assert.Contains("TabView3/ToggleView/listContent/0/Toggle [off]", second);
-            Assert.Contains("TabView3/ToggleView/listContent/1/Toggle [on]", second);
+            Assert.Contains("TabView3/ToggleView/listContent/SetToggleItemRender0/Toggle [off]", second);
+            Assert.Contains("TabView3/ToggleView/listContent/SetToggleItemRender1/Toggle [on]", second);
             Assert.Contains("btnReport/Label label=\"Change server\"", second);
             Assert.Contains("UIRoot/Login/Bottom/EnterButton", second.Substring(second.LastIndexOf("> show")));
         }

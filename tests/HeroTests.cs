@@ -66,8 +66,8 @@ public class HeroTests
         using (GameRun run = new GameRun(("2_6.json", reply)) { Debug = true })
         {
             string screen = run.Play(OpenGenerals("click TabItemRender1", "show UIRoot/City/Generals/TabView1",
-                "click GeneralsTraningItemRenderer1/null/heroBg", "click Layout/1", "show UIRoot/LabelAlert",
-                "click Layout/0", "click Btn_type2",
+                "click GeneralsTraningItemRenderer1/null/heroBg", "click Layout/GeneralHeadItemRenderer1", "show UIRoot/LabelAlert",
+                "click Layout/GeneralHeadItemRenderer0", "click Btn_type2",
                 "click GeneralsTraningItemRenderer0/Up", "click btnYes",
                 "click GeneralsTraningItemRenderer0/body/times/time", "click btnYes",
                 "click GeneralsTraningItemRenderer2/buy/Btn_Buy"));
@@ -196,12 +196,12 @@ public class HeroTests
         using (GameRun run = new GameRun(("1_2.json", player)) { Debug = true })
         {
             string screen = run.Play(OpenGenerals("click TabItemRender5", "show UIRoot/City/Generals/TabView5/RunesInfo",
-                "click TabView5/RunesInfo/Runes1", "click ScrollView/ListContent/0", "click EquipRunes/BtnEquip",
+                "click TabView5/RunesInfo/Runes1", "click ScrollView/ListContent/ItemItemRender0", "click EquipRunes/BtnEquip",
                 "show UIRoot/GeneralsRunesPopup(Clone)/RunesInfo/RunesDise",
                 "click Toggle/Toggle0", "click RunesEquip/BtnStrengthen", "wait 3",
                 "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip/LblRunesName",
                 "click RunesEquip/BtnUnload", "click btnYes",
-                "click ScrollView/ListContent/0", "click EquipRunes/BtnSale",
+                "click ScrollView/ListContent/ItemItemRender0", "click EquipRunes/BtnSale",
                 "show UIRoot/City/AnchorTopRight/InfoGrid/Gold", "show UIRoot/GeneralsRunesPopup(Clone)/LblBagNum"));
 
             Assert.Contains("RunesInfo/Runes0/SprRunesIcon/Icon sprite=runes_1", Shown(screen, 0));

@@ -43,9 +43,9 @@ public class LoginTests
         using (GameRun run = new GameRun { Debug = true })
         {
             string first = run.Play(GameRun.Then("click ChannelButton", "show UIRoot/Login/ChannelWindow(Clone)/ScrollView",
-                "click Layout/1", "show UIRoot/Login/Bottom", "click EnterButton"));
-            Assert.Contains("ScrollView/Layout/0/label label=\"S1 Red Cliff\"", first);
-            Assert.Contains("ScrollView/Layout/1/label label=\"S2 Luoyang\"", first);
+                "click Layout/ChannelItemRenderer1", "show UIRoot/Login/Bottom", "click EnterButton"));
+            Assert.Contains("ScrollView/Layout/ChannelItemRenderer0/label label=\"S1 Red Cliff\"", first);
+            Assert.Contains("ScrollView/Layout/ChannelItemRenderer1/label label=\"S2 Luoyang\"", first);
             Assert.Contains("UIRoot/Login/Bottom/ChannelButton/Label label=\"S2 Luoyang\"", first);
             Assert.True(run.RequestIndex("1,2 {") >= 0, run.Received);
 
@@ -61,8 +61,8 @@ public class LoginTests
         using (GameRun run = new GameRun())
         {
             string screen = run.Play("click btnConfirm", "click btnFastStart", "click btnLanguage", "show UIRoot/LanguagePopup",
-                "click ListContent/1", "show UIRoot/Alert", "click btnYes", "show");
-            Assert.Contains("ListContent/1/name label=\"Français\"", screen);
+                "click ListContent/LanguageItemRender1", "show UIRoot/Alert", "click btnYes", "show");
+            Assert.Contains("ListContent/LanguageItemRender1/name label=\"Français\"", screen);
             Assert.Contains("UIRoot/Alert(Clone)/text label=\"Change the language?", screen);
             string back = Last(screen);
             Assert.Contains("UIRoot/Login/TopRightAnchor/btnLanguage/Label label=\"Français\"", back);

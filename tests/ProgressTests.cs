@@ -197,7 +197,7 @@ public class ProgressTests
         Assert.DoesNotContain("26,10 {id: 2}", received);
         Assert.Contains(Tab + "12/Reels/ListContent/ActivitySlotMachineItemRender2/Num sprite=12030058", Shown(screen, 1));
         Assert.Contains(Tab + "12/lbResult label=\"x100\"", Shown(screen, 1));
-        Assert.Contains("SlotDescIItemView/ScrollView/ListContent/1/lbRewardNum label=\"500%\"", Shown(screen, 2));
+        Assert.Contains("SlotDescIItemView/ScrollView/ListContent/SlotDescItemRender1/lbRewardNum label=\"500%\"", Shown(screen, 2));
         Assert.Contains("label=\"Not enough gems\"", Shown(screen, 3));
         Assert.Contains("\n26,20 {id: 1}", received);
         Assert.DoesNotContain("26,20 {id: 2}", received);

@@ -36,14 +36,14 @@ public class SmithyTests
     public void J23_StrengthenOnceAndTenTimes()
     {
         string received;
-        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment1", "click Info/BtnOnce", "show UIRoot/LabelAlert",
-            "click Info/BtnTen", "show UIRoot/LabelAlert", "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipment3", "show UIRoot/City/Smithy/TabView1/Info/LblName", "click Info/BtnOnce", "show UIRoot/LabelAlert"));
+        string screen = Play(out received, AtSmithy(1, "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipmentRender1", "click TabView1/Button", "show UIRoot/LabelAlert",
+            "click Info/BtnTen", "show UIRoot/LabelAlert", "show UIRoot/City/Smithy/TabView1", "click SmithyItemEquipmentRender3", "show UIRoot/City/Smithy/TabView1/Info/LblName", "click TabView1/Button", "show UIRoot/LabelAlert"));
         const string view = "UIRoot/City/Smithy/TabView1/";
-        Assert.Contains(view + "ScrollView/List/SmithyItemEquipment0/LblLv label=\"Lv.3\"", screen);
+        Assert.Contains(view + "ScrollView/ListContent/SmithyItemEquipmentRender0/LblLv label=\"Lv.3\"", screen);
         Assert.Contains(view + "Info/LblCost label=\"Cost: 400 silver\"", screen);
         Assert.Contains("label=\"Strengthened to Lv.1\"", screen);
         Assert.Contains("label=\"Critical strengthen! Now Lv.11\"", screen);
-        Assert.Contains(view + "ScrollView/List/SmithyItemEquipment1/LblLv label=\"Lv.11\"", screen);
+        Assert.Contains(view + "ScrollView/ListContent/SmithyItemEquipmentRender1/LblLv label=\"Lv.11\"", screen);
         Assert.Contains(view + "Info/LblSilver label=\"Silver: 51600\"", screen);
         // The fourth piece (the bag's Dragon Blade) is at the lord's level already: the game says so and asks nothing.
         Assert.Contains(view + "Info/LblName label=\"[ff00ff]Dragon Blade[-]\"", screen);
@@ -78,8 +78,8 @@ public class SmithyTests
     {
         string received;
         string screen = Play(out received, AtSmithy(3, "click BtnWash", "show UIRoot/LabelAlert", "click BtnEquip",
-            "click SmithyEnchantEquipView(Clone)/ItemScrollView/ListContent/3", "click BtnRock",
-            "click EquipmentPanel1/ScrollView/ListContent/0/EquipmentItemRender", "click BtnWash", "show UIRoot/City/Smithy/TabView3",
+            "click SmithyEnchantEquipView(Clone)/ItemScrollView/ListContent/EquipmentItemRender3", "click BtnRock",
+            "click EquipmentPanel1/ScrollView/ListContent/SmithyGodRockItemRender0/EquipmentItemRender", "click BtnWash", "show UIRoot/City/Smithy/TabView3",
             "click BtnReplace", "show UIRoot/LabelAlert", "click BtnWash", "show UIRoot/LabelAlert", "click TglBuy", "click BtnWash", "click BtnKeep", "show UIRoot"));
         const string view = "UIRoot/City/Smithy/TabView3/";
         Assert.Contains("label=\"Choose a piece of equipment first\"", screen);

@@ -85,10 +85,10 @@ public class TownJobTests
         using (GameRun run = new GameRun { Debug = true })
         {
             string screen = Play(run, "click BuildTransform/House", "click BuildTransform/House", "click CircleList/menu2", "click TabItemRender2",
-                "show UIRoot/City/Process/TabView2", "click BuildScrollView/ListContent/0", "show UIRoot/City/Expedition",
+                "show UIRoot/City/Process/TabView2", "click BuildScrollView/ListContent/ProcessBuildItemRenderer0", "show UIRoot/City/Expedition",
                 "click Navigations/Daily", "show UIRoot/City/Daily");
-            Assert.Contains("ListContent/1/name label=\"Mines\"", screen);
-            Assert.Contains("ListContent/1/show label=\"[ffffff]2/5[-]\"", screen);
+            Assert.Contains("ListContent/ProcessBuildItemRenderer1/name label=\"Mines\"", screen);
+            Assert.Contains("ListContent/ProcessBuildItemRenderer1/show label=\"[ffffff]2/5[-]\"", screen);
             Assert.Contains("UIRoot/City/Expedition/", screen);
             Assert.Contains("UIRoot/City/Daily/", Last(screen));
             Assert.Contains("3,8 {}", run.Received);
@@ -166,7 +166,7 @@ public class TownJobTests
         {
             string screen = Play(run, "click UserInfoControl", "click btnName", "type ChangeNamePopup(Clone)/Input Zhao Yun", "click Buttons/Confirm",
                 "show UIRoot/LabelAlert", "type ChangeNamePopup(Clone)/Input Zhao Zilong", "click Buttons/Confirm", "show UIRoot/City/AnchorTopLetf",
-                "click btnHead", "click ListContent/1", "click btnSave", "click btnYes", "show UIRoot/City/Town/TabView1");
+                "click btnHead", "click ListContent/ProfileImageItemRender1", "click btnSave", "click btnYes", "show UIRoot/City/Town/TabView1");
             Assert.Contains("label=\"That is already your name\"", screen);
             Assert.Contains("UserInfoControl/Name label=\"Zhao Zilong\"", screen);
             Assert.Contains("TabView1/Head sprite=h11000002", Last(screen));

@@ -56,11 +56,11 @@ public class TreasuryTests
                 "click AlchemyMedicineItemRenderer0/Btn_make", "wait 1", "show UIRoot/AlchemyMaterialRewardPopup(Clone)" }).ToArray());
             Assert.Contains("AlchemyItemRenderer1/Normal/Time label=\"Ready in 00:25:00\"", screen);
             Assert.Contains("AlchemyItemRenderer3/Add/Label label=\"New field\"", screen);
-            Assert.Contains("AlchemyMaterialRewardPopup(Clone)/ScrollView/ListContent/0/num label=\"x2-4\"", screen);
+            Assert.Contains("AlchemyMaterialRewardPopup(Clone)/ScrollView/ListContent/AlchemyMaterialRewardItemRenderer0/num label=\"x2-4\"", screen);
             Assert.Contains("AlchemyMedicineItemRenderer0/item/item1/Num label=\"[00ff00]4[-]/2\"", screen);
             Assert.Contains("AlchemyMedicineItemRenderer1/item/item2/Num label=\"[ff0000]0[-]/2\"", screen);
             Assert.Contains("AlchemyMedicineItemRenderer1/Btn_rob [button]", screen);
-            Assert.Contains("AlchemyMaterialRewardPopup(Clone)/ScrollView/ListContent/0/icon sprite=2001", screen);
+            Assert.Contains("AlchemyMaterialRewardPopup(Clone)/ScrollView/ListContent/AlchemyMaterialRewardItemRenderer0/icon sprite=2001", screen);
             string received = run.Received;
             Assert.Contains("27,4 {material_id: m-1}", received);
             Assert.Contains("27,3 {alchemy_seed_id: 2}", received);
@@ -81,7 +81,7 @@ public class TreasuryTests
             Assert.Contains("AlchemyRobItemRenderer0/Name label=\"Ma Chao\"", screen);
             Assert.Contains("AlchemyRobItemRenderer1/Per label=\"Good\"", screen);
             Assert.Contains("AlchemyMaterialRewardPopup(Clone)/Desc label=\"Robbed successfully!\"", screen);
-            Assert.Contains("AlchemyMaterialRewardPopup(Clone)/ScrollView/ListContent/0/num label=\"x2\"", screen);
+            Assert.Contains("AlchemyMaterialRewardPopup(Clone)/ScrollView/ListContent/AlchemyMaterialRewardItemRenderer0/num label=\"x2\"", screen);
             Assert.Contains("LabelAlert(Clone)/label label=\"No robs left today\"", screen);
             Assert.Contains("Alert(Clone)/text label=\"Buy one rob for 50 gems?\"", screen);
             Assert.Contains("AlchemyRobPopup(Clone)/lbTimes label=\"Robs left today: 1\"", screen);
