@@ -5,7 +5,7 @@ namespace SLGLibrary
 {
     /// <summary>
     /// The Expedition map: one stage build per NPC of the open chapter (BackGround/builds/buildN), the
-    /// chapter picker, the stage popup; after a map fight it moves the map on (ExpeditionModel.ChangeNpc).
+    /// chapter picker, the stage popup; after a won map fight the next stage opens (ExpeditionModel.ChangeNpc).
     /// </summary>
     public class ExpeditionController
     {
@@ -158,16 +158,21 @@ namespace SLGLibrary
         }
 
         /// <summary>
-        /// After a won map fight against the shown stage the map moves on: the next stage opens, or the
-        /// next chapter after the last one.
+        /// After a won map fight against the shown stage the next stage opens (ChangeNpc); the map stays after
+        /// its last stage, whose win adds the next chapter to the picker (a breached city, 4/4, moves on itself).
         /// </summary>
         private void OnBattleClose(object data)
         {
             if ((bool)data && mBattleModel.battleType == BattleType.BATTLE_MAP && mBattleModel.lastNpc == mModel.nowNpcValue.npc_id)
             {
                 mPopup.gameObject.SetActive(false);
-                if (XmlModel.Get<XmlExpeditionMapPos>(mModel.nowNpcValue.npc_id).isLast == 1) mModel.ChangeMap(mModel.nowMapID + 1);
-                else mModel.ChangeNpc();
+                mModel.ChangeNpc();
+                int next = mModel.nowMapID + 1;
+                if (XmlModel.Get<XmlExpeditionMapPos>(mModel.nowNpcValue.npc_id).isLast == 1 && GlobalModel.GetUser().map_id < next
+                    && XmlModel.Get<XmlExpeditionChapter>(next) != null)
+                {
+                    ModelManager.GetModel<GlobalModel>().ChangeMapID(next);
+                }
             }
         }
     }

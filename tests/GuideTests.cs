@@ -7,7 +7,8 @@ using Xunit;
 public class GuideTests
 {
     /// <summary>A brand-new player's data: guide checkpoint 0, the first map's stages unbeaten, the hero's sword in
-    /// the bag, a finished first task above the town hall task, a crystal vein that yields at once, a free training slot.</summary>
+    /// the bag (the smithy makes it Lv.4), a finished first task above the town hall task, a crystal vein that yields
+    /// at once, a free training slot; a sweep of the first map that brings level 15.</summary>
     static (string, string)[] NewPlayer() => new[]
     {
         ("1_2.json", GameRun.Reply("1_2.json", "\"step_point\": 22", "\"step_point\": 0", "\"map_id\": 24000002", "\"map_id\": 24000001")),
@@ -16,6 +17,9 @@ public class GuideTests
         ("2_6.json", "{ \"type\": \"TraingListValue\", \"data\": { \"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }, "
             + "\"traningList\": [{ \"id\": 1, \"pos_id\": 1, \"level\": 1, \"status\": 1 }] } }"),
         ("2_15.json", GameRun.Reply("2_15.json", "\"p_num\": 4, \"status\": 0", "\"p_num\": 4, \"status\": 1")),
+        ("5_7.json", GameRun.Reply("5_7.json", "\"tid\": 9002, \"item_id\": 12000002", "\"tid\": 9001, \"item_id\": 12000001", "\"intensifyLv\": 1", "\"intensifyLv\": 4")),
+        ("4_7.map_id=24000001.json", GameRun.Reply("4_7.num=1.json").TrimEnd().TrimEnd('}') + ", \"pushes\": [{ \"module\": 100, \"action\": 101, "
+            + "\"type\": \"ResultPushResourceValue\", \"data\": { \"listvo\": [{ \"type\": \"level\", \"value\": 15 }, { \"type\": \"exp\", \"value\": 100 }] } }] }"),
         ("11_1.json", Tasks("{ \"id\": 1, \"task_id\": 3, \"task_status\": 1, \"task_type\": 1, \"cur_num\": 3, \"max_num\": 3 }")),
         ("11_2.json", Tasks("{ \"id\": 3, \"task_id\": 2, \"task_status\": 0, \"task_type\": 1, \"cur_num\": 1, \"max_num\": 2 }")),
     };
@@ -70,14 +74,27 @@ public class GuideTests
                 "click Guide/Talker", "click Navigations/Expedition", "wait 1", "click build3/Build", "click ExpeditionPopup/Btn_fight", "wait 25",
                 "click btnConfirm", "wait 2", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "click Guide/Talker", "click CityToggle/Home", "wait 2",
                 "show UIRoot/City/Guide",
+                // 2100: the smithy's Upgrade menu opens its window, the player picks Strengthen and strengthens the sword.
+                "click BuildTransform/Smithy", "wait 1", "click Smithy/BuildMenuPopup(Clone)/CircleList/menu1", "wait 1", "show UIRoot/City/Smithy/TabView0",
+                "click Smithy/Window/ScrollView/ListContent/TabItemRender1", "wait 1", "click Guide/Talker", "wait 1",
+                "click SmithyItemEquipmentRender0", "wait 1", "click TabView1/Button", "show UIRoot/LabelAlert", "wait 1", "show UIRoot/City/Guide/Talker",
+                "click Guide/Talker", "wait 1", "click Smithy/Window/Canvas/btnClose", "wait 2",
+                // 2200: the fourth stage again, then the farewell; the guide closes.
+                "click Navigations/Expedition", "wait 1", "click build3/Build", "click ExpeditionPopup/Btn_fight", "wait 25", "click btnConfirm",
+                "wait 2", "show UIRoot/City/Guide/Talker", "click Guide/Talker", "wait 2", "show UIRoot/City/Guide",
+                // Later, a sweep of the first stage brings level 15, which opens the FanXian Altar with its own guide.
+                "click build0/Build", "click ExpeditionPopup/Btn_sweep", "click Btn_once", "wait 1", "show UIRoot/City/Guide", "click Guide/Talker", "wait 1",
+                "show UIRoot/City/Guide",
+                "click BuildTransform/FanXian", "wait 1", "click FanXian/BuildMenuPopup(Clone)/CircleList/menu0", "wait 1", "show UIRoot/City/Guide/Talker",
+                "click Guide/Talker", "wait 2", "show UIRoot/City/Guide", "show UIRoot/City/FanXian/Window/Canvas",
             }).ToArray();
             string screen = run.PlayAtHome(commands);
             string[] sent = run.Received.Split('\n');
-            // Each block saved its checkpoint with the server, in order (block 6 has no steps).
-            Assert.Equal("1 2 3 4 5 7 8 9 10 11 12 13 14 15 16 17 18 19",
+            // Each block saved its checkpoint with the server, in order (blocks 6 and 20 have no steps).
+            Assert.Equal("1 2 3 4 5 7 8 9 10 11 12 13 14 15 16 17 18 19 21 22",
                 string.Join(" ", sent.Where(l => l.StartsWith("1,4 ")).Select(l => l.Substring("1,4 {step_id: ".Length).TrimEnd('}'))));
             Assert.Contains("Guide/Talker/girl/Label label=\"Rebels near our walls! Let us drive them off.\"", screen);
-            Assert.Equal(new[] { "24100001", "24100002", "24100003", "24100004" }, sent.Where(l => l.StartsWith("77,1 ")).Select(l => l.Split("npc_id: ")[1].Split(',')[0]));
+            Assert.Equal(new[] { "24100001", "24100002", "24100003", "24100004", "24100004" }, sent.Where(l => l.StartsWith("77,1 ")).Select(l => l.Split("npc_id: ")[1].Split(',')[0]));
             Assert.Contains("GeneralsItemPopup(Clone)/ScrollView/Layout/ItemItemRender0/Icon sprite=equip_12000001", screen);
             Assert.True(run.Got("5,16 {tid: 9001, hero_id: 11000001, place: 1}"));
             Assert.Contains("Guide/Talker/girl/Label label=\"Equip all your generals at once.\"", screen);
@@ -97,8 +114,19 @@ public class GuideTests
             Assert.Contains("Guide/Talker/girl/Label label=\"A strong formation wins battles.\"", screen);
             Assert.True(run.Got("2,24 {hero_id: 11000001, training_pos_id: 1, type: 1}"), run.Received);
             Assert.Contains("Guide/Talker/girl/Label label=\"A famous general stands in the way.\"", screen);
-            // Home again, the guide points at the smithy.
-            Assert.Contains("UIRoot/City/Guide/Arrow/Hand sprite=guide_hand", screen.Substring(screen.LastIndexOf("> show")));
+            // The smithy: Upgrade opens its window, the guide waits for the Strengthen tab, the sword is strengthened.
+            Assert.Contains("UIRoot/City/Smithy/TabView0/lbName label=\"Smithy\"", screen);
+            Assert.True(run.Got("5,7 {tid: 9001}"));
+            Assert.Contains("label=\"Strengthened to Lv.4\"", screen);
+            Assert.Contains("Guide/Talker/girl/Label label=\"Stronger already!\"", screen);
+            // The fourth stage once more (the map stays on its chapter), the farewell; then the guide closes.
+            Assert.Contains("Guide/Talker/girl/Label label=\"You are ready to rule, my lord. Good luck!\"", screen);
+            Assert.Contains("> show UIRoot/City/Guide\n> click build0/Build", screen);
+            // The sweep's level 15 opens the FanXian Altar: its guide leads through the building's menu into it, then closes.
+            Assert.True(run.Got("4,7 {map_id: 24000001, npc_id: 24100001, type_army: 1, num: 1}"));
+            Assert.Contains("Guide/Talker/girl/Label label=\"A new feature is open: FanXian Altar!\"", screen);
+            Assert.Contains("Guide/Talker/girl/Label label=\"Offer genuine energy at the altar to summon heroes.\"", screen);
+            Assert.Contains("> show UIRoot/City/Guide\n> show UIRoot/City/FanXian/Window/Canvas\nUIRoot/City/FanXian/Window/Canvas/Title/Label label=\"FanXian Altar\"", screen);
         }
     }
 

@@ -7,7 +7,7 @@ using Xunit;
 /// </summary>
 public class SmithyTests
 {
-    /// <summary>From Home: the Smithy's menu "Strengthen" (tab 1), then tab `tab` of its window.</summary>
+    /// <summary>From Home: the Smithy's menu "Upgrade" (its window at tab 0), then tab `tab`.</summary>
     static string[] AtSmithy(int tab, params string[] commands) => GameRun.AtHome(new[]
     {
         "click BuildTransform/Smithy", "click Smithy/BuildMenuPopup(Clone)/CircleList/menu1",
