@@ -35,10 +35,11 @@ namespace SLGLibrary
             mModel.AddObserver("JunshiOn", UpdateFrame);
             UpdateHeads();
 
-            // During the guide, this tells the guide model that the formation tab was opened.
-            if (GlobalModel.GetUser().isGuide)
+            // During the guide (or a level-up guide waiting for this tab), this tells the guide model that the formation tab was opened.
+            GuideModel guide = ModelManager.GetModel<GuideModel>();
+            if (GlobalModel.GetUser().isGuide || guide.HasObserver("OpenFrame"))
             {
-                ModelManager.GetModel<GuideModel>().NotifyAnObserver("OpenFrame");
+                guide.NotifyAnObserver("OpenFrame");
             }
         }
 

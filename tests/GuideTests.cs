@@ -131,6 +131,24 @@ public class GuideTests
     }
 
     [Fact]
+    public void J68_LevelEightOpensTheTreasureHuntWithItsGuide()
+    {
+        // A level 7 lord taps the full farm; the reply's push brings level 8, which opens the Treasure Hunt (XmlBuild guide_step 64).
+        using (GameRun run = new GameRun(("1_2.json", GameRun.Reply("1_2.json", "\"level\": 12", "\"level\": 7")),
+            ("3_5.bid=22000008.json", GameRun.Reply("3_5.bid=22000008.json", "\"value\": 74700 }", "\"value\": 74700 }, { \"type\": \"level\", \"value\": 8 }"))) { Debug = true })
+        {
+            string screen = run.PlayAtHome("click BuildTransform/Farm", "wait 1", "show UIRoot/City/Guide/Talker", "click Guide/Talker",
+                "click Navigations/Daily", "wait 2", "click DailyItemRender3", "wait 1", "show UIRoot/City/Guide/Talker", "click Guide/Talker",
+                "wait 2", "show UIRoot/City/Guide", "show UIRoot/City/Treasury/Window/Canvas");
+            Assert.True(run.Got("3,5 {bid: 22000008, proc: 0}"));
+            Assert.Contains("Guide/Talker/girl/Label label=\"A new feature is open: Treasure Hunt!\"", screen);
+            Assert.Contains("Guide/Talker/girl/Label label=\"Search the treasure maps for riches.\"", screen);
+            // The guide has closed over the Treasure Hunt the player opened from the Daily list.
+            Assert.Contains("> show UIRoot/City/Guide\n> show UIRoot/City/Treasury/Window/Canvas\nUIRoot/City/Treasury", screen);
+        }
+    }
+
+    [Fact]
     public void J69_SettingsAreKeptPushesSentAndServerChanged()
     {
         using (GameRun run = new GameRun { Debug = true })
