@@ -44,6 +44,8 @@ namespace UnityEngine
         // Runs one frame: advances Time by dt, then Start, Update, coroutines, Invoke, LateUpdate, end-of-frame Destroy, LoadLevel.
         public static void Frame(float dt)
         {
+            // What the host did between frames (the player's input) ends with that frame: its destroys land first.
+            FlushDestroys();
             Time.Advance(dt);
             var all = new List<MonoBehaviour>();
             foreach (GameObject r in Roots) CollectLive(r, all);
@@ -68,18 +70,23 @@ namespace UnityEngine
                 if (m != null) Call(inv.mb, m, null);
             }
             foreach (MonoBehaviour mb in all) if (mb.started && Live(mb)) Lifecycle(mb, Methods(mb).LateUpdate);
+            FlushDestroys();
+            if (levelPending)
+            {
+                levelPending = false;
+                foreach (GameObject r in Roots) if (!r.dontDestroy) DestroyNow(r);
+                SceneBuilder?.Invoke();
+            }
+        }
+
+        static void FlushDestroys()
+        {
             while (true)
             {
                 var due = destroys.Where(d => d.Value <= Time.time).ToList();
                 if (due.Count == 0) break;
                 destroys.RemoveAll(d => d.Value <= Time.time);
                 foreach (var d in due) DestroyNow(d.Key);
-            }
-            if (levelPending)
-            {
-                levelPending = false;
-                foreach (GameObject r in Roots) if (!r.dontDestroy) DestroyNow(r);
-                SceneBuilder?.Invoke();
             }
         }
 
