@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// List widget: one instance of ItemRenderer per item of DataProvider, made under this transform
-/// and named by its index. Each row's renderer gets its item as Data and the list's eventHandler.
+/// and named after it plus its index. Each row's renderer gets its item as Data and the list's eventHandler.
 /// Rows follow the collection at once (add, remove, update, clear change only the rows involved),
 /// then a UIGrid or UITable on this object repositions them, or they are stacked downward.
 /// Assigning DataProvider or ItemRenderer, or calling InvalidAnimateNow, rebuilds at once and calls
@@ -101,22 +101,7 @@ public class UIListContent : MonoBehaviour
 
     private void Listen(bool on)
     {
-        if (mDataProvider == null)
-            return;
-        if (on)
-        {
-            mDataProvider.OnAddItem += OnAddItem;
-            mDataProvider.OnRemoveItem += OnRemoveItem;
-            mDataProvider.OnUpdateItem += OnUpdateItem;
-            mDataProvider.OnClearItem += OnClearItem;
-        }
-        else
-        {
-            mDataProvider.OnAddItem -= OnAddItem;
-            mDataProvider.OnRemoveItem -= OnRemoveItem;
-            mDataProvider.OnUpdateItem -= OnUpdateItem;
-            mDataProvider.OnClearItem -= OnClearItem;
-        }
+        ListRows.Follow(mDataProvider, on, OnAddItem, OnRemoveItem, OnUpdateItem, OnClearItem);
     }
 
     private void Rebuild(bool rebind, int animation)
@@ -126,7 +111,7 @@ public class UIListContent : MonoBehaviour
         {
             for (int i = 0; i < mChildren.Count; i++)
             {
-                PlayShow(mChildren[i].gameObject, animation == 2 ? i * 0.05f : 0f);
+                ListRows.PlayShow(mChildren[i].gameObject, animation == 2 ? i * 0.05f : 0f);
             }
         }
         mValidatePending = false;
@@ -162,33 +147,17 @@ public class UIListContent : MonoBehaviour
         }
         for (int i = mChildren.Count - 1; i >= count; i--)
         {
-            GameObject go = mChildren[i].gameObject;
+            Transform row = mChildren[i];
             mChildren.RemoveAt(i);
             mBound.RemoveAt(i);
-            // Taken out of the layout now; the engine destroys it at the end of the frame.
-            go.SetActive(false);
-            go.transform.parent = null;
-            Destroy(go);
+            ListRows.Drop(row);
         }
         Reposition();
     }
 
     private void CreateChild(int index)
     {
-        GameObject child = Object.Instantiate(mItemRenderer) as GameObject;
-        Transform t = child.transform;
-        t.parent = transform;
-        t.localPosition = Vector3.zero;
-        t.localRotation = Quaternion.identity;
-        t.localScale = Vector3.one;
-        child.name = mItemRenderer.name + index;
-        child.SetActive(true);
-        UIItemRenderer item = child.GetComponent<UIItemRenderer>();
-        if (item != null)
-        {
-            item.eventHandler = mHandler;
-        }
-        mChildren.Add(t);
+        mChildren.Add(ListRows.Create(mItemRenderer, transform, index, mHandler));
         mBound.Add(null);
     }
 
@@ -248,23 +217,10 @@ public class UIListContent : MonoBehaviour
     {
         for (int i = 0; i < mChildren.Count; i++)
         {
-            GameObject go = mChildren[i].gameObject;
-            go.SetActive(false);
-            go.transform.parent = null;
-            Destroy(go);
+            ListRows.Drop(mChildren[i]);
         }
         mChildren.Clear();
         mBound.Clear();
-    }
-
-    private void PlayShow(GameObject go, float delay)
-    {
-        // Only a row whose root is a widget can fade.
-        if (go.GetComponent<UIWidget>() == null)
-            return;
-        TweenAlpha tween = TweenAlpha.Begin(go, 0.25f, 1f);
-        tween.from = 0f;
-        tween.delay = delay;
     }
 
     private void OnAddItem(object data)

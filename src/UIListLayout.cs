@@ -85,7 +85,7 @@ public class UIListLayout : MonoBehaviour
         {
             for (int i = 0; i < mChildren.size; i++)
             {
-                PlayShow(mChildren[i].gameObject, animation == 2 ? i * 0.05f : 0f);
+                ListRows.PlayShow(mChildren[i].gameObject, animation == 2 ? i * 0.05f : 0f);
             }
         }
     }
@@ -179,28 +179,13 @@ public class UIListLayout : MonoBehaviour
         }
         if (animate)
         {
-            PlayShow(t.gameObject, 0f);
+            ListRows.PlayShow(t.gameObject, 0f);
         }
     }
 
     private void Listen(bool on)
     {
-        if (mDataProvider == null)
-            return;
-        if (on)
-        {
-            mDataProvider.OnAddItem += OnAddItem;
-            mDataProvider.OnRemoveItem += OnRemoveItem;
-            mDataProvider.OnUpdateItem += OnUpdateItem;
-            mDataProvider.OnClearItem += OnClearItem;
-        }
-        else
-        {
-            mDataProvider.OnAddItem -= OnAddItem;
-            mDataProvider.OnRemoveItem -= OnRemoveItem;
-            mDataProvider.OnUpdateItem -= OnUpdateItem;
-            mDataProvider.OnClearItem -= OnClearItem;
-        }
+        ListRows.Follow(mDataProvider, on, OnAddItem, OnRemoveItem, OnUpdateItem, OnClearItem);
     }
 
     /// <summary>
@@ -255,11 +240,8 @@ public class UIListLayout : MonoBehaviour
                 }
                 else
                 {
-                    GameObject go = mChildren[i].gameObject;
                     mBound.Remove(mChildren[i]);
-                    go.SetActive(false);
-                    go.transform.parent = null;
-                    Destroy(go);
+                    ListRows.Drop(mChildren[i]);
                 }
             }
             mChildren.Clear();
@@ -270,31 +252,8 @@ public class UIListLayout : MonoBehaviour
         }
         while (mChildren.size < count)
         {
-            GameObject child = Object.Instantiate(mItemRenderer) as GameObject;
-            Transform t = child.transform;
-            t.parent = transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            child.name = mItemRenderer.name + mChildren.size;
-            child.SetActive(true);
-            UIItemRenderer item = child.GetComponent<UIItemRenderer>();
-            if (item != null)
-            {
-                item.eventHandler = mHandler;
-            }
-            mChildren.Add(t);
+            mChildren.Add(ListRows.Create(mItemRenderer, transform, mChildren.size, mHandler));
         }
-    }
-
-    private void PlayShow(GameObject go, float delay)
-    {
-        // Only a row whose root is a widget can fade.
-        if (go.GetComponent<UIWidget>() == null)
-            return;
-        TweenAlpha tween = TweenAlpha.Begin(go, 0.25f, 1f);
-        tween.from = 0f;
-        tween.delay = delay;
     }
 
     private void OnAddItem(object data)
