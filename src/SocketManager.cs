@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -99,9 +100,9 @@ public class SocketManager
         if (data == null) data = new ASObject();
         byte[] body = AMF3Writer.Encode(data);
         byte[] frame = new byte[12 + body.Length];
-        PutInt(frame, 0, body.Length);
-        PutInt(frame, 4, module);
-        PutInt(frame, 8, action);
+        BinaryPrimitives.WriteInt32BigEndian(frame.AsSpan(0), body.Length);
+        BinaryPrimitives.WriteInt32BigEndian(frame.AsSpan(4), module);
+        BinaryPrimitives.WriteInt32BigEndian(frame.AsSpan(8), action);
         Buffer.BlockCopy(body, 0, frame, 12, body.Length);
         mOutgoing.Enqueue(frame);
 
@@ -154,11 +155,11 @@ public class SocketManager
                     byte[] data = pending.GetBuffer();
                     int length = (int)pending.Length, position = 0;
                     var batch = new List<(int, int, byte[])>();
-                    while (length - position >= 12 && length - position - 12 >= GetInt(data, position))
+                    while (length - position >= 12 && length - position - 12 >= BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(position)))
                     {
-                        byte[] body = new byte[GetInt(data, position)];
+                        byte[] body = new byte[BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(position))];
                         Buffer.BlockCopy(data, position + 12, body, 0, body.Length);
-                        batch.Add((GetInt(data, position + 4), GetInt(data, position + 8), body));
+                        batch.Add((BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(position + 4)), BinaryPrimitives.ReadInt32BigEndian(data.AsSpan(position + 8)), body));
                         position += 12 + body.Length;
                     }
                     if (batch.Count == 0) continue;
@@ -320,18 +321,5 @@ public class SocketManager
     private void WatchBusy()
     {
         if (!UnityEngine.EngineHost.BusyChecks.Contains(mBusyCheck)) UnityEngine.EngineHost.BusyChecks.Add(mBusyCheck);
-    }
-
-    private static void PutInt(byte[] buffer, int offset, int value)
-    {
-        buffer[offset] = (byte)(value >> 24);
-        buffer[offset + 1] = (byte)(value >> 16);
-        buffer[offset + 2] = (byte)(value >> 8);
-        buffer[offset + 3] = (byte)value;
-    }
-
-    private static int GetInt(byte[] buffer, int offset)
-    {
-        return (buffer[offset] << 24) | (buffer[offset + 1] << 16) | (buffer[offset + 2] << 8) | buffer[offset + 3];
     }
 }

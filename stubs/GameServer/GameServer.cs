@@ -1,6 +1,7 @@
 // Stand-in for the game server: a plain loopback server, not a rebuilt one. It logs each request and
 // answers from reply files (replies/<module>_<action>.json, replies/http/<path>.txt) and serves assets/.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -146,9 +147,9 @@ public class GameServer
             while (mRunning)
             {
                 stream.ReadExactly(header, 0, 12);
-                byte[] body = new byte[GetInt(header, 0)];
+                byte[] body = new byte[BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(0))];
                 stream.ReadExactly(body, 0, body.Length);
-                byte[] answer = Answer(GetInt(header, 4), GetInt(header, 8), body);
+                byte[] answer = Answer(BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(4)), BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(8)), body);
                 if (answer != null) stream.Write(answer, 0, answer.Length);
             }
         }
@@ -208,9 +209,9 @@ public class GameServer
         object value = ReplyBuilder.Build(typeName, Has(reply, "data") ? reply["data"] : null);
         byte[] body = ReplyBuilder.Serialize(value);
         byte[] header = new byte[12];
-        PutInt(header, 0, body.Length);
-        PutInt(header, 4, module);
-        PutInt(header, 8, action);
+        BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(0), body.Length);
+        BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), module);
+        BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(8), action);
         output.Write(header, 0, 12);
         output.Write(body, 0, body.Length);
         Write("  -> " + module + "," + action + " " + typeName + " (" + body.Length + " bytes)");
@@ -362,18 +363,5 @@ public class GameServer
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         return port;
-    }
-
-    private static void PutInt(byte[] buffer, int offset, int value)
-    {
-        buffer[offset] = (byte)(value >> 24);
-        buffer[offset + 1] = (byte)(value >> 16);
-        buffer[offset + 2] = (byte)(value >> 8);
-        buffer[offset + 3] = (byte)value;
-    }
-
-    private static int GetInt(byte[] buffer, int offset)
-    {
-        return (buffer[offset] << 24) | (buffer[offset + 1] << 16) | (buffer[offset + 2] << 8) | buffer[offset + 3];
     }
 }
