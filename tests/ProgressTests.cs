@@ -103,7 +103,8 @@ public class ProgressTests
         const string Tasks = "UIRoot/City/SevenDay/rewardView/listContent/";
         string screen = Play(out string received, "click Events/SevenDay", "show UIRoot/City/SevenDay",
             "click SevenDayRewardItemRender0/button", "show UIRoot/RewardPopup", "show UIRoot/City/SevenDay/rewardView",
-            "click dayButton/listContent/SevenDayDayItemRender2", "click dayButton/listContent/SevenDayDayItemRender1", "show UIRoot/City/SevenDay/rewardView",
+            "click dayButton/listContent/SevenDayDayItemRender2", "click dayButton/listContent/SevenDayDayItemRender1", "click SevenDayRewardItemRender0/button",
+            "show UIRoot/City/SevenDay/rewardView",
             "click SevenDayDayItemRender0", "click pageButton/listContent/SevenDayItemRender1", "click SevenDayRewardItemRender0/button", "show UIRoot/LabelAlert");
         string first = Shown(screen, 0);
         Assert.Contains("SevenDay/pageButton/listContent/SevenDayItemRender0/label label=\"Welcome\"", first);
@@ -119,6 +120,8 @@ public class ProgressTests
         Assert.DoesNotContain("day: 3", received);
         Assert.Contains("\n29,1 {day: 2, task_page: 1}", received);
         Assert.Contains(Tasks + "SevenDayRewardItemRender0/lbTitle label=\"Log in on day 2\"", Shown(screen, 3));
+        // Day 2's claim is taken like day 1's.
+        Assert.Contains(Tasks + "SevenDayRewardItemRender0/button/label label=\"Claimed\"", Shown(screen, 3));
         // Day 1, page 2: the campaign task's Go needs lord level 99.
         Assert.Contains("\n29,1 {day: 1, task_page: 2}", received);
         Assert.Contains("label=\"CampaignOpens at lord level 99\"", Shown(screen, 4));
