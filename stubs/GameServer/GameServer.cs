@@ -16,7 +16,9 @@ using Network.AMF3;
 /// <summary>
 /// Socket side (127.0.0.1:SocketPort): frames of 4-byte big-endian body length, module and action,
 /// then the body; a request body is an AMF3 map, logged as "module,action {key: value, ...}" and
-/// answered from the first &lt;module&gt;_&lt;action&gt;.&lt;key&gt;=&lt;value&gt;.json (a value of a request key) or &lt;module&gt;_&lt;action&gt;.json found in OverrideFolders, then RepliesFolder:
+/// answered from the first &lt;module&gt;_&lt;action&gt;.&lt;key&gt;=&lt;value&gt;.json (a value of a request key) or &lt;module&gt;_&lt;action&gt;.json found in OverrideFolders,
+/// then RepliesFolder/accounts/&lt;account&gt;/ (the userName of the connection's last 99,1 sign-in, when that folder exists:
+/// an account's files that differ from the default ones), then RepliesFolder:
 /// {"type": "LoginValue", "data": {...}, "pushes": [{"module": 100, "action": 101, "type": "...", "data": {...}}]}
 /// (the reply and then the pushes, protobuf-net, sent in one write; no file: nothing is sent).
 /// HTTP side (http://127.0.0.1:HttpPort/): /assets/... from AssetsFolder (in .xml files "{{host}}" becomes
@@ -144,12 +146,13 @@ public class GameServer
         {
             NetworkStream stream = client.GetStream();
             byte[] header = new byte[12];
+            string account = null;
             while (mRunning)
             {
                 stream.ReadExactly(header, 0, 12);
                 byte[] body = new byte[BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(0))];
                 stream.ReadExactly(body, 0, body.Length);
-                byte[] answer = Answer(BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(4)), BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(8)), body);
+                byte[] answer = Answer(BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(4)), BinaryPrimitives.ReadInt32BigEndian(header.AsSpan(8)), body, ref account);
                 if (answer != null) stream.Write(answer, 0, answer.Length);
             }
         }
@@ -163,21 +166,22 @@ public class GameServer
         }
     }
 
-    /// <summary>The frames (reply, then pushes) answering one request, or null.</summary>
-    private byte[] Answer(int module, int action, byte[] body)
+    /// <summary>The frames (reply, then pushes) answering one request, or null; a 99,1 sign-in with a userName sets the connection's account.</summary>
+    private byte[] Answer(int module, int action, byte[] body, ref string account)
     {
         object args;
         try { args = body.Length == 0 ? new ASObject() : AMF3Reader.Decode(body); }
         catch (Exception e) { args = "<bad AMF3: " + e.Message + ">"; }
         Record(module + "," + action + " " + Format(args));
+        if (module == 99 && action == 1 && args is ASObject login && login.ContainsKey("userName")) account = login["userName"] as string;
         string name = module + "_" + action + ".json";
         // A reply for one value of a request key, "<module>_<action>.<key>=<value>.json", comes first.
         string file = null;
         if (args is ASObject map)
             foreach (KeyValuePair<string, object> arg in map)
                 if (file == null && arg.Value is IConvertible)
-                    file = FindReply(module + "_" + action + "." + arg.Key + "=" + Convert.ToString(arg.Value, System.Globalization.CultureInfo.InvariantCulture) + ".json");
-        file = file ?? FindReply(name);
+                    file = FindReply(module + "_" + action + "." + arg.Key + "=" + Convert.ToString(arg.Value, System.Globalization.CultureInfo.InvariantCulture) + ".json", account);
+        file = file ?? FindReply(name, account);
         if (file == null)
         {
             Write("no reply file " + name);
@@ -304,9 +308,11 @@ public class GameServer
 
     // ---- helpers ----
 
-    private string FindReply(string name)
+    private string FindReply(string name, string account = null)
     {
-        foreach (string folder in OverrideFolders.Concat(new[] { RepliesFolder }))
+        string accountFolder = string.IsNullOrEmpty(account) || RepliesFolder == null ? null : Path.Combine(RepliesFolder, "accounts", account);
+        if (accountFolder != null && !Directory.Exists(accountFolder)) accountFolder = null;
+        foreach (string folder in OverrideFolders.Concat(new[] { accountFolder, RepliesFolder }))
         {
             if (folder == null) continue;
             string file = Path.Combine(folder, name);
