@@ -15,18 +15,27 @@ public sealed class GameRun : IDisposable
     /// <summary>Runs the player as a debug build (--debug: the login's account window opens on Web).</summary>
     public bool Debug;
 
+    /// <summary>The account name that PlayAtHome signs in with.</summary>
+    public string Account = "zhaoyun";
+
     /// <summary>A new player's first start on Web (debug build): download the data, close quick start, sign in.</summary>
-    public static readonly string[] SignIn =
+    public static readonly string[] SignIn = SignInAs("zhaoyun");
+
+    /// <summary>SignIn with this account name (the stand-in's replies/accounts/&lt;name&gt;/, e.g. newcomer or veteran).</summary>
+    public static string[] SignInAs(string account) => new[]
     {
         "click btnConfirm", "click btnFastStart", "click EnterButton",
-        "type Login/Form/Username/Input zhaoyun", "type Login/Form/Password/Input secret", "click Login/Login",
+        "type Login/Form/Username/Input " + account, "type Login/Form/Password/Input secret", "click Login/Login",
     };
 
     /// <summary>SignIn, then the commands.</summary>
     public static string[] Then(params string[] commands) => SignIn.Concat(commands).ToArray();
 
     /// <summary>Sign in, enter the town (Home), then the commands.</summary>
-    public static string[] AtHome(params string[] commands) => Then(new[] { "click EnterButton", "wait 3" }.Concat(commands).ToArray());
+    public static string[] AtHome(params string[] commands) => AtHomeAs("zhaoyun", commands);
+
+    /// <summary>AtHome signed in with this account name.</summary>
+    public static string[] AtHomeAs(string account, params string[] commands) => SignInAs(account).Concat(new[] { "click EnterButton", "wait 3" }).Concat(commands).ToArray();
 
     /// <summary>The stand-in's own reply file (e.g. "1_2.json"), each text at an even index replaced by the one after it.</summary>
     public static string Reply(string name, params string[] fromTo)
@@ -86,8 +95,8 @@ public sealed class GameRun : IDisposable
         }
     }
 
-    /// <summary>Plays AtHome(commands): signs in, enters the town, then the commands.</summary>
-    public string PlayAtHome(params string[] commands) => Play(AtHome(commands));
+    /// <summary>Plays AtHome(commands): signs in (as Account), enters the town, then the commands.</summary>
+    public string PlayAtHome(params string[] commands) => Play(AtHomeAs(Account, commands));
 
     /// <summary>The requests the server received, one line each ("module,action {args}" or "HTTP ...").</summary>
     public string Received

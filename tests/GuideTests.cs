@@ -6,28 +6,6 @@ using Xunit;
 /// </summary>
 public class GuideTests
 {
-    /// <summary>A brand-new player's data: guide checkpoint 0, the first map's stages unbeaten, the hero's sword in
-    /// the bag (the smithy makes it Lv.4), a finished first task above the town hall task, a crystal vein that yields
-    /// at once, a free training slot; a sweep of the first map that brings level 15.</summary>
-    static (string, string)[] NewPlayer() => new[]
-    {
-        ("1_2.json", GameRun.Reply("1_2.json", "\"step_point\": 22", "\"step_point\": 0", "\"map_id\": 24000002", "\"map_id\": 24000001")),
-        ("4_1.map_id=24000001.json", GameRun.Reply("4_1.map_id=24000001.json", "\"is_beat\": 1", "\"is_beat\": 0", "\"cur_star\": 7", "\"cur_star\": 0")),
-        ("5_1.json", GameRun.Reply("5_1.json", "\"hero_id\": 11000001, \"equip_phy_att\": 30", "\"hero_id\": 0, \"equip_phy_att\": 30")),
-        ("2_6.json", "{ \"type\": \"TraingListValue\", \"data\": { \"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }, "
-            + "\"traningList\": [{ \"id\": 1, \"pos_id\": 1, \"level\": 1, \"status\": 1 }] } }"),
-        ("2_15.json", GameRun.Reply("2_15.json", "\"p_num\": 4, \"status\": 0", "\"p_num\": 4, \"status\": 1")),
-        ("5_7.json", GameRun.Reply("5_7.json", "\"tid\": 9002, \"item_id\": 12000002", "\"tid\": 9001, \"item_id\": 12000001", "\"intensifyLv\": 1", "\"intensifyLv\": 4")),
-        ("4_7.map_id=24000001.json", GameRun.Reply("4_7.num=1.json").TrimEnd().TrimEnd('}') + ", \"pushes\": [{ \"module\": 100, \"action\": 101, "
-            + "\"type\": \"ResultPushResourceValue\", \"data\": { \"listvo\": [{ \"type\": \"level\", \"value\": 15 }, { \"type\": \"exp\", \"value\": 100 }] } }] }"),
-        ("11_1.json", Tasks("{ \"id\": 1, \"task_id\": 3, \"task_status\": 1, \"task_type\": 1, \"cur_num\": 3, \"max_num\": 3 }")),
-        ("11_2.json", Tasks("{ \"id\": 3, \"task_id\": 2, \"task_status\": 0, \"task_type\": 1, \"cur_num\": 1, \"max_num\": 2 }")),
-    };
-
-    /// <summary>A task list: this task, then the town hall task (its Go opens the Town).</summary>
-    static string Tasks(string first) => "{ \"type\": \"RresultTaskListValue\", \"data\": { \"actionResult\": { \"status\": 1, \"result\": 1, \"msg\": \"\" }, "
-        + "\"listValue\": [" + first + ", { \"id\": 2, \"task_id\": 1, \"task_status\": 0, \"task_type\": 1, \"cur_num\": 1, \"max_num\": 3 }] } }";
-
     /// <summary>One guided campaign fight: the talks, the stage the mask points at, Fight, the win's OK.</summary>
     static string[] Fight(string stage) => new[] { "click Guide/Talker", "click Guide/Talker", "click " + stage + "/Build",
         "click ExpeditionPopup/Btn_fight", "wait 25", "click btnConfirm", "wait 2" };
@@ -35,7 +13,9 @@ public class GuideTests
     [Fact]
     public void J68_NewPlayerFollowsTheGuideFromHome()
     {
-        using (GameRun run = new GameRun(NewPlayer()) { Debug = true })
+        // A brand-new player (the stand-in's "newcomer" account): guide checkpoint 0, the first map's stages unbeaten, the hero's
+        // sword in the bag, a finished first task above the town hall task; a sweep of the first map brings level 15.
+        using (GameRun run = new GameRun { Debug = true, Account = "newcomer" })
         {
             string[] commands = new[] { "wait 2", "show UIRoot/City/Guide/Talker" }.Concat(Fight("build0")).Concat(Fight("build1")).Concat(new[]
             {

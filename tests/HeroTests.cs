@@ -189,13 +189,10 @@ public class HeroTests
             Assert.Contains("TabItemRender4/Icon/Sprite sprite=menu_peiyang", tabs);
             Assert.DoesNotContain("menu_fuwen", tabs);
         }
-        // Level 30; step_point 22: past the new-player guide (HomeController starts it below 22).
-        string player = "{ \"type\": \"EnterValue\", \"data\": { " + Ok + ", \"playerVO\": { \"id\": 10001, "
-            + "\"nickname\": \"Zhao Yun\", \"level\": 30, \"step_point\": 22, \"exp\": 10, \"max_exp\": 100, \"gold\": 1280, \"silver\": 58200, "
-            + "\"forage\": 73500, \"army_num\": 4200, \"orders\": 36, \"orders_max\": 60, \"bag_num\": 100 } } }";
-        using (GameRun run = new GameRun(("1_2.json", player)) { Debug = true })
+        // The stand-in's "veteran" account: level 35.
+        using (GameRun run = new GameRun { Debug = true })
         {
-            string screen = run.Play(OpenGenerals("click TabItemRender5", "show UIRoot/City/Generals/TabView5/RunesInfo",
+            string screen = run.Play(GameRun.AtHomeAs("veteran", "click Navigations/Generals", "click TabItemRender5", "show UIRoot/City/Generals/TabView5/RunesInfo",
                 "click TabView5/RunesInfo/Runes1", "click ScrollView/ListContent/ItemItemRender0", "click EquipRunes/BtnEquip",
                 "show UIRoot/GeneralsRunesPopup(Clone)/RunesInfo/RunesDise",
                 "click Toggle/Toggle0", "click RunesEquip/BtnStrengthen", "wait 3",

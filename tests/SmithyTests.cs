@@ -206,11 +206,10 @@ public class SmithyTests
     public void J22_FanXianSummons()
     {
         string received;
-        string screen = Play(out received, GameRun.AtHome("click BuildTransform/FanXian", "click FanXian/BuildMenuPopup(Clone)/CircleList/menu0",
+        string screen = Play(out received, GameRun.AtHomeAs("veteran", "click BuildTransform/FanXian", "click FanXian/BuildMenuPopup(Clone)/CircleList/menu0",
             "show UIRoot/City/FanXian/View", "click BtnOne", "show UIRoot/LabelAlert", "show UIRoot/City/FanXian/View/LblNow", "click BtnTen",
             "click ResultScrollView/ListContent/ItemItemRender1", "show UIRoot/FanXianSummonsPopup(Clone)", "click SkillShowPopup(Clone)",
-            "click FanXianSummonsPopup(Clone)/Back", "click BtnTen", "show UIRoot/LabelAlert", "click BtnForce", "click BtnForce", "show UIRoot"),
-            "1_2.json", "\"level\": 12,", "\"level\": 15,");
+            "click FanXianSummonsPopup(Clone)/Back", "click BtnTen", "show UIRoot/LabelAlert", "click BtnForce", "click BtnForce", "show UIRoot"));
         const string view = "UIRoot/City/FanXian/View/";
         Assert.Contains(view + "Levels/Level1/Select sprite=select", screen);
         Assert.Contains(view + "LblInfo label=\"Summon: 2000 silver, next immortal 60%. Books: Book of Walls, Book of Gales\"", screen);

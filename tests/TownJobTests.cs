@@ -13,14 +13,6 @@ public class TownJobTests
         return screen.Substring(screen.IndexOf("> wait 3"));
     }
 
-    /// <summary>A run whose server answers `name` with its usual reply, `from` changed to `to`.</summary>
-    static GameRun Changed(string name, string from, string to)
-    {
-        string text = GameRun.Reply(name + ".json");
-        Assert.Contains(from, text);
-        return new GameRun((name + ".json", text.Replace(from, to))) { Debug = true };
-    }
-
     static string Last(string screen) => screen.Substring(screen.LastIndexOf("> show"));
 
     [Fact]
@@ -65,7 +57,7 @@ public class TownJobTests
     [Fact]
     public void J5_RepairAWreckedBuildingAndSpeedUpAQueue()
     {
-        using (GameRun run = Changed("3_1", "{ \"bid\": 22000006, \"clv\": 2 }", "{ \"bid\": 22000006, \"clv\": 2, \"broken\": 1 }"))
+        using (GameRun run = new GameRun { Debug = true, Account = "veteran" })
         {
             string screen = Play(run, "click BuildTransform/Storage", "click CircleList/menu1", "show UIRoot/City/Storage/TabView0",
                 "click btnRepair", "show UIRoot/City/Storage/TabView0", "click Canvas/btnClose",
@@ -129,7 +121,7 @@ public class TownJobTests
     [Fact]
     public void J8_DevelopMilitaryTechnologyFromHallLevel60()
     {
-        using (GameRun run = Changed("3_1", "{ \"bid\": 22000003, \"clv\": 2 }", "{ \"bid\": 22000003, \"clv\": 60 }"))
+        using (GameRun run = new GameRun { Debug = true, Account = "veteran" })
         {
             string screen = Play(run, "click BuildTransform/Meeting", "click CircleList/menu2", "click TabItemRender3",
                 "show UIRoot/City/Meeting/TabView3", "click ListContent/MeetingHeadItemRenderer1", "click btnUp", "show UIRoot/LabelAlert");
@@ -179,7 +171,7 @@ public class TownJobTests
     [Fact]
     public void J11_TopBarTipsBuyOrdersAndLeadToShopAndTraining()
     {
-        using (GameRun run = Changed("1_2", "\"headchange\": 0", "\"headchange\": 0, \"equip_buff\": [{ \"buff_id\": 1, \"ctime\": 3600 }], \"warcity_buff\": [{ \"buff_id\": 1, \"ctime\": 600 }]"))
+        using (GameRun run = new GameRun { Debug = true, Account = "veteran" })
         {
             string screen = Play(run, "show UIRoot/City/AnchorTopLetf", "click Buffs/CITY-1", "show UIRoot/City/BuffTipsPopup(Clone)", "click InfoGrid/Orders", "show UIRoot/CityTipsPopup(Clone)", "click btnConfirm", "click btnYes",
                 "show UIRoot/City/AnchorTopRight/InfoGrid/Orders", "click InfoGrid/Army", "click btnConfirm", "show UIRoot/City/Training",

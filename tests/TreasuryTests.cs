@@ -7,10 +7,6 @@ using Xunit;
 /// </summary>
 public class TreasuryTests
 {
-    /// <summary>A run with reply files replacing the server's own; the lord is level 30 (alchemy, world boss).</summary>
-    static GameRun LevelThirtyRun(params (string name, string json)[] files) => new GameRun(files
-        .Prepend(("1_2.json", GameRun.Reply("1_2.json", "\"level\": 12,", "\"level\": 30,"))).ToArray()) { Debug = true };
-
     static readonly string[] OpenAlchemy = { "click BuildTransform/Alchemy", "click Alchemy/BuildMenuPopup(Clone)/CircleList/menu0" };
 
     [Fact]
@@ -48,7 +44,7 @@ public class TreasuryTests
     [Fact]
     public void J39_CollectSowAddFieldAndBrew()
     {
-        using (GameRun run = LevelThirtyRun())
+        using (GameRun run = new GameRun { Debug = true, Account = "veteran" })
         {
             string screen = run.PlayAtHome(OpenAlchemy.Concat(new[] { "show UIRoot/City/Alchemy/TabView0", "click AlchemyItemRenderer0/Normal/Btn_get", "wait 1",
                 "show UIRoot/AlchemyMaterialRewardPopup(Clone)", "click AlchemyItemRenderer2", "click AlchemyMaterialItemRenderer1", "click btnYes", "wait 1",
@@ -72,14 +68,14 @@ public class TreasuryTests
     [Fact]
     public void J40_RobAMaterialThenBuyAnotherRob()
     {
-        using (GameRun run = LevelThirtyRun())
+        using (GameRun run = new GameRun { Debug = true, Account = "veteran" })
         {
             string screen = run.PlayAtHome(OpenAlchemy.Concat(new[] { "click TabItemRender1", "click AlchemyMedicineItemRenderer1/Btn_rob",
                 "show UIRoot/AlchemyRobPopup(Clone)", "click AlchemyRobItemRenderer0/Btn_rob", "wait 2", "click Btn_skip", "wait 3", "click btnConfirm",
                 "wait 1", "show UIRoot/AlchemyMaterialRewardPopup(Clone)", "click AlchemyRobItemRenderer1/Btn_rob", "show UIRoot/LabelAlert(Clone)",
                 "click Btn_buy", "show UIRoot/Alert(Clone)/text", "click btnYes", "show UIRoot/AlchemyRobPopup(Clone)" }).ToArray());
             Assert.Contains("AlchemyRobItemRenderer0/Name label=\"Ma Chao\"", screen);
-            Assert.Contains("AlchemyRobItemRenderer1/Per label=\"Good\"", screen);
+            Assert.Contains("AlchemyRobItemRenderer1/Per label=\"High\"", screen);
             Assert.Contains("AlchemyMaterialRewardPopup(Clone)/Desc label=\"Robbed successfully!\"", screen);
             Assert.Contains("AlchemyMaterialRewardPopup(Clone)/ScrollView/ListContent/AlchemyMaterialRewardItemRenderer0/num label=\"x2\"", screen);
             Assert.Contains("LabelAlert(Clone)/label label=\"No robs left today\"", screen);
@@ -101,7 +97,7 @@ public class TreasuryTests
         string rank = GameRun.Reply("14_8.json").TrimEnd().TrimEnd('}')
             + ", \"pushes\": [{\"module\":100,\"action\":110,\"type\":\"BossEndRewardValue\",\"data\":{\"Kill_name\":\"Ma Chao\",\"Order_num\":2,"
             + "\"Hurt_hp\":33000,\"Reward\":[{\"bid\":7,\"id\":12000002,\"num\":1}]}}] }";
-        using (GameRun run = LevelThirtyRun(("14_8.json", rank)))
+        using (GameRun run = new GameRun(("14_8.json", rank)) { Debug = true, Account = "veteran" })
         {
             string screen = run.PlayAtHome("click Navigations/Daily", "click ListContent/DailyItemRender2", "show UIRoot/City/WorldBoss", "click btnInspire",
                 "show UIRoot/City/WorldBoss/lbInspire", "click btnRevive", "show UIRoot/LabelAlert(Clone)", "click btnAttack", "wait 2", "click Btn_skip",
