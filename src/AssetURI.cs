@@ -6,6 +6,7 @@
 //   bundles/<name>/     every other bundle: asset (type 1), xml (type 2: "language", "xml"),
 //                       hero (type 3), and "script" with SLGLibrary.dll.bytes
 //                       GetAssetBundlePath, GetXmlBundlePath, GetHeroBundlePath (version goes in "?ver=")
+//   bundles/language/<Config.Language>/   the "language" bundle in the chosen language (ids of XmlLangue)
 // Local views and art (Resources paths, no extension):
 //   Modules/<module>/<name>     a module's views; its main view is Modules/<name>/<name>   GetModulePath
 //   Backgrounds/<name>          GetBackgroundPath
@@ -56,7 +57,7 @@ public class AssetURI
 
     public static string GetXmlBundlePath(string name, int version)
     {
-        return Root + "bundles/" + name;
+        return Root + "bundles/" + (name == "language" ? name + "/" + Config.Language : name);
     }
 
     public static string GetHeroBundlePath(string id, int version)

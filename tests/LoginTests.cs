@@ -68,7 +68,13 @@ public class LoginTests
             Assert.Contains("UIRoot/Login/TopRightAnchor/btnLanguage/Label label=\"Français\"", back);
             Assert.DoesNotContain("LanguagePopup", back);
 
-            Assert.Contains("btnLanguage/Label label=\"Français\"", run.Play("show UIRoot/Login/TopRightAnchor"));
+            // The login in French, and on the next start the town.
+            Assert.Contains("UIRoot/Login/Bottom/AccountButton/Label label=\"Se connecter\"", back);
+
+            run.Debug = true;
+            string town = run.Play(GameRun.Then("show UIRoot/Login/TopRightAnchor", "click EnterButton", "wait 3", "show UIRoot/City/AnchorTopLetf"));
+            Assert.Contains("btnLanguage/Label label=\"Français\"", town);
+            Assert.Contains("UserInfoControl/Level label=\"Niv.12\"", town);
         }
     }
 
