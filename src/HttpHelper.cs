@@ -13,8 +13,10 @@ public class HttpHelper
     private static readonly HttpClient mClient = new HttpClient();
     private static readonly Queue<KeyValuePair<EventHandler, string>> mResults = new Queue<KeyValuePair<EventHandler, string>>();
     private static int mPending;
-    private static UpdateManager mManager;
     private static readonly System.Func<bool> mBusy = () => Volatile.Read(ref mPending) > 0;
+
+    /// <summary>A setting: when set (host:port), every call goes to this host, keeping its path.</summary>
+    public static string Host;
 
     /// <summary>
     /// timeout is in milliseconds; 0 or less waits up to 100 s.
@@ -24,7 +26,7 @@ public class HttpHelper
         Hook();
         Interlocked.Increment(ref mPending);
         Dictionary<string, string> form = parameters == null ? new Dictionary<string, string>() : new Dictionary<string, string>(parameters);
-        string address = url.Trim();
+        string address = string.IsNullOrEmpty(Host) ? url.Trim() : "http://" + Host + new System.Uri(url.Trim()).PathAndQuery;
         int wait = timeout > 0 ? timeout : 100000;
         Task.Run(async () =>
         {
@@ -51,17 +53,12 @@ public class HttpHelper
     }
 
     /// <summary>
-    /// Hooks the delivery into the current UpdateManager and the busy check into the engine host,
-    /// again whenever either was replaced (a new game in the same process).
+    /// Hooks the delivery into the UpdateManager and the busy check into the engine host, again
+    /// whenever either was dropped (UpdateManager.Clear on a return to login, a new game in the same process).
     /// </summary>
     private static void Hook()
     {
-        UpdateManager manager = UpdateManager.GetInstance();
-        if (manager != mManager)
-        {
-            mManager = manager;
-            manager.AddUpdateHandler(Deliver);
-        }
+        UpdateManager.GetInstance().AddUpdateHandler(Deliver);
         if (!UnityEngine.EngineHost.BusyChecks.Contains(mBusy))
         {
             UnityEngine.EngineHost.BusyChecks.Add(mBusy);

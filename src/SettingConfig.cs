@@ -12,8 +12,8 @@ public class SettingConfig
 
     private static Dictionary<string, bool> mValues = new Dictionary<string, bool>();
 
-    public static bool isOpenMusic { get { return GetSetting("isOpenMusic"); } set { changeSet("isOpenMusic", value); } }
-    public static bool isOpenSound { get { return GetSetting("isOpenSound"); } set { changeSet("isOpenSound", value); } }
+    public static bool isOpenMusic { get { return GetSetting("isOpenMusic"); } set { changeSet("isOpenMusic", value); AudioManager.GetInstance().IsMusic = value; } }
+    public static bool isOpenSound { get { return GetSetting("isOpenSound"); } set { changeSet("isOpenSound", value); AudioManager.GetInstance().IsSound = value; } }
     public static bool isOpenPush { get { return GetSetting("isOpenPush"); } set { changeSet("isOpenPush", value); } }
     /// <summary>Ask before spending gold.</summary>
     public static bool isOpenGold { get { return GetSetting("isOpenGold"); } set { changeSet("isOpenGold", value); } }

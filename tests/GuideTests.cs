@@ -154,10 +154,12 @@ public class GuideTests
         using (GameRun run = new GameRun { Debug = true })
         {
             const string tab = "UIRoot/City/Setting/TabView";
-            string first = run.PlayAtHome("click More", "click MoreMenu/Setting", "click togMusic", "click btnBBS", "click btnKefu",
+            string first = run.PlayAtHome("click More", "click MoreMenu/Setting", "show Audio", "click togMusic", "show Audio", "click btnBBS", "click btnKefu",
                 "click TabItemRender2", "click TabView2/ToggleView/listContent/SetToggleItemRender1/Toggle", "click lbAllPush/Toggle", "show " + tab + "2",
                 "click TabItemRender3", "click TabView3/ToggleView/listContent/SetToggleItemRender0/Toggle", "show " + tab + "3",
                 "click Setting/Window/Canvas/btnClose");
+            // Music off stops the town's music at once.
+            Assert.Contains("> show Audio\nAudio [playing city]\n> click togMusic\n> show Audio\n> click btnBBS", first);
             Assert.Contains("OpenURL: https://forum.example.org/", first);
             Assert.Contains("OpenURL: https://support.example.org/", first);
             // The server's push settings (boss off) show; each change is sent, the master switch with its own id.

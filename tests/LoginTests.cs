@@ -34,6 +34,14 @@ public class LoginTests
             // The buildings of XmlBuild, with the levels of the (Build, GetBuildInfo) reply.
             Assert.Contains("City/Home/BuildScalePanel/BuildTransform/Town/Info/lbLevel label=\"3\"", town);
             Assert.Contains("City/Home/BuildScalePanel/BuildTransform/Farm/Info/lbLevel label=\"2\"", town);
+
+            // A new account: registered, then signed in with it; the same name again is refused.
+            string register = run.Play("click AccountButton", "click Login/Register", "type Register/Form/Username/Input liubei", "click Register/Register",
+                "show UIRoot/Login/Bottom", "click AccountButton", "click Login/Register", "type Register/Form/Username/Input liubei", "click Register/Register", "show UIRoot/Alert");
+            Assert.Contains("UIRoot/Login/Bottom/AccountButton/Label label=\"liubei\"", register);
+            int registered = run.RequestIndex("HTTP POST /api/game_dev/register.php {username: liubei");
+            Assert.True(registered >= 0 && run.RequestIndex("99,1 {userName: liubei, passWord: 123456") > registered, run.Received);
+            Assert.Contains("UIRoot/Alert(Clone)/text label=\"The account name liubei is already taken.\"", Last(register));
         }
     }
 
@@ -68,8 +76,9 @@ public class LoginTests
             Assert.Contains("UIRoot/Login/TopRightAnchor/btnLanguage/Label label=\"Français\"", back);
             Assert.DoesNotContain("LanguagePopup", back);
 
-            // The login in French, and on the next start the town.
+            // The login in French, and on the next start the town; the maintenance check of the new start is answered.
             Assert.Contains("UIRoot/Login/Bottom/AccountButton/Label label=\"Se connecter\"", back);
+            Assert.Contains("log: 维护返回:", screen.Substring(screen.IndexOf("> click btnYes")));
 
             run.Debug = true;
             string town = run.Play(GameRun.Then("show UIRoot/Login/TopRightAnchor", "click EnterButton", "wait 3", "show UIRoot/City/AnchorTopLetf"));

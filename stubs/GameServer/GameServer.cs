@@ -21,7 +21,8 @@ using Network.AMF3;
 /// (the reply and then the pushes, protobuf-net, sent in one write; no file: nothing is sent).
 /// HTTP side (http://127.0.0.1:HttpPort/): /assets/... from AssetsFolder (in .xml files "{{host}}" becomes
 /// "127.0.0.1:HttpPort", the server's host as the game uses it for HTTP too, and "{{port}}" the SocketPort) and /api/... from the first http/&lt;path with '/' as '_'&gt;.txt
-/// (e.g. http/api_loginmsg_getLoginMessage.php.txt) in OverrideFolders, then RepliesFolder.
+/// (e.g. http/api_loginmsg_getLoginMessage.php.txt) in OverrideFolders, then RepliesFolder; /api/game_dev/register.php
+/// registers its username for this run: "ok:&lt;text&gt;", or "fail:1:&lt;reason&gt;" when the name is taken (see Register).
 /// </summary>
 public class GameServer
 {
@@ -253,10 +254,12 @@ public class GameServer
             }
             else
             {
-                Record("HTTP " + context.Request.HttpMethod + " " + path + " " + Format(HttpArgs(context.Request)));
+                ASObject args = HttpArgs(context.Request);
+                Record("HTTP " + context.Request.HttpMethod + " " + path + " " + Format(args));
                 string name = path.Trim('/').Replace('/', '_') + ".txt";
                 string file = FindReply(Path.Combine("http", name));
-                if (file != null) content = File.ReadAllBytes(file);
+                if (path == "/api/game_dev/register.php") content = Encoding.UTF8.GetBytes(Register(args["username"] as string ?? string.Empty));
+                else if (file != null) content = File.ReadAllBytes(file);
                 else Write("no reply file http/" + name);
             }
             if (content == null)
@@ -276,6 +279,21 @@ public class GameServer
             response.StatusCode = 500;
         }
         try { response.Close(); } catch (Exception) { }
+    }
+
+    /// <summary>Names registered in this run (register.php).</summary>
+    private readonly HashSet<string> mRegistered = new HashSet<string>();
+
+    /// <summary>A register.php answer as LoginModel.RegisterCallback reads it. A name is taken when it was registered
+    /// earlier in this run or a reply folder holds accounts/&lt;name&gt;/.</summary>
+    private string Register(string name)
+    {
+        lock (mRegistered)
+        {
+            if (OverrideFolders.Concat(new[] { RepliesFolder }).Any(folder => folder != null && Directory.Exists(Path.Combine(folder, "accounts", name))) || !mRegistered.Add(name))
+                return "fail:1:The account name " + name + " is already taken.";
+        }
+        return "ok:Account " + name + " registered.";
     }
 
     /// <summary>Query and form fields of an HTTP request (a body that is not a form is kept whole under "body").</summary>

@@ -40,6 +40,8 @@ public static class Program
         EngineHost.Log = line => { lock (sLog) sLog.Add(line); };
         EngineHost.SceneBuilder = BuildMainScene;
         Config.Host = host;
+        // The game's web calls to a fixed address (LoginModel.DoTestRegister) go to the server's HTTP side too.
+        HttpHelper.Host = host;
         AssetURI.Root = "http://" + host + "/assets/";
         Config.IsLog = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
         // A debug build (Config.IsDebug): on the Web target the login's account window opens only in one.
@@ -253,6 +255,10 @@ public static class Program
         if (toggle != null) sb.Append(toggle.value ? " [on]" : " [off]");
         UIProgressBar bar = go.GetComponent<UIProgressBar>();
         if (bar != null) sb.Append(" value=").Append(bar.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+        foreach (AudioSource source in go.GetComponents<AudioSource>())
+        {
+            if (source.isPlaying) sb.Append(" [playing ").Append(source.clip.name).Append(']');
+        }
         UIButton button = go.GetComponent<UIButton>();
         if (button != null) sb.Append(button.isEnabled ? " [button]" : " [button disabled]");
         else if (go.GetComponent<UIEventListener>() != null) sb.Append(" [clickable]");

@@ -14,11 +14,12 @@ namespace UnityEngine
         public bool loop;
         public float pitch = 1f, volume = 1f, time;
         public bool mute;
-        public bool isPlaying => false;
-        public void Play() { }
-        public void PlayDelayed(float delay) { }
+        // Clips are blank (no length): a looping one plays until stopped, another ends at once.
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = clip != null && loop; }
+        public void PlayDelayed(float delay) { Play(); }
         public void PlayOneShot(AudioClip clip) { }
-        public void Stop() { }
+        public void Stop() { isPlaying = false; }
     }
 
     public class Animation : Behaviour
