@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace SLGLibrary
@@ -6,7 +7,7 @@ namespace SLGLibrary
     /// Camp tab "advance": the heroes (HeroItemRender rows), the medals the lord holds (2,9) and the
     /// selected hero's quality. Advancing a hero one quality costs ten medals of its tier (copper up
     /// to green, silver for blue, gold above) and is refused with the game's message when short or
-    /// at the top quality; otherwise (2,5) is sent and the hero's quality goes up on the reply.
+    /// at the top quality; otherwise (2,5) is sent and the hero's quality goes up, and its new talents are added, on the reply.
     /// </summary>
     public class CampAdvancedContoller
     {
@@ -104,6 +105,9 @@ namespace SLGLibrary
             {
                 if (hero.hero_id != mModel.mHeroId) continue;
                 hero.quality_id++;
+                List<string> talents = new List<string>(mModel.newTalent);
+                if (!string.IsNullOrEmpty(hero.talent_id_arr)) talents.InsertRange(0, hero.talent_id_arr.Split('_'));
+                hero.talent_id_arr = string.Join("_", talents.ToArray());
                 // Nothing else tells the list (no hero push for it): its row shows the new quality.
                 mHeroes.UpdateItem(hero);
             }

@@ -201,12 +201,16 @@ public class TownJobTests
         using (GameRun run = new GameRun { Debug = true })
         {
             string screen = Play(run, "click BuildTransform/Camp", "click CircleList/menu2", "show UIRoot/City/Camp/TabView1", "click btnAdvance",
-                "show UIRoot/LabelAlert", "click ListContent/HeroItemRender1", "click btnAdvance", "show UIRoot/City/Camp/TabView1");
+                "show UIRoot/LabelAlert", "click ListContent/HeroItemRender1", "click btnAdvance", "show UIRoot/City/Camp/TabView1",
+                "click Camp/Window/Canvas/btnClose", "click Navigations/Generals", "click GeneralHeadItemRenderer1", "click GeneralHeadItemRenderer1",
+                "click BtnTalent", "show UIRoot/GeneralsTalentManage(Clone)/LblTalents");
             Assert.Contains("TabView1/lbMedals label=\"Medals: copper 25, silver 4, gold 0\"", screen);
             Assert.Contains("label=\"Not enough medals\"", screen);
-            Assert.Contains("TabView1/lbQuality label=\"Quality 3\"", Last(screen));
-            Assert.Contains("HeroItemRender1/Quality label=\"B\"", Last(screen));
-            Assert.Contains("TabView1/lbMedals label=\"Medals: copper 15, silver 4, gold 0\"", Last(screen));
+            string advanced = screen.Substring(screen.LastIndexOf("> show UIRoot/City/Camp/TabView1"));
+            Assert.Contains("TabView1/lbQuality label=\"Quality 3\"", advanced);
+            Assert.Contains("HeroItemRender1/Quality label=\"B\"", advanced);
+            Assert.Contains("TabView1/lbMedals label=\"Medals: copper 15, silver 4, gold 0\"", advanced);
+            Assert.Contains("LblTalents label=\"War Cry\"", Last(screen));
             Assert.Contains("2,5 {hero_id: 11000002}", run.Received);
             Assert.DoesNotContain("2,5 {hero_id: 11000001}", run.Received);
         }
