@@ -586,7 +586,7 @@ public class GeneralsCulturePopup : UIAutoCommitBehaviour
     {
         if (curUpNum == mCurItem.num)
         {
-            mCurItem.num -= 2;
+            mCurItem.num -= num;
             curUpNum = mCurItem.num;
 
         }

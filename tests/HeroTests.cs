@@ -136,14 +136,17 @@ public class HeroTests
         {
             string screen = run.Play(OpenGenerals("click TabItemRender4", "click Culture/Slot1",
                 "click GeneralsCultureItemRenderer1", "show UIRoot/GeneralsCulturePopup(Clone)/Btn_use",   // none owned: no use
-                "click GeneralsCultureItemRenderer0", "click Btn_up", "click Btn_use", "click btnYes",
+                "click GeneralsCultureItemRenderer0", "click Btn_use", "click btnYes",
                 "show UIRoot/City/Generals/TabView4/Culture",
+                "click Culture/Slot2", "show UIRoot/GeneralsCulturePopup(Clone)/ScrollView", // one of three fed
+                "click GeneralsCultureItemRenderer0", "click Btn_up", "click GeneralsCulturePopup(Clone)/btnClose",
                 "click Culture/Slot1", "click btnYes", "show UIRoot/City/Generals/TabView4/Culture/Slot1"));
 
             Assert.Contains("Btn_use [button disabled]", Shown(screen, 0));
             Assert.Contains("Culture/LblAdd label=\"Command+5 Strength+0 Intelligence+0\"", Shown(screen, 1));
             Assert.Contains("Culture/Slot1/Label label=\"Minor Command Pill\"", Shown(screen, 1));
-            Assert.Contains("Slot1/Label label=\"(empty)\"", Shown(screen, 2));
+            Assert.Contains("GeneralsCultureItemRenderer0/lbNum label=\"2\"", Shown(screen, 2));
+            Assert.Contains("Slot1/Label label=\"(empty)\"", Shown(screen, 3));
             string sent = run.Received;
             Assert.DoesNotContain("2,28 {hero_id: 11000001, item_id: 12030067", sent);
             Assert.Contains("2,30 {item_id: 12030064}", sent);
