@@ -203,6 +203,8 @@ public class HeroTests
                 "show UIRoot/GeneralsRunesPopup(Clone)/RunesInfo/RunesDise",
                 "click Toggle/Toggle0", "click RunesEquip/BtnStrengthen", "wait 3",
                 "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip/LblRunesName",
+                "click RunesEquip/BtnStrengthen", "wait 3", "click RunesEquip/BtnStrengthen", "wait 3", // past level 3
+                "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip",
                 "click RunesEquip/BtnUnload", "click btnYes",
                 "click ScrollView/ListContent/ItemItemRender0", "click EquipRunes/BtnSale",
                 "show UIRoot/City/AnchorTopRight/InfoGrid/Gold", "show UIRoot/GeneralsRunesPopup(Clone)/LblBagNum"));
@@ -210,8 +212,10 @@ public class HeroTests
             Assert.Contains("RunesInfo/Runes0/SprRunesIcon/Icon sprite=runes_1", Shown(screen, 0));
             Assert.Contains("RunesDise/Runes1/SprRunesIcon/Icon sprite=runes_2", Shown(screen, 1));
             Assert.Contains("LblRunesName label=\"[00ff00]Rune of Might+2[-]\"", Shown(screen, 2));
-            Assert.Contains("Gold/Label label=\"58300\"", Shown(screen, 3));
-            Assert.Contains("LblBagNum label=\"1/200\"", Shown(screen, 4));
+            Assert.Contains("LblRunesName label=\"[00ff00]Rune of Might+4[-]\"", Shown(screen, 3));
+            Assert.Contains("LblRunesStrengthenCostNum label=\"1700\"", Shown(screen, 3));
+            Assert.Contains("Gold/Label label=\"58300\"", Shown(screen, 4));
+            Assert.Contains("LblBagNum label=\"1/200\"", Shown(screen, 5));
             string sent = run.Received;
             Assert.Contains("30,2 {id: 702, heroid: 11000001, pos: 2}", sent);
             Assert.Contains("30,4 {id: 701}", sent);
