@@ -36,6 +36,7 @@ namespace SLGLibrary
             InitView();
             InitEvent();
             Play();
+            CloudAlert.Hide();
         }
 
         private void InitView()

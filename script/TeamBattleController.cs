@@ -29,6 +29,7 @@ namespace SLGLibrary
             EventDelegate.Add(UnityHelper.GetButton(view.transform, "btnReport").onClick, () => TeamReportPopup.Show(info.battleRoundInfo));
             EventDelegate.Add(UnityHelper.GetButton(view.transform, "btnClose").onClick, Close);
             UpdateManager.GetInstance().DelayCall(() => TeamBattleResultPopup.Show(info), 1f);
+            CloudAlert.Hide();
         }
 
         private static string Fighters(params UserInfoValue[][] lines)

@@ -39,6 +39,7 @@ namespace SLGLibrary
             InitView();
             InitEvent();
             OnUpdate(null);
+            CloudAlert.Hide();
         }
 
         private void InitView()

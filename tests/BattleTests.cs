@@ -126,9 +126,9 @@ public class BattleTests
             map = map.Substring(0, map.LastIndexOf('}'));
             string team = GameRun.Reply("77_4.json", "\"type\"", "\"module\": 77, \"action\": 3, \"type\"");
             run.Answer("4_1.map_id=24000002.json", map + ", \"pushes\": [" + team + "]}");
-            string screen = run.PlayAtHome("click Navigations/Expedition", "wait 2", "show UIRoot/TeamBattle", "show UIRoot/TeamBattleResultPopup(Clone)",
+            string screen = run.PlayAtHome("click Navigations/Expedition", "wait 2", "show UIRoot/TeamBattle", "show UIRoot/CloudAlert(Clone)", "show UIRoot/TeamBattleResultPopup(Clone)",
                 "click TeamBattleResultPopup(Clone)/btnConfirm", "click TeamBattle/btnReport", "show UIRoot/TeamReportPopup(Clone)",
-                "click ListContent/TeamReportItemRender0", "wait 15", "show UIRoot/Battle", "show UIRoot/BattleLosePopup(Clone)", "click btnAgain", "wait 15",
+                "click ListContent/TeamReportItemRender0", "wait 15", "show UIRoot/Battle", "show UIRoot/CloudAlert(Clone)", "show UIRoot/BattleLosePopup(Clone)", "click btnAgain", "wait 15",
                 "click btnConfirm", "show UIRoot/Battle");
             Assert.Contains("UIRoot/TeamBattle/Top/lbAkName label=\"Shu\"", screen);
             Assert.Contains("UIRoot/TeamBattle/Top/lbDfFighters label=\"Xiahou Dun", screen);
@@ -136,6 +136,8 @@ public class BattleTests
             Assert.Contains("UIRoot/Battle/Top/Lbl_enemy label=\"Lu Bu Lv20\"", screen);
             Assert.Contains("UIRoot/Battle/Top/Lbl_ownHp label=\"0\"", screen);
             Assert.Contains("BattleLosePopup(Clone)/Buttons/btnAgain/Label label=\"Replay\"", screen);
+            // Both screens took away the clouds they opened behind.
+            Assert.DoesNotContain("CloudAlert(Clone)/", screen);
             Assert.Single(run.Received.Split('\n'), l => l == "77,2 {battle_key: bk-report-1}");
             // The replay played the fight again from the same data; confirm closed the battle screen.
             Assert.DoesNotContain("UIRoot/Battle/", screen.Substring(screen.LastIndexOf("> show")));

@@ -19,7 +19,7 @@ public class TreasuryTests
         using (GameRun run = new GameRun { Debug = true })
         {
             string screen = run.PlayAtHome("click Navigations/Daily", "click ListContent/DailyItemRender3", "click TreasuryItemRender2", "click btnEnter",
-                "show UIRoot/LabelAlert(Clone)", "click TreasuryItemRender0", "click btnEnter", "wait 2", "click cell_3_1", "show UIRoot/LabelAlert(Clone)",
+                "show UIRoot/LabelAlert(Clone)", "click TreasuryItemRender0", "click btnEnter", "wait 2", "show UIRoot/CloudAlert(Clone)", "click cell_3_1", "show UIRoot/LabelAlert(Clone)",
                 "click cell_2_1", "wait 2", "click Btn_skip", "wait 3", "click btnConfirm", "wait 1", "show UIRoot/RewardPopup(Clone)", "wait 3",
                 "show UIRoot/TreasuryView(Clone)", "click btnBack", "show UIRoot/City/Treasury/View/Info", "click btnEnter", "wait 2",
                 "click btnFastPass", "click btnYes", "show UIRoot/RewardPopup(Clone)", "click RewardPopup(Clone)/btnConfirm", "wait 1",
@@ -28,6 +28,7 @@ public class TreasuryTests
             Assert.Contains("LabelAlert(Clone)/label label=\"Move to a cell next to you\"", screen);
             Assert.Contains("RewardPopup(Clone)/Grid/ItemItemRender(Clone)/lbNum label=\"300\"", screen);
             Assert.Contains("TreasuryView(Clone)/Map/Hunter/Label label=\"2_1\"", screen);
+            Assert.DoesNotContain("CloudAlert(Clone)/", screen);
             Assert.Contains("TreasuryView(Clone)/Top/lbRound label=\"Moves left: 11\"", screen);
             Assert.Contains("Map/Cells/cell_3_1/Icon sprite=2", screen);
             Assert.Contains("Info/lbFree label=\"Free hunts today: 2\"", screen);
