@@ -52,6 +52,7 @@ public class ChatModel : Model
 		param["playerName"] = mUser.nickname;
 		param["msg"] = msg;
 		param["specilId"] = specilId;
+		if (c == 3) param["tname"] = mTargetName;
 		mSocketManager.PushMessage(13, 1, param);
 	}
 

@@ -40,6 +40,10 @@ public class ChatUserPopup : UIAutoCommitBehaviour
 		EventDelegate.Add(writeBtn.onClick, OnMail);
 		UnityHelper.GetLabel(writeBtn.transform, "Label").text = XmlModel.GetLanguage("mail_write");
 
+		UIButton privateBtn = UnityHelper.GetButton(transform, "btnPrivate");
+		EventDelegate.Add(privateBtn.onClick, OnPrivate);
+		UnityHelper.GetLabel(privateBtn.transform, "Label").text = XmlModel.GetLanguage("city_private");
+
 		UIButton closeBtn = UnityHelper.GetButton(transform, "Background/btnClose");
 		EventDelegate.Add(closeBtn.onClick, OnClose);
 
@@ -98,6 +102,12 @@ public class ChatUserPopup : UIAutoCommitBehaviour
 	private void OnMail()
 	{
 		mMailModel.OpenView(true, mData.nickName);
+		OnClose();
+	}
+
+	private void OnPrivate()
+	{
+		ModelManager.GetModel<ChatModel>().SetPrivateChat(mData.nickName);
 		OnClose();
 	}
 

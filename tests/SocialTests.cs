@@ -15,7 +15,8 @@ public class SocialTests
                 "show UIRoot/City/AnchorBottomLeft", "click AnchorBottomLeft/Chat", "show UIRoot/City/Chat",
                 "click ButtonSend", "click TabFamily", "type ChatInput hi family", "click ButtonSend", "show UIRoot/LabelAlert",
                 "click TabWorld", "type ChatInput Hello all", "click ButtonSend", "show UIRoot/City/Chat/ChatArea",
-                "click other/Head#3", "show UIRoot/ChatUserPopup", "click btnFriend");
+                "click other/Head#3", "show UIRoot/ChatUserPopup", "click btnFriend",
+                "click other/Head#3", "click btnPrivate", "show UIRoot/City/Chat/TabMenu/TabPrivate", "type ChatInput See you there", "click ButtonSend");
             // Two messages pushed while the chat was closed: the city line shows the last and counts them.
             Assert.Contains("AnchorBottomLeft/Chat/MessageNumber/Label label=\"2\"", screen);
             Assert.Contains("MessageRender/other/Msg label=\"[00ff00][url=1:1:12000001][Iron Sword][-][-]\"", screen);
@@ -28,12 +29,15 @@ public class SocialTests
             Assert.Contains("label=\"Join a family first\"", screen);
             Assert.Contains("13,1 {channelId: 1, playerName: ", run.Received);
             Assert.Contains("msg: Hello all", run.Received);
-            Assert.Single(run.Received.Split('\n'), l => l.StartsWith("13,1 "));
+            Assert.Equal(2, run.Received.Split('\n').Count(l => l.StartsWith("13,1 ")));
             // The answer pushed on (110,1) shows; its sender's card offers friendship.
             Assert.Contains("other/Msg label=\"[666666]Welcome! Anyone for the arena tonight?[-]\"", screen);
             Assert.Contains("ChatUserPopup(Clone)/Info/lbName label=\"Ma Chao\"", screen);
             Assert.Contains("ChatUserPopup(Clone)/Info/lbPlace label=\"Luoyang2 region\"", screen);
             Assert.True(run.Got("17,2 {name: Ma Chao}"));
+            // The card's private chat: the private tab, and the message sent to him.
+            Assert.Contains("TabMenu/TabPrivate [on]", screen);
+            Assert.True(run.Got("13,1 {channelId: 3, playerName: Zhao Yun, msg: See you there, specilId: , tname: Ma Chao}"), run.Received);
         }
     }
 
