@@ -1794,6 +1794,7 @@ public class FamilyModel : Model
 		FamilyTaskValue value = response["data"] as FamilyTaskValue;
         if (ActionResult.Check(value.actionResult))
         {
+			taskValue = value;
 			NotifyAnObserver("getTaskSucceed",value);
         }
 	}
@@ -1807,6 +1808,7 @@ public class FamilyModel : Model
 		FamilyTaskValue value = response["data"] as FamilyTaskValue;
         if (ActionResult.Check(value.actionResult))
         {
+			taskValue = value;
 			NotifyAnObserver("openTask",value);
         }
 	}

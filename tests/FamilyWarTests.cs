@@ -216,7 +216,7 @@ public class FamilyWarTests
         {
             Assert.Contains("label=\"" + tip + "\"", screen);
         }
-        Sent(received, "16,12 {}", "16,15 {}", "16,13 {task_array_str: 1_2_3}", "16,14 {task_id: 4}");
+        Sent(received, "16,12 {}", "16,15 {}", "16,13 {task_array_str: 1_2_4}", "16,14 {task_id: 4}");
         Assert.Single(received.Split('\n').Where(l => l.StartsWith("16,15 ")));
         Assert.Single(received.Split('\n').Where(l => l.StartsWith("16,13 ")));
         Assert.DoesNotContain("task_id: 5", received);
