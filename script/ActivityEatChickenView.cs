@@ -47,7 +47,10 @@ namespace SLGLibrary
         protected override void OnDone(object addorder)
         {
             mCanEat = false;
-            GlobalModel.GetUser().orders += (int)addorder;
+            UserValue user = GlobalModel.GetUser();
+            user.orders += (int)addorder;
+            // The top bar follows the resource update, as after a pushed resource.
+            ModelManager.GetModel<GlobalModel>().NotifyAnObserver("UpdateResource", new[] { new PushResourceValue { type = "orders", value = user.orders } });
             LabelAlert.Show(string.Format(XmlModel.GetLanguage("activity_eat_done"), addorder));
         }
     }

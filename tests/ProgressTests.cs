@@ -134,7 +134,8 @@ public class ProgressTests
             "click TabView0/ScrollView/ListContent/ActivityCommonItemRenderer1/btnGet", "show UIRoot/RewardPopup",
             "click ActivityTabItemRender1", "click TabView1/ScrollView/ListContent/ActivityCommonItemRenderer1/btnGet", "show " + Tab + "1",
             "click ActivityTabItemRender2", "click TabView2/btnEat", "click TabView2/btnEat",
-            "click ActivityTabItemRender3", "click TabView3/btnGet", "show " + Tab + "3", "show UIRoot/LabelAlert");
+            "click ActivityTabItemRender3", "click TabView3/btnGet", "show " + Tab + "3", "show UIRoot/LabelAlert",
+            "show UIRoot/City/AnchorTopRight/InfoGrid/Orders");
         string first = Shown(screen, 0);
         Assert.Contains(Tabs + "ActivityTabItemRender0/Title/Label label=\"Daily Sign-in\"", first);
         Assert.Contains(Tabs + "ActivityTabItemRender3/Title/Label label=\"Month Card\"", first);
@@ -151,6 +152,7 @@ public class ProgressTests
         Assert.Contains("\n28,3 {}", received);
         Assert.Contains("label=\"You ate well: +50 stamina\"", Shown(screen, 4));
         Assert.Contains("label=\"The kitchen is closed now\"", Shown(screen, 4));
+        Assert.Contains("Orders/Label label=\"86/60\"", Shown(screen, 5));
     }
 
     [Fact]
