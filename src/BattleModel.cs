@@ -84,17 +84,12 @@ public class BattleModel : Model
 		lastNpc = 0;
 		// needDelay is only set for map fights and is cleared again on error or close.
 		mGlobalModel.needDelay = mBattleType == BattleType.BATTLE_MAP;
+		KeepUserExp();
 		if (mBattleType == BattleType.BATTLE_MAP)
 		{
 			data["map_id"] = arg1;
 			data["npc_id"] = arg2;
 			data["type_army"] = arg3;
-			// Level and experience before the fight, kept so the victory popup can animate from
-			// here.
-			UserValue user = GlobalModel.GetUser();
-			lastLevel = user.level;
-			lastExp = user.exp;
-			lastMaxExp = user.max_exp;
 			// arg2 must be an int for map fights, or this cast throws.
 			lastNpc = (int)arg2;
 		}
@@ -130,10 +125,23 @@ public class BattleModel : Model
 		ASObject data = new ASObject();
 		mBattleType = BattleType.BATTLE_REPORT;
 		data["battle_key"] = key;
+		KeepUserExp();
 		mIsShow = true;
 		mCanSkip = true;
 		mShowCity = showCity;
 		mSocketManager.PushMessage(77, 2, data);
+	}
+
+	/// <summary>
+	/// Level and experience before the fight (or the arena's report), kept so the victory popup can
+	/// animate from here.
+	/// </summary>
+	private void KeepUserExp()
+	{
+		UserValue user = GlobalModel.GetUser();
+		lastLevel = user.level;
+		lastExp = user.exp;
+		lastMaxExp = user.max_exp;
 	}
 
 	private void BattleFightCallback(ASObject response,ASObject request)

@@ -18,7 +18,7 @@ public class WorldTests
         {
             string screen = run.PlayAtHome("click Navigations/Daily", "click DailyItemRender0", "show UIRoot/City/Arena",
                 "click BtnRefresh", "show " + Arena + "ScrollView/ListContent/ArenaItemRender0/LblName",
-                "click ArenaItemRender0/Info/Btn", "wait 20", "show UIRoot/Battle/Top", "click btnConfirm", "wait 1",
+                "click ArenaItemRender0/Info/Btn", "wait 20", "show UIRoot/Battle/Top", "show UIRoot/BattleWinPopup(Clone)/ExpBar", "click btnConfirm", "wait 1",
                 "click BtnRanking", "click ArenaRankingItemRender1/Btn", "show UIRoot/ArenaPlayerInfoPopup(Clone)",
                 "click ArenaPlayerInfoPopup(Clone)/BtnClose", "click ArenaRankingPopup(Clone)/BtnClose",
                 "click BtnReward", "click ArenaRewardItemRender0/Btn", "click ArenaRewardItemRender1/Btn", "show " + Rewards,
@@ -28,6 +28,8 @@ public class WorldTests
             Assert.Contains(Arena + "ScrollView/ListContent/ArenaItemRender3/Type/SprNum sprite=num15", screen);
             Assert.Contains(Arena + "ScrollView/ListContent/ArenaItemRender0/LblName label=\"Sima Yi\"", screen);
             Assert.Contains("UIRoot/Battle/Top/Lbl_enemyHp label=\"0\"", screen);
+            // The win popup's bar ran from the lord's level before the fight to the one pushed after it.
+            Assert.Contains("ExpBar/Level/Label label=\"13\"", screen);
             Assert.Contains("UIRoot/ArenaPlayerInfoPopup(Clone)/LblName label=\"Guan Yu\"", screen);
             Assert.Contains("UIRoot/ArenaPlayerInfoPopup(Clone)/LblFormationInfo label=\"Square Formation\"", screen);
             // A claimed reward and one not reached yet can't be claimed; the claimed one shows so.
@@ -74,7 +76,7 @@ public class WorldTests
         {
             string screen = run.PlayAtHome("click Navigations/Mine", "show " + Mine, "click BuildTransform/Mine4", "show UIRoot/LabelAlert",
                 "click Change/Back", "click BuildTransform/Mine2", "show " + MineDesc, "click btnLeft", "click btnYes", "wait 20",
-                "show UIRoot/Battle/Top", "click btnConfirm", "wait 1",
+                "show UIRoot/Battle/Top", "show UIRoot/BattleWinPopup(Clone)/ExpBar", "click btnConfirm", "wait 1",
                 "click BuildTransform/Mine1", "show " + MineDesc + "Buttons", "click btnLeft", "click btnYes",
                 "click BuildTransform/Mine1", "click btnRight", "click Change/Next", "show " + Mine);
             Assert.Contains(Mine + "BuildScalePanel/BuildTransform/Mine1/Select sprite=own_mark", screen);
@@ -85,6 +87,7 @@ public class WorldTests
             Assert.Contains(MineDesc + "Descs/User/lbValue label=\"Cao Ren\"", screen);
             Assert.Contains(MineDesc + "Buttons/btnLeft/Label label=\"Attack\"", screen);
             Assert.Contains("UIRoot/Battle/Top/Lbl_enemy label=\"Mine Guards Lv5\"", screen);
+            Assert.Contains("ExpBar/Level/Label label=\"13\"", screen);
             Assert.Contains(MineDesc + "Buttons/btnLeft/Label label=\"Protect\"", screen);
             Assert.Contains(MineDesc + "Buttons/btnRight/Label label=\"Give up\"", screen);
             Assert.Contains(Mine + "BuildScalePanel/BuildTransform/Mine1/Info/lbName label=\"Zhang He\"", screen);
