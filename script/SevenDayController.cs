@@ -94,7 +94,7 @@ namespace SLGLibrary
             }
             else
             {
-                LabelAlert.Show(value.name + string.Format(XmlModel.GetLanguage("com_playeropen"), openLevel[1]));
+                LabelAlert.Show(value.name + " " + string.Format(XmlModel.GetLanguage("com_playeropen"), openLevel[1]));
             }
         }
     }

@@ -176,7 +176,7 @@ public class UITaskItemRenderer : UIItemRenderer
             {
                 // The unlock level is put into the localized template and follows the interface
                 // name.
-                var text = missionInterface.name + string.Format(XmlModel.GetLanguage("com_playeropen"), openLevel[1]);
+                var text = missionInterface.name + " " + string.Format(XmlModel.GetLanguage("com_playeropen"), openLevel[1]);
                 LabelAlert.Show(text);
             }
         }

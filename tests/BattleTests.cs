@@ -36,6 +36,8 @@ public class BattleTests
             Assert.Contains("builds/build2/Build sprite=city_3", screen);
             Assert.Contains("UIRoot/City/Siege/HP label=\"3/3\"", screen);
             Assert.Contains("ListContent/ItemItemRender0/lbNum label=\"3000\"", screen);
+            // The city's first reward only: no empty second slot.
+            Assert.DoesNotContain("ItemItemRender1", screen.Substring(screen.LastIndexOf("> show UIRoot/BattleWinPopup(Clone)")).Split("\n> ")[0]);
             Assert.Contains("77,1 {battle_type: battlemap, map_id: 24000002, npc_id: 24100006, type_army: 1}", run.Received);
             Assert.Contains("4,4 {map_id: 24000002, npc_id: 24100007, type_army: 1, win: 1}", run.Received);
             // The breached city was the chapter's last stage: the next chapter opens with its talk.

@@ -102,11 +102,12 @@ public class FamilyTests
     {
         string received;
         string screen = Play(out received, true, "click TabItemRender2", "show UIRoot/City/Family/TabView2/Info",
-            "click FamilyTechItemRenderer3", "click BtnDonate", "show UIRoot/LabelAlert", "click FamilyTechItemRenderer2", "click BtnDonate", "show UIRoot/LabelAlert",
+            "click FamilyTechItemRenderer3", "show UIRoot/City/Family/TabView2/Info/LblExp", "click BtnDonate", "show UIRoot/LabelAlert", "click FamilyTechItemRenderer2", "click BtnDonate", "show UIRoot/LabelAlert",
             "click FamilyTechItemRenderer1", "click BtnDonate", "show UIRoot/FamilyTechPopup(Clone)/Middle",
             "click Btn_add", "click Btn_add", "click Btn_add", "click FamilyTechPopup(Clone)/Btn_OK", "show UIRoot");
         Assert.Contains("TabView2/Info/LblName label=\"Development Centre\"", screen);
         Assert.Contains("TabView2/Info/LblExp label=\"Progress 300/1000\"", screen);
+        Assert.Contains("TabView2/Info/LblExp label=\"Progress 0/50\"", screen);
         Assert.Contains("label=\"Opens at family Lv.3\"", screen);
         Assert.Contains("label=\"A tech can't pass the family level\"", screen);
         // Drill Ground Lv.1 needs 100, has 40: at most 60 of today's 180.

@@ -40,6 +40,7 @@ public class ProgressTests
         string list = Shown(screen, 1);
         Assert.Contains(Rows + "TaskItemRenderer0/showDesc/name label=\"Raise the Town Hall\"", list);
         Assert.Contains(Rows + "TaskItemRenderer0/Go/Label label=\"Claim\"", list);
+        Assert.Contains(Rows + "TaskItemRenderer0/showDesc/rewardNum/LabelSprite(Clone) sprite=item_15000002", list);
         Assert.Contains(Rows + "TaskItemRenderer2/showDesc/name label=\"Train your generals\"", list);
         Assert.Contains(Rows + "TaskItemRenderer2/jindu label=\"1/3\"", list);
         Assert.Contains(Rows + "TaskItemRenderer3/Go/Label label=\"Go\"", list);
@@ -48,7 +49,7 @@ public class ProgressTests
         Assert.Contains("TaskRewardItemRenderer1/Sprite sprite=item_15000002", Shown(screen, 2));
         Assert.Contains(Rows + "TaskItemRenderer0/showDesc/name label=\"Recruit a general\"", Shown(screen, 3));
         // The campaign needs lord level 99: the game's message, and the window stays.
-        Assert.Contains("LabelAlert(Clone)/label label=\"CampaignOpens at lord level 99\"", Shown(screen, 4));
+        Assert.Contains("LabelAlert(Clone)/label label=\"Campaign Opens at lord level 99\"", Shown(screen, 4));
         Assert.Contains("UIRoot/City/Generals/Window/Canvas/Title/Label", Shown(screen, 5));
         Assert.DoesNotContain("UIRoot/City/Task/", Shown(screen, 5));
         // The claimed task was the only one done: its badge goes.
@@ -121,7 +122,7 @@ public class ProgressTests
         Assert.Contains(Tasks + "SevenDayRewardItemRender0/lbTitle label=\"Log in on day 2\"", Shown(screen, 3));
         // Day 1, page 2: the campaign task's Go needs lord level 99.
         Assert.Contains("\n29,1 {day: 1, task_page: 2}", received);
-        Assert.Contains("label=\"CampaignOpens at lord level 99\"", Shown(screen, 4));
+        Assert.Contains("label=\"Campaign Opens at lord level 99\"", Shown(screen, 4));
     }
 
     const string Tabs = "UIRoot/City/Activity/ScrollView/ListContent/";
