@@ -136,14 +136,17 @@ public class HeroTests
         {
             string screen = run.Play(OpenGenerals("click TabItemRender4", "click Culture/Slot1",
                 "click GeneralsCultureItemRenderer1", "show UIRoot/GeneralsCulturePopup(Clone)/Btn_use",   // none owned: no use
-                "click GeneralsCultureItemRenderer0", "click Btn_up", "click Btn_use", "click btnYes",
+                "click GeneralsCultureItemRenderer0", "click Btn_use", "click btnYes",
                 "show UIRoot/City/Generals/TabView4/Culture",
+                "click Culture/Slot2", "show UIRoot/GeneralsCulturePopup(Clone)/ScrollView", // one of three fed
+                "click GeneralsCultureItemRenderer0", "click Btn_up", "click GeneralsCulturePopup(Clone)/btnClose",
                 "click Culture/Slot1", "click btnYes", "show UIRoot/City/Generals/TabView4/Culture/Slot1"));
 
             Assert.Contains("Btn_use [button disabled]", Shown(screen, 0));
             Assert.Contains("Culture/LblAdd label=\"Command+5 Strength+0 Intelligence+0\"", Shown(screen, 1));
             Assert.Contains("Culture/Slot1/Label label=\"Minor Command Pill\"", Shown(screen, 1));
-            Assert.Contains("Slot1/Label label=\"(empty)\"", Shown(screen, 2));
+            Assert.Contains("GeneralsCultureItemRenderer0/lbNum label=\"2\"", Shown(screen, 2));
+            Assert.Contains("Slot1/Label label=\"(empty)\"", Shown(screen, 3));
             string sent = run.Received;
             Assert.DoesNotContain("2,28 {hero_id: 11000001, item_id: 12030067", sent);
             Assert.Contains("2,30 {item_id: 12030064}", sent);
@@ -197,6 +200,8 @@ public class HeroTests
                 "show UIRoot/GeneralsRunesPopup(Clone)/RunesInfo/RunesDise",
                 "click Toggle/Toggle0", "click RunesEquip/BtnStrengthen", "wait 3",
                 "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip/LblRunesName",
+                "click RunesEquip/BtnStrengthen", "wait 3", "click RunesEquip/BtnStrengthen", "wait 3", // past level 3
+                "show UIRoot/GeneralsRunesPopup(Clone)/RunesEquipInfo/RunesEquip",
                 "click RunesEquip/BtnUnload", "click btnYes",
                 "click ScrollView/ListContent/ItemItemRender0", "click EquipRunes/BtnSale",
                 "show UIRoot/City/AnchorTopRight/InfoGrid/Gold", "show UIRoot/GeneralsRunesPopup(Clone)/LblBagNum"));
@@ -204,8 +209,10 @@ public class HeroTests
             Assert.Contains("RunesInfo/Runes0/SprRunesIcon/Icon sprite=runes_1", Shown(screen, 0));
             Assert.Contains("RunesDise/Runes1/SprRunesIcon/Icon sprite=runes_2", Shown(screen, 1));
             Assert.Contains("LblRunesName label=\"[00ff00]Rune of Might+2[-]\"", Shown(screen, 2));
-            Assert.Contains("Gold/Label label=\"58300\"", Shown(screen, 3));
-            Assert.Contains("LblBagNum label=\"1/200\"", Shown(screen, 4));
+            Assert.Contains("LblRunesName label=\"[00ff00]Rune of Might+4[-]\"", Shown(screen, 3));
+            Assert.Contains("LblRunesStrengthenCostNum label=\"1700\"", Shown(screen, 3));
+            Assert.Contains("Gold/Label label=\"58300\"", Shown(screen, 4));
+            Assert.Contains("LblBagNum label=\"1/200\"", Shown(screen, 5));
             string sent = run.Received;
             Assert.Contains("30,2 {id: 702, heroid: 11000001, pos: 2}", sent);
             Assert.Contains("30,4 {id: 701}", sent);

@@ -40,6 +40,7 @@ public class ProgressTests
         string list = Shown(screen, 1);
         Assert.Contains(Rows + "TaskItemRenderer0/showDesc/name label=\"Raise the Town Hall\"", list);
         Assert.Contains(Rows + "TaskItemRenderer0/Go/Label label=\"Claim\"", list);
+        Assert.Contains(Rows + "TaskItemRenderer0/showDesc/rewardNum/LabelSprite(Clone) sprite=item_15000002", list);
         Assert.Contains(Rows + "TaskItemRenderer2/showDesc/name label=\"Train your generals\"", list);
         Assert.Contains(Rows + "TaskItemRenderer2/jindu label=\"1/3\"", list);
         Assert.Contains(Rows + "TaskItemRenderer3/Go/Label label=\"Go\"", list);
@@ -48,7 +49,7 @@ public class ProgressTests
         Assert.Contains("TaskRewardItemRenderer1/Sprite sprite=item_15000002", Shown(screen, 2));
         Assert.Contains(Rows + "TaskItemRenderer0/showDesc/name label=\"Recruit a general\"", Shown(screen, 3));
         // The campaign needs lord level 99: the game's message, and the window stays.
-        Assert.Contains("LabelAlert(Clone)/label label=\"CampaignOpens at lord level 99\"", Shown(screen, 4));
+        Assert.Contains("LabelAlert(Clone)/label label=\"Campaign Opens at lord level 99\"", Shown(screen, 4));
         Assert.Contains("UIRoot/City/Generals/Window/Canvas/Title/Label", Shown(screen, 5));
         Assert.DoesNotContain("UIRoot/City/Task/", Shown(screen, 5));
         // The claimed task was the only one done: its badge goes.
@@ -124,7 +125,7 @@ public class ProgressTests
         Assert.Contains(Tasks + "SevenDayRewardItemRender0/button/label label=\"Claimed\"", Shown(screen, 3));
         // Day 1, page 2: the campaign task's Go needs lord level 99.
         Assert.Contains("\n29,1 {day: 1, task_page: 2}", received);
-        Assert.Contains("label=\"CampaignOpens at lord level 99\"", Shown(screen, 4));
+        Assert.Contains("label=\"Campaign Opens at lord level 99\"", Shown(screen, 4));
     }
 
     const string Tabs = "UIRoot/City/Activity/ScrollView/ListContent/";
@@ -137,7 +138,8 @@ public class ProgressTests
             "click TabView0/ScrollView/ListContent/ActivityCommonItemRenderer1/btnGet", "show UIRoot/RewardPopup",
             "click ActivityTabItemRender1", "click TabView1/ScrollView/ListContent/ActivityCommonItemRenderer1/btnGet", "show " + Tab + "1",
             "click ActivityTabItemRender2", "click TabView2/btnEat", "click TabView2/btnEat",
-            "click ActivityTabItemRender3", "click TabView3/btnGet", "show " + Tab + "3", "show UIRoot/LabelAlert");
+            "click ActivityTabItemRender3", "click TabView3/btnGet", "show " + Tab + "3", "show UIRoot/LabelAlert",
+            "show UIRoot/City/AnchorTopRight/InfoGrid/Orders");
         string first = Shown(screen, 0);
         Assert.Contains(Tabs + "ActivityTabItemRender0/Title/Label label=\"Daily Sign-in\"", first);
         Assert.Contains(Tabs + "ActivityTabItemRender3/Title/Label label=\"Month Card\"", first);
@@ -154,6 +156,7 @@ public class ProgressTests
         Assert.Contains("\n28,3 {}", received);
         Assert.Contains("label=\"You ate well: +50 stamina\"", Shown(screen, 4));
         Assert.Contains("label=\"The kitchen is closed now\"", Shown(screen, 4));
+        Assert.Contains("Orders/Label label=\"86/60\"", Shown(screen, 5));
     }
 
     [Fact]
