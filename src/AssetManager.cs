@@ -442,14 +442,14 @@ public class AssetManager
             LoadBundle(id, delegate (object data)
             {
                 AssetBundle ab = data as AssetBundle;
-                GameObject prefab = ab.LoadAsset<GameObject>("p" + id + ".prefab");
+                GameObject prefab = ab != null ? ab.LoadAsset<GameObject>("p" + id + ".prefab") : null;
                 if (prefab != null)
                 {
                     heroPrefabCaches.Add(id, prefab);
+                    RefreshAnimation(prefab, dire);
                 }
-                // Runs even when the prefab is null, and assumes the bundle loaded; a failed
-                // download passes a null bundle.
-                RefreshAnimation(prefab, dire);
+                // onComplete runs even when the prefab is null; a failed download passes a null
+                // bundle.
                 if (onComplete != null)
                     onComplete(prefab);
             });
@@ -510,6 +510,7 @@ public class AssetManager
             UnloadBundle(key, false);
         }
         BundleMap.Clear();
+        System.Array.Clear(Queue, 0, Queue.Length);
         UnloadUnsed();
     }
 
