@@ -56,8 +56,8 @@ public class BattleShaker : MonoBehaviour
 
 	public void Shake(float duration, Type type = Type.Horizontal)
 	{
-		// Each call saves the current position; EndShake returns to the last one saved.
-		mPosition = transform.localPosition;
+		// A call that starts a shake saves the current position; EndShake returns to it.
+		if (!enabled) mPosition = transform.localPosition;
 		StartShake(type);
 		UpdateManager.GetInstance().DelayCall(EndShake, duration);
 	}

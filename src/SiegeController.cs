@@ -163,7 +163,6 @@ public class SiegeController : Controller
 		}
 		else
 		{
-			mShaker.enabled = true;
 			mShaker.Shake(0.4f, BattleShaker.Type.Horizontal);
 				
 			if (data != null)
