@@ -64,10 +64,10 @@ public class ChatUserPopup : UIAutoCommitBehaviour
 			mLbName.text = NGUIText.EscapeSymbols(mData.nickName);
 			mLbLevel.text = "Lv. " + mData.level;
 
-			// If the hostile value is below every title's threshold, this gives null and the next
-			// line fails.
+			// If the hostile value is below every title's threshold, this gives null and the title
+			// label is left empty.
 			XmlRegionTitle title = GetTitleByPoint(mData.hostile);
-			mLbTitle.text = ColorConfig.FormatText(title.title, title.title_color);
+			mLbTitle.text = title != null ? ColorConfig.FormatText(title.title, title.title_color) : "";
 
 			XmlBuild build = XmlModel.Get<XmlBuild>(mData.placeId);
 			mLbPlace.text = build.name + mData.regionId + XmlModel.GetLanguage("place_qu");
