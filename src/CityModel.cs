@@ -593,10 +593,8 @@ public class CityModel : Model
 			{
 				if (mBuildsCache.coldlist.Length > 1)
 				{
-					// The new array is one shorter, which assumes exactly one queue has the
-					// requested id.
-					ColdListValue[] destination = new ColdListValue[mBuildsCache.coldlist.Length-1];
-					int i = 0;
+					// Queues with the requested id are left out of the new list.
+					List<ColdListValue> destination = new List<ColdListValue>();
 					foreach (ColdListValue item in mBuildsCache.coldlist)
 					{
 						if (item.qid == lastSubTime)
@@ -605,11 +603,10 @@ public class CityModel : Model
 							continue;
 						}
 						
-						destination[i] = item;
-						i++;
+						destination.Add(item);
 					}
 					
-					mBuildsCache.coldlist = destination;
+					mBuildsCache.coldlist = destination.ToArray();
 				}
 				else
 				{	
