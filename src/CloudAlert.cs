@@ -54,6 +54,14 @@ public class CloudAlert : MonoBehaviour
 		// else branch.
 		if (CloudAlert.isOpened && CloudAlert.isClose)
 		{
+			if (onClosed != null)
+			{
+				this.onClosed = onClosed;
+			}
+			if (duration > 0f)
+			{
+				this.mDuration = duration;
+			}
 			CloudAlert.SetText(string.Empty);
 			TweenPosition leftTween = TweenPosition.Begin(this.leftCloud, this.mDuration, new Vector3(-2000f, 0f));
 			leftTween.method = UITweener.Method.EaseIn;
