@@ -91,7 +91,7 @@ public class ColorConfig
         if (s == 0)
         { 
             R = l;G = l; B = l;
-            return new Color((float)R * 255, (float)G * 255, (float)B * 255);
+            return new Color((float)R, (float)G, (float)B);
         } 
         else
         { 
@@ -139,8 +139,7 @@ public class ColorConfig
         }
 
         // Each channel rises from temp1 to temp below 1/6, holds temp until 1/2, falls until 2/3,
-        // then stays at temp1. For example, h 0, s 1, l 0.5 gives R 1, G 0, B 0, returned
-        // multiplied by 255.
+        // then stays at temp1. For example, h 0, s 1, l 0.5 gives R 1, G 0, B 0.
         if ((6 *tempR) < 1)
         {
             R = temp1 + ((temp - temp1) * 6 * tempR);
@@ -191,6 +190,6 @@ public class ColorConfig
         {
             B = temp1; 
         }
-        return new Color((float)R * 255, (float)G * 255, (float)B * 255);
+        return new Color((float)R, (float)G, (float)B);
       }
 }
