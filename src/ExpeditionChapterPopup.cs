@@ -48,7 +48,8 @@ public class ExpeditionChapterPopup : UIAutoCommitBehaviour
 		if (mCenter.centeredObject != null)
 		{
 			ExpeditionChapterData data = mCenter.centeredObject.GetComponent<UIExpeditionMapNameItemRenderer>().Data as ExpeditionChapterData;
-			eventHandler(data.xml);
+			if (eventHandler != null)
+				eventHandler(data.xml);
 		}
 
 		Hide();
