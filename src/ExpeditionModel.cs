@@ -66,13 +66,17 @@ public class ExpeditionModel : Model
 	private void OpenMapCallback(ASObject response, ASObject request)
 	{
 		OpenMapListValue val = response["data"] as OpenMapListValue;
+		bool ok = ActionResult.Check(val.actionResult);
 		if(isSocketData)
 		{
-			mapList.Add(val);
-			buyTimes = val.buy_proc;//从Socket更新购买的次数
+			if(ok)
+			{
+				mapList.Add(val);
+				buyTimes = val.buy_proc;//从Socket更新购买的次数
+			}
 			isSocketData = false;
 		}
-		if(ActionResult.Check(val.actionResult))
+		if(ok)
 		{
 			// The first chapter with its first stage shown but unbeaten also sends showTalk, as an
 			// opening dialogue.
