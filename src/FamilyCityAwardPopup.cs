@@ -57,10 +57,10 @@ public class FamilyCityAwardPopup : UIAutoCommitBehaviour
     {
         if (mData != null)
         {
+            mList.DataProvider = new ListCollection();
             if (mData.listVO != null && mData.listVO.Length > 0)
             {
-                // Items are appended to the existing provider without clearing it, so each Show on
-                // an open popup adds the list again.
+                // Items are added to a fresh provider, so each Show on an open popup rebuilds the list.
                 for (int i = 0; i < mData.listVO.Length; i++)
                 {
                     mList.DataProvider.Add(new BattleTeamAwardListData { value = mData.listVO[i], index = i });

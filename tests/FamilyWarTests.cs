@@ -234,7 +234,8 @@ public class FamilyWarTests
             "click BtnRedy", "click BtnJoinMain", "click BtnCancel", "show UIRoot/LabelAlert", "click FamilyCityRedyPopup(Clone)/Btn_close",
             "click BtnReport", "show UIRoot/FamilyCityReportPopup(Clone)", "click First/List/FamilyCityReportItemRenderer0", "wait 2", "show UIRoot/Battle/Top",
             "click BtnKill", "show UIRoot/FamilyCityKillBangPopup(Clone)", "click FamilyCityKillBangPopup(Clone)/Btn_close",
-            "click BtnAward", "click FamilyTianxiaAwardItemRenderer0/Btn_give", "click FamilyCityAwardPopup(Clone)/Btn_close", "click BtnMessage", "show UIRoot/FamilyCityMessagePopup(Clone)");
+            "click BtnAward", "click FamilyTianxiaAwardItemRenderer0/Btn_give", "show UIRoot/FamilyCityAwardPopup(Clone)",
+            "click FamilyCityAwardPopup(Clone)/Btn_close", "click BtnMessage", "show UIRoot/FamilyCityMessagePopup(Clone)");
         string city = Shown(screen, 0);
         Assert.Contains("FamilyCityPopup(Clone)/LblOwner label=\"Held by Xiliang Riders (leader Ma Chao) for 12 days\"", city);
         Assert.Contains("FamilyCityPopup(Clone)/LblState label=\"Tiger Guard attacks: the war starts in 01:30:00\"", city);
@@ -247,7 +248,10 @@ public class FamilyWarTests
         Assert.Contains("First/List/FamilyCityReportItemRenderer2/End label=\"Ma Chao held the city\"", Shown(screen, 7));
         Assert.Contains("UIRoot/Battle/Top", Shown(screen, 8));
         Assert.Contains("FamilyCityKillBangItemRenderer0/Name label=\"Huang Zhong\"", Shown(screen, 9));
-        Assert.Contains("Message/CityAk label=\"Tiger Guard\"", Shown(screen, 10));
+        // The list asked again after giving (21,13) shows its two members once.
+        Assert.Contains("FamilyTianxiaAwardItemRenderer1/", Shown(screen, 10));
+        Assert.DoesNotContain("FamilyTianxiaAwardItemRenderer2/", Shown(screen, 10));
+        Assert.Contains("Message/CityAk label=\"Tiger Guard\"", Shown(screen, 11));
         Sent(received, "21,1 {cityid: 13000003}", "21,2 {cityid: 13000003}", "21,3 {cityid: 13000003, num: 3}", "21,4 {cityid: 13000003}", "21,2 {cityid: 13000002}",
             "21,6 {cityid: 13000002, mainload: 1}", "21,8 {cityid: 13000002}", "77,2 {battle_key: cw-1}", "21,9 {cityid: 13000002}", "21,13 {cityid: 13000002}",
             "21,14 {userid: 10011, cityid: 13000002}");
