@@ -47,6 +47,7 @@ public class FamilyCityKillBangPopup : UIAutoCommitBehaviour
             mLblTitle.text = XmlModel.GetLanguage("family_cityWarBuildBangTitle");
             mLblNum.text = XmlModel.GetLanguage("family_cityWarBuildBangCostTitle");
         }
+        mList.DataProvider = new ListCollection();
         if (mData != null && mData.List_vo != null && mData.List_vo.Length > 0)
         {
             for (int i = 0; i < mData.List_vo.Length; i++)
@@ -55,7 +56,7 @@ public class FamilyCityKillBangPopup : UIAutoCommitBehaviour
                 // Ranks are 1-based and follow the server order of List_vo.
                 data.index = i + 1;
                 data.value = mData.List_vo[i];
-                // Rows are appended without clearing, so refreshing an open popup duplicates the
+                // Rows are appended to a fresh collection, so refreshing an open popup replaces the
                 // ranking.
                 mList.DataProvider.Add(data);
             }
