@@ -100,24 +100,24 @@ public class FamilyMemberPopup : UIAutoCommitBehaviour {
 	private void OnClickLeader() {
 		AudioManager.PlayButtonSound();
 		// Promotion, demotion, kick, leave and impeach are not done here; the caller's handler
-		// gets the command string and the member data, so a null handler makes these buttons
-		// throw.
-		eventHandler("changeLeader",mData);
+		// gets the command string and the member data, so with a null handler these buttons
+		// do nothing.
+		if (eventHandler != null) eventHandler("changeLeader",mData);
 	}
 	//降为族员
 	private void OnClickMember() {
 		AudioManager.PlayButtonSound();
-		eventHandler("downMember",mData);
+		if (eventHandler != null) eventHandler("downMember",mData);
 	}
 	//任命长老
 	private void OnClickElder() {
 		AudioManager.PlayButtonSound();
-		eventHandler("upElder",mData);
+		if (eventHandler != null) eventHandler("upElder",mData);
 	}
 	//踢出家族
 	private void OnClickKick() {
 		AudioManager.PlayButtonSound();
-		eventHandler("kickMember",mData);
+		if (eventHandler != null) eventHandler("kickMember",mData);
 	}
 	//加为好友
 	private void OnClickFriend() {
@@ -138,12 +138,12 @@ public class FamilyMemberPopup : UIAutoCommitBehaviour {
 	//离开or退出家族
 	private void OnClickOut() {
 		AudioManager.PlayButtonSound();
-		eventHandler("outFamily",mData);
+		if (eventHandler != null) eventHandler("outFamily",mData);
 	}
 	//弹劾
 	private void OnClickTan() {
 		AudioManager.PlayButtonSound();
-		eventHandler("tanHe",mData);
+		if (eventHandler != null) eventHandler("tanHe",mData);
 	}
 	//关闭
 	private void OnClickClose() {
