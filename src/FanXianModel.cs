@@ -46,11 +46,11 @@ public class FanXianModel : Model
 	
 	void ForceSummonCallBack(ASObject response, ASObject request)
 	{
-		// The force summon does not update curStarCache, so the next ResquestOpenView may show a
-		// stale star count.
+		// The force summon changes the star count, so curStarCache is updated here as well.
 		GenuineEnergyListValue listValue = response["data"] as GenuineEnergyListValue;
 		if (ActionResult.Check(listValue.actionResult))
 		{
+			curStarCache = listValue.cur_star;
 			NotifyAnObserver("GetForceSummon", listValue.cur_star);
 		}
 	}
@@ -65,6 +65,7 @@ public class FanXianModel : Model
 		GenuineEnergyCallOneValue listValue = response["data"] as GenuineEnergyCallOneValue;
 		if (ActionResult.Check(listValue.actionResult))
 		{
+			curStarCache = listValue.cur_star;
 			NotifyAnObserver("GetOneSummon", listValue);
 		}
 	}
