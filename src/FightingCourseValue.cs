@@ -69,18 +69,18 @@ public class FightingCourseValue
         clone.operTalentLittle = this.operTalentLittle;
         clone.action = this.action;
 
-        // This line requires operKillerUpdate to be non-null. Protobuf leaves an empty repeated
-        // field as null, so a step without updates throws NullReferenceException here.
-        clone.operKillerUpdate = new FightKillValue[this.operKillerUpdate.Length];
-        for (int i = 0; i < clone.operKillerUpdate.Length; i++)
+        // Protobuf leaves an empty repeated field as null, so a step without updates
+        // keeps a null operKillerUpdate in the clone.
+        clone.operKillerUpdate = this.operKillerUpdate == null ? null : new FightKillValue[this.operKillerUpdate.Length];
+        for (int i = 0; clone.operKillerUpdate != null && i < clone.operKillerUpdate.Length; i++)
         {
             // Each element must also be non-null, because Clone is called on it.
             clone.operKillerUpdate[i] = this.operKillerUpdate[i].Clone();
         }
 
-        // The same null preconditions apply to targetKillerUpdate.
-        clone.targetKillerUpdate = new FightKillValue[this.targetKillerUpdate.Length];
-        for (int i = 0; i < clone.targetKillerUpdate.Length; i++)
+        // The same null handling applies to targetKillerUpdate.
+        clone.targetKillerUpdate = this.targetKillerUpdate == null ? null : new FightKillValue[this.targetKillerUpdate.Length];
+        for (int i = 0; clone.targetKillerUpdate != null && i < clone.targetKillerUpdate.Length; i++)
         {
             clone.targetKillerUpdate[i] = this.targetKillerUpdate[i].Clone();
         }
