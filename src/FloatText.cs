@@ -178,6 +178,9 @@ public class FloatText : UIAutoCommitBehaviour
 	public void Close()
 	{
 		UnityEngine.Object.Destroy(base.gameObject);
+	}
+	private void OnDestroy()
+	{
 		FloatText.mCount--;
 	}
 }
