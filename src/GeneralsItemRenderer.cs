@@ -103,14 +103,13 @@ public class GeneralsTraningChooseItemRenderer : UIItemRenderer
                     break;
             }
             mHeroBody.Data = mValue;
-            // The language keys and the added values are paired crosswise: the intelligence key is
-            // followed by strength, and the strength key by intelligence.
+            // Each language key is followed by its own added value.
             mLblShow.text = XmlModel.GetLanguage("generalsHeroPopu_commander")
                 + (mDialogDes.commander + mValue.hero.commander_added)
                 + XmlModel.GetLanguage("generalsHeroPopu_intelligence")
-                + (mDialogDes.strength + mValue.hero.strength_added)
+                + (mDialogDes.intelligence + mValue.hero.intelligence_added)
                 + XmlModel.GetLanguage("generalsHeroPopu_strength")
-                + (mDialogDes.intelligence + mValue.hero.intelligence_added);
+                + (mDialogDes.strength + mValue.hero.strength_added);
             mLblExp.text = mValue.hero.exp + "/" + mModel.AllExp(mValue.hero.level, mValue.hero.star);
             // A cast to float keeps the ratio from truncating to 0. For example, 50 exp against
             // 200 gives 0.25.
@@ -401,6 +400,7 @@ public class GeneralsTraningItemRenderer : UIItemRenderer
     void OnDestroy()
     {
         mModel.RemoveObserver("DeleteColdTime", DeleteColdPosBack);
+        UpdateManager.GetInstance().RemoveTimerHandler(UpdataCountDownTime);
     }
 }
 

@@ -83,6 +83,7 @@ public class UIGeneralsTraningItemRenderer : UIItemRenderer
 	/// </summary>
 	protected override void CommitData ()
 	{
+		UpdateManager.GetInstance().RemoveTimerHandler(UpdataCountDownTime);
 		if(mData != null)
 		{
 			mTraningValue = mData as GeneralsTrainingData;
@@ -377,5 +378,10 @@ public class UIGeneralsTraningItemRenderer : UIItemRenderer
 		{
 			eventHandler("deleteChooseView",mTraningValue);
 		}
+	}
+
+	void OnDestroy()
+	{
+		UpdateManager.GetInstance().RemoveTimerHandler(UpdataCountDownTime);
 	}
 }
