@@ -105,7 +105,7 @@ public class GeneralsJuShiGridController : Script
 				generalsJunShiData.num = Mathf.FloorToInt((float)Mathf.FloorToInt(allDataTypeNum[4]) * 0.05f).ToString();
 				break;
 			}
-			generalsJunShiData.title = i + 1;
+			generalsJunShiData.title = generalsJunShiData.isNum;
 			generalsJunShiData.hasData = true;
 			if (generalsJunShiData.isNum > 0)
 			{
