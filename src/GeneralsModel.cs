@@ -615,9 +615,9 @@ public class GeneralsModel : Model
             }
             else
             {
-                // Removal only clears the given slot. The hero's isOn flag is not recomputed on
-                // this path.
+                // Removal only clears the given slot. isOn flags are then recomputed from mPos.
                 mGlobalModel.mPos[(int)args["pos"] - 1] = 0;
+                UpdateHeroOn(mGlobalModel.mPos);
                 for (int i = 0; i < mGlobalModel.mFormImg.Length; i++)
                 {
                     if (mGlobalModel.mFormImg[i].form_id == mGlobalModel.currentFormId)
@@ -650,6 +650,7 @@ public class GeneralsModel : Model
             }
             if (formPos != null)
             {
+                bool wasOn = hero.isOn;
                 hero.isOn = false;
                 for (int j = 0; j < formPos.Count; j++)
                 {
@@ -658,6 +659,10 @@ public class GeneralsModel : Model
                         hero.isOn = true;
                         mGlobalModel.mHeroCollection.UpdateItem(hero);
                     }
+                }
+                if (wasOn && !hero.isOn)
+                {
+                    mGlobalModel.mHeroCollection.UpdateItem(hero);
                 }
             }
         }
