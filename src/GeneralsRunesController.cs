@@ -132,10 +132,12 @@ public class GeneralsRunesController : Controller
             XmlRunesSuit xmlRunesSuit = (XmlRunesSuit)XmlModel.Get("XmlRunesSuit", runesEquipSuit[i].runesSuitId);
             if (runesEquipSuit[i].runesNum >= xmlRunesSuit.combination)//套装附加属性
             {
-                // Unlike the rune loops, yhnum is not checked for 0 here, so a set attribute with
-                // yhnum 0 would index -1.
+                // As in the rune loops, a set attribute with yhnum 0 adds to no slot.
                 int index = ((XmlRunesAttribute)XmlModel.Get("XmlRunesAttribute", xmlRunesSuit.attribute_type)).yhnum;
-                runesAttributeAdd[index - 1] += xmlRunesSuit.value;//相加
+                if (index != 0)
+                {
+                    runesAttributeAdd[index - 1] += xmlRunesSuit.value;//相加
+                }
             }
         }
 
