@@ -218,12 +218,12 @@ public class GlobalModel : Model
     private void HeroListCallBack(ASObject response, ASObject request)
     {
 
-        // The list is cleared before the result is checked, so a failed reply leaves Heros empty.
-        this.Heros.Clear();
+        // The list is cleared only after the result check passes, so a failed reply keeps Heros.
         ResultHeroListValue values = response["data"] as ResultHeroListValue;
 
         if (ActionResult.Check(values.actionResult))
         {
+            this.Heros.Clear();
             if (values.heroList != null)
             {
                 for (int i = 0; i < values.heroList.Length; i++)
@@ -311,7 +311,7 @@ public class GlobalModel : Model
                     CityController.AddFlag("Bag", 0);
                 }
             }
-            // HeroPutItem only appends to each cache's hasPut list and never clears it.
+            // HeroPutItem clears each cache's hasPut list before filling it again.
             HeroPutItem(Items);
             NotifyAnObserver("UpdateEquip", Items);
         }
@@ -321,6 +321,10 @@ public class GlobalModel : Model
 
     private void HeroPutItem(List<ItemValue> allItem)
     {
+        for (int j = 0; j < mHeroValue.Count; j++)
+        {
+            mHeroValue[j].hasPut.Clear();
+        }
         if (allItem.Count > 0)
         {
             for (int i = 0; i < allItem.Count; i++)
@@ -432,8 +436,11 @@ public class GlobalModel : Model
     private void PushRunesCallBack(ASObject response, ASObject request)
     {
         StoneFuInfoVOListValue values = response["data"] as StoneFuInfoVOListValue;
-        // FuWens is created only by GetRunesViewInfo, so the runes view must have answered before
-        // a rune push arrives.
+        // FuWens is created here when the runes view has not answered yet.
+        if (FuWens == null)
+        {
+            FuWens = new List<StoneFuInfoVOListValue>();
+        }
         FuWens.Add(values);
 
     }
