@@ -471,14 +471,14 @@ public class GuideController : Controller
         UIButton btn = go.GetComponent<UIButton>();
         if (isAuto)
         {
-            // The handler is added to the button's onClick and never removed in the shown code, so
-            // it advances the guide again on every later click.
+            // The handler is added to the button's onClick as one-shot, so it advances the guide
+            // only on the first click.
             EventDelegate.Add(btn.onClick, delegate ()
             {
                 mOverlay.Hide();
                 mArrow.Hide();
                 NextAction();
-            });
+            }, true);
         }
     }
 
