@@ -13,8 +13,7 @@ public class InvideFriendViewController : Controller
     private FriendModel mModel;
     private UILabel mInvideCode;        //邀请码
     /// <summary>
-    /// Stays null until OnCopy runs; OnInvideFBFriend reads the code from it, so inviting before
-    /// copying sends an empty code.
+    /// Stays null until OnCopy runs.
     /// </summary>
     private TextEditor mCopyCode;       //用于拷贝
     private UIListContent mRewardList;
@@ -141,7 +140,7 @@ public class InvideFriendViewController : Controller
     public void OnInvideFBFriend()
     {
         AudioManager.PlayButtonSound();
-        string code = mCopyCode != null ? mCopyCode.content.text : string.Empty;
+        string code = mInvideCode.text;
         InvideFBFriendPopup.Show(gameObject.transform.parent, code);
     }
 

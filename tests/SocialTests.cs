@@ -82,10 +82,10 @@ public class SocialTests
             Assert.Contains("InvideFriendView/InvideCode label=\"ZY7K2Q\"", screen);
             Assert.Contains("InvideRewardItemRender1/lbTitle label=\"Invite 3 friends. (3/3)\"", screen);
             Assert.Contains("InvideRewardItemRender0/button/label label=\"Claimed\"", screen);
-            // Only the reached, unclaimed step can be claimed; inviting needs the code copied first.
+            // Only the reached, unclaimed step can be claimed; inviting sends the shown code, copied or not.
             Assert.Single(run.Received.Split('\n'), l => l.StartsWith("17,9 "));
             Assert.True(run.Got("17,9 {num: 3}"));
-            Assert.Contains("label=\"Copy your code first\"", screen);
+            Assert.Equal(2, screen.Split("ExtraFunction invite:ZY7K2Q").Length - 1);
             Assert.Contains("label=\"Invitation sent\"", screen);
             Assert.True(run.Got("17,8 {code: ZX81}"));
             Assert.Contains("InvidedView/background/lbCharacter label=\"Name: Ma Chao\"", screen);
