@@ -352,6 +352,13 @@ public class LoadController : Controller
         if (!string.IsNullOrEmpty(www.error))
         {
             Logger.Log("Error: " + www.error);
+            www.Dispose();
+            Alert alert = Alert.Show("Please check the network", string.Empty, Alert.YES, null, delegate (uint detail)
+            {
+                StartCoroutine(LoadRemoteXml(isLanguage));
+            });
+
+            alert.LabelYes = "Confirm";
         }
         else
         {
