@@ -191,8 +191,14 @@ public class LoginController : Controller
 		float delayTime = Mathf.Min(mRecount, 2) * 5.0f;
 		UIDelayCall delayCall = UIDelayCall.Begin(gameObject, delayTime, LoadTimeout);
 
-		mLoader = new WWW(path);
-		yield return mLoader;
+		WWW loader = new WWW(path);
+		mLoader = loader;
+		yield return loader;
+
+		if (mLoader != loader)
+		{
+			yield break;
+		}
 
 		if (mLoader.error == null)
 		{
