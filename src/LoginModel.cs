@@ -79,6 +79,7 @@ public class LoginModel : Model
 		}
 		else
 		{
+			mIsEnter = false;
 			NotifyAnObserver("LoginFailed", val.actionResult.msg);
 		}
 	}
@@ -93,6 +94,7 @@ public class LoginModel : Model
 		}
 		else
 		{
+			mIsEnter = false;
 			NotifyAnObserver("CreateFailed", val.msg);
 		}
 	}
@@ -134,6 +136,7 @@ public class LoginModel : Model
 		}
 		else
 		{
+			mIsEnter = false;
 			NotifyAnObserver("EnterFailed", val.actionResult.msg);
 		}
 	}
@@ -366,6 +369,7 @@ public class LoginModel : Model
             }
             else
             {
+                mIsEnter = false;
                 NotifyAnObserver("EnterFailed", XmlModel.GetLanguage("com_dengluyichang"));
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -42,6 +43,12 @@ public class LoginTests
             int registered = run.RequestIndex("HTTP POST /api/game_dev/register.php {username: liubei");
             Assert.True(registered >= 0 && run.RequestIndex("99,1 {userName: liubei, passWord: 123456") > registered, run.Received);
             Assert.Contains("UIRoot/Alert(Clone)/text label=\"The account name liubei is already taken.\"", Last(register));
+
+            // On the next start the saved account signs in on Enter; a refused entry can be tried again (1,2 once more).
+            run.Answer("1_2.json", "{ \"type\": \"EnterValue\", \"data\": { \"actionResult\": { \"status\": 1, \"result\": 0, \"msg\": \"Server full\" } } }");
+            string refused = run.Play("click EnterButton", "show UIRoot/Alert", "click btnYes", "click EnterButton");
+            Assert.Contains("UIRoot/Alert(Clone)/text label=\"Server full\"", refused);
+            Assert.Equal(3, run.Received.Split('\n').Count(l => l.StartsWith("1,2 {")));
         }
     }
 
