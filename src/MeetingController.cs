@@ -32,6 +32,15 @@ public class MeetingController : Window
         }
     }
 
+    protected override void OnDestroy()
+    {
+        if (mCityModel != null)
+        {
+            mCityModel.RemoveObserver("GetBuildInfo", OnUpgradeTown);
+        }
+        base.OnDestroy();
+    }
+
     void OnUpgradeTown(object data)
     {
         if (mCityModel.meetingLevel >= 60)
