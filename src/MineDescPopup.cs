@@ -18,6 +18,7 @@ public class MineDescPopup : UIAutoCommitBehaviour
     public MineModel mMineModel;
 
     private int mHoldTime;
+    private bool mHoldExpired;
 
     protected override void Start()
     {
@@ -53,10 +54,10 @@ public class MineDescPopup : UIAutoCommitBehaviour
     {
         if (mBuildXml != null && mData != null && mPlaceXml != null)
         {
-            // Hourly output is output_quantity / (seize_time / 3600), using integer division. For
-            // example, 7200 over 7200 seconds gives 3600/h. A seize_time under 3600 makes the
-            // divisor zero and throws.
-            descs[0].SetData(XmlModel.GetLanguage("place_output"), "#" + mPlaceXml.output_type + "#  " + (mPlaceXml.output_quantity / (mPlaceXml.seize_time / 3600)) + "/h", string.Empty, string.Empty, 26);
+            // Hourly output is output_quantity * 3600 / seize_time, using integer division. For
+            // example, 7200 over 7200 seconds gives 3600/h. Seize times under an hour are scaled
+            // up to a full hour.
+            descs[0].SetData(XmlModel.GetLanguage("place_output"), "#" + mPlaceXml.output_type + "#  " + (mPlaceXml.output_quantity * 3600 / mPlaceXml.seize_time) + "/h", string.Empty, string.Empty, 26);
             // An end_time above zero means the plot is held, so owner rows and the countdown are
             // shown. Otherwise only the seize cooldown is shown.
             if (mData.end_time > 0)
@@ -87,8 +88,9 @@ public class MineDescPopup : UIAutoCommitBehaviour
 
     private void OnClickLeft()
     {
-        // Index 1 means the player owns this plot, so the left button buys protection.
-        if (mBuildXml.index == 1)
+        // Index 1 means the player owns this plot, so the left button buys protection, until the
+        // hold has run out (then it fights).
+        if (mBuildXml.index == 1 && !mHoldExpired)
         {
             if (SettingConfig.isGoldMine)
             {
@@ -211,6 +213,7 @@ public class MineDescPopup : UIAutoCommitBehaviour
         if (mHoldTime <= 0)
         {
             UpdateManager.GetInstance().RemoveTimerHandler(UpdateFarmTime);
+            mHoldExpired = true;
 
             descs[1].SetData(XmlModel.GetLanguage("place_shengyucd"), "[ffff00]00:00:00[-]", string.Empty, string.Empty, 26);
             mBtnRight.gameObject.SetActive(false);
