@@ -104,22 +104,20 @@ public class PlaceDescPopup : UIAutoCommitBehaviour
     }
 
     /// <summary>
-    /// Keeps the last index whose prestige_required is above the value, then steps back one. If
-    /// nothing matches, the first office is returned. mOffices must not be empty.
+    /// mOffices is highest first (WorldOffice, as GlobalModel.GetOfficeAdd reads it): the first office
+    /// whose prestige_required is at or below the value is returned; below every bound, the last
+    /// one. mOffices must not be empty.
     /// </summary>
     private XmlOffice GetOfficeByPoint(int point)
     {
-        int curLV = 0;
+        int curLV = mOffices.Count - 1;
         for (int i = 0; i < mOffices.Count; i++)
         {
-            if (point < mOffices[i].prestige_required)
+            if (point >= mOffices[i].prestige_required)
             {
                 curLV = i;
+                break;
             }
-        }
-        if (curLV > 0)
-        {
-            curLV--;
         }
         return mOffices[curLV];
     }

@@ -146,7 +146,9 @@ public class WorldTests
                 "show " + Place, "click BuildTransform/Estate4", "click BuildTransform/Estate3", "click Estate3/BuildMenuPopup(Clone)/CircleList/menu1",
                 "show UIRoot/LabelAlert",
                 "click BuildTransform/Estate2", "click Estate2/BuildMenuPopup(Clone)/CircleList/menu0", "show UIRoot/PlaceDescPopup(Clone)",
-                "click UIRoot/PlaceDescPopup(Clone)", "click BuildTransform/Estate2", "click Estate2/BuildMenuPopup(Clone)/CircleList/menu1",
+                "click UIRoot/PlaceDescPopup(Clone)", "click BuildTransform/Estate3", "click Estate3/BuildMenuPopup(Clone)/CircleList/menu0",
+                "show UIRoot/PlaceDescPopup(Clone)/lbOfficial", "click UIRoot/PlaceDescPopup(Clone)",
+                "click BuildTransform/Estate2", "click Estate2/BuildMenuPopup(Clone)/CircleList/menu1",
                 "wait 20", "show UIRoot/Battle/Top", "click btnConfirm", "wait 1",
                 "click BuildTransform/Estate1", "click Estate1/BuildMenuPopup(Clone)/CircleList/menu1", "type TimeMenu 8 hours",
                 "show UIRoot/PlaceProtectPopup(Clone)", "click btnConfirm",
@@ -159,6 +161,9 @@ public class WorldTests
             Assert.Contains("label=\"Opens at lord level 15\"", screen);
             Assert.Contains("label=\"This lord is resting; try again in 00:", screen);
             Assert.Contains("UIRoot/PlaceDescPopup(Clone)/lbTitle/lbValue label=\"[ffaa00]Raider[-]\"", screen);
+            // Offices go by prestige: Cao Ren (2500) is a governor, Ma Chao (100) a clerk.
+            Assert.Contains("UIRoot/PlaceDescPopup(Clone)/lbOfficial/lbValue label=\"Governor\"", screen);
+            Assert.Contains("UIRoot/PlaceDescPopup(Clone)/lbOfficial/lbValue label=\"Clerk\"", screen);
             Assert.Contains("UIRoot/PlaceDescPopup(Clone)/Bottom/Label label=\"Message: Come if you dare\"", screen);
             Assert.Contains("UIRoot/Battle/Top/Lbl_enemy label=\"Cao Ren Lv5\"", screen);
             Assert.Contains("UIRoot/PlaceProtectPopup(Clone)/lbGold label=\"Costs 60 gems\"", screen);
