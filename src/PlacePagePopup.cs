@@ -55,7 +55,9 @@ public class PlacePagePopup : UIAutoCommitBehaviour
 	
 	private void OnClickOK()
 	{
-		eventHandler.Invoke(mSelectedData);
+		if (eventHandler != null) {
+			eventHandler.Invoke(mSelectedData);
+		}
 		Hide();
 	}
 	
