@@ -21,8 +21,9 @@ public class PreNoticeModel : Model
 	private void OMMCallback(object arg)
 	{
 		string respons = arg.ToString();
-		// A reply containing "error" or "FAIL" anywhere is dropped, and no observer is notified.
-		if((respons.IndexOf("error")<=-1)&&(respons.IndexOf("FAIL")<=-1))
+		// A reply of exactly "error" (HttpHelper's failure), or one starting with "FAIL", is dropped,
+		// and no observer is notified.
+		if((respons != "error")&&(!respons.StartsWith("FAIL", StringComparison.Ordinal)))
 		{
 			Logger.Log ("维护返回:" + respons);
 			// The reply is fields separated by '*' in the fixed order of names. Only the fields
