@@ -179,8 +179,11 @@ public class SevenDayModel : Model {
         }
         finally {
         }
-        // Throws if the current day has no entry in the cache, because only the page key is added
+        // The current day gets an entry in the cache if it has none, then the page key is set
         // on demand.
+        if (!this.mRedValueCache.ContainsKey(this.mCurrentDay)) {
+            this.mRedValueCache.Add(this.mCurrentDay, new System.Collections.Generic.Dictionary<int, bool>());
+        }
         this.mRedValueCache[this.mCurrentDay][this.mCurrentPage] = !isAllGot;
     }
 }

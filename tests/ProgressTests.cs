@@ -126,6 +126,12 @@ public class ProgressTests
         // Day 1, page 2: the campaign task's Go needs lord level 99.
         Assert.Contains("\n29,1 {day: 1, task_page: 2}", received);
         Assert.Contains("label=\"Campaign Opens at lord level 99\"", Shown(screen, 4));
+
+        // A day that the red-point list leaves out is claimed all the same.
+        string unlisted = Play(new[] { ("29_3.json", GameRun.Reply("29_3.json", ", { \"day\": 2, \"red\": [ 1 ] }", "")) }, out received,
+            "click Events/SevenDay", "click dayButton/listContent/SevenDayDayItemRender1", "click SevenDayRewardItemRender0/button", "show UIRoot/City/SevenDay/rewardView");
+        Assert.Contains("\n29,2 {day: 2, task_page: 1, id: 4}", received);
+        Assert.Contains(Tasks + "SevenDayRewardItemRender0/button/label label=\"Claimed\"", Shown(unlisted, 0));
     }
 
     const string Tabs = "UIRoot/City/Activity/ScrollView/ListContent/";
