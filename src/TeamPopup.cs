@@ -151,9 +151,8 @@ public class TeamPopup : UIAutoCommitBehaviour
 
 	private void SetBuff (System.Collections.Generic.Dictionary<string, int> buffs)
 	{
-		// Starts from the label's current text, so text already in the prefab or from an earlier
-		// fill is kept and appended to.
-		string s = mLbBuff.text;
+		// Starts empty, so each fill replaces the text left by an earlier one.
+		string s = string.Empty;
 		foreach (string key in buffs.Keys) {
 			XmlBuff xml = XmlModel.Get<XmlBuff> (key);
 			if (xml != null) {
