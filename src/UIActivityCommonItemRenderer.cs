@@ -212,8 +212,7 @@ public class UIActivityCommonItemRenderer : UIItemRenderer
         if (eventHandler != null)
         {
             // DayAccPayRewardDayData, ContinuePayRewardListData and a plain PayAcc value take
-            // different paths here. The two Data types have no branch, so clicking them sends no
-            // event.
+            // different paths here. The two Data types send their inner value.
             if (mData is PayAccActivityListData)
             {
                 PayAccActivityListData value = mData as PayAccActivityListData;
@@ -226,6 +225,11 @@ public class UIActivityCommonItemRenderer : UIItemRenderer
                 // apart by the type of the value.
                 eventHandler("GetCumulativePayAward", value);
             }
+            else if (mData is DayAccPayRewardDayData)
+            {
+                DayAccPayRewardDayData value = mData as DayAccPayRewardDayData;
+                eventHandler("GetCumulativePayAward", value.value);
+            }
             else if (mData is DayAccPayRewardAccDayValue)
             {
                 DayAccPayRewardAccDayValue value = mData as DayAccPayRewardAccDayValue;
@@ -235,6 +239,11 @@ public class UIActivityCommonItemRenderer : UIItemRenderer
             {
                 ContinuePayRewardListValue value = mData as ContinuePayRewardListValue;
                 eventHandler("GetCumulativePayAward", value);
+            }
+            else if (mData is ContinuePayRewardListData)
+            {
+                ContinuePayRewardListData value = mData as ContinuePayRewardListData;
+                eventHandler("GetCumulativePayAward", value.value);
             }
             else if (mData is DaySevenListValue)
             {
