@@ -40,6 +40,8 @@ public class UIAddSpriteAtLabel : MonoBehaviour
 
     private float mScale;
     private string mText;
+    private string mSourceText;
+    private string mShownText;
     private UILabel mLabel;
     private List<GameObject> mSprites;
     static GameObject mPrefab = null;
@@ -86,7 +88,13 @@ public class UIAddSpriteAtLabel : MonoBehaviour
             mSprites.Clear();
         }
 
-        mText = mLabel.text;
+        string source = mLabel.text;
+        if (mShownText != null && source == mShownText)
+        {
+            // The label still shows the blanked text from an earlier call; use the tagged text.
+            source = mSourceText;
+        }
+        mText = source;
         mText = Regex.Replace(mText, clearRegex, string.Empty);
         var matches = Regex.Matches(mText, regex);
         if (matches.Count <= 0)
@@ -101,7 +109,9 @@ public class UIAddSpriteAtLabel : MonoBehaviour
         var matches1 = Regex.Matches(mText, regex);
         // The label shows blanks where the tags were; NGUIText must then be set up from this label
         // before measuring.
-        mLabel.text = Regex.Replace(mLabel.text, regex, blank);
+        mLabel.text = Regex.Replace(source, regex, blank);
+        mSourceText = source;
+        mShownText = mLabel.text;
         mLabel.UpdateNGUIText();
 
         mText = Regex.Replace(mText, regex, blank);
