@@ -79,8 +79,10 @@ public class UIArenaRewardItemRender : UIItemRenderer
             mLbl.text = string.Format(XmlModel.GetLanguage("arena_reward_condition"), tmpCondition[1]);
 
             // A zero get flag disables the button, and a claimed reward (open_reward == 1) also
-            // disables it and changes its label. Neither branch ever enables the button again, so
-            // a recycled renderer keeps it disabled.
+            // disables it and changes its label. The button and its label are reset first, so a
+            // recycled renderer starts from the claimable state.
+            mBtn.isEnabled = true;
+            mLblBtn.text = XmlModel.GetLanguage("arena_reward_item_btn_lbl");
             if (mValue.@get == 0)
             {
                 // 不可领取
