@@ -57,9 +57,10 @@ public class  UIBuild : UIScriptBehaviour
 		}
 		else
 		{
-			// Turning the tween off assumes it was started before; mTweenColor is only assigned in
+			// The tween may never have been started; mTweenColor is only assigned in
 			// the visible branch.
-			mTweenColor.enabled = visable;
+			if (mTweenColor != null)
+				mTweenColor.enabled = visable;
 			mBuild.color = Color.white;
 		}
 	}
