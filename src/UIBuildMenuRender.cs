@@ -34,6 +34,7 @@ public class UIBuildMenuRender : UIItemRenderer
 
         // The icon sprite name is built from the action id, for example id "5" gives
         // "small_menu5"; some ids override it below.
+        mTime = 0;
         string name = "small_menu" + bmdata.id;
         switch (bmdata.id)
         {
