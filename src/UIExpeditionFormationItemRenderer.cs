@@ -38,11 +38,13 @@ public class UIExpeditionFormationItemRenderer : UIItemRenderer
 			else if(id > 11000000)
 			{
                 headBack.gameObject.SetActive(true);
+				mGoNpc.SetActive(false);
 				head.spriteName = XmlModel.Get<XmlHero>(id).head_photo_id;
 			}
 			else
 			{
                 mGoNpc.SetActive(true);
+				headBack.gameObject.SetActive(false);
 				enemyType.spriteName = id.ToString();
 			}
 		}
