@@ -30,8 +30,9 @@ public class UIFamilyBossAwardItemRenderer : UIItemRenderer
 			{
 				'|'
 			});
-			// Items are appended to the existing DataProvider without clearing it, so data
-			// committed again to the same row adds to what is already there.
+			// Items go into a fresh DataProvider, so data committed again to the same row
+			// replaces what was there.
+			this.mList.DataProvider = new ListCollection();
 			for (int i = 0; i < array.Length; i++)
 			{
 				this.mList.DataProvider.Add(array[i]);
