@@ -95,7 +95,10 @@ public class UIFamilyTianxiaChatMessageRenderer : UIActualSizeItemRenderer
 			
 			// Even indices show the background, striping the chat.
 			curBG.SetActive(value.index % 2 == 0);
-            curHead.spriteName = "h" + value.data.avatarId.ToString();
+            if (value.data != null)
+            {
+                curHead.spriteName = "h" + value.data.avatarId.ToString();
+            }
 
 			if (value.channelId == 4||value.channelId == 5)
             {
