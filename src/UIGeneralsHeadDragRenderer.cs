@@ -41,13 +41,16 @@ public class UIGeneralsHeadDragRenderer : UIDragDropItem {
         {
             if (p == null)
             {
-                // Dropped on a card: its parent slot gives the position, and no advisor check is
-                // made on this path.
+                // Dropped on a card: its parent slot gives the position.
                 int position = p2.transform.parent.GetComponent<UIGeneralsDragDropSurface>().position;
                 if (position > 20)
                 {
                     // Advisor slot index is position minus 20, e.g. 23 gives 3.
                     mModel.RequestCounsellor(val.hero.hero_id, position - 20);
+                }
+                else if (val.hero.is_counsellor > 0)
+                {
+                    LabelAlert.Show(XmlModel.GetLanguage("6_6"));
                 }
                 else
                 {

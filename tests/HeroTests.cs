@@ -165,6 +165,7 @@ public class HeroTests
                 "drag " + Heads + "0 TabView2/JunShi/Cell1", "show UIRoot/Alert", "click btnYes",    // in the lineup: the server refuses
                 "drag " + Heads + "2 TabView2/JunShi/Cell2", "show UIRoot/City/Generals/TabView2/JunShi/Cell2",
                 "drag " + Heads + "2 ZhenFaView/Grid/Cell1", "show UIRoot/LabelAlert",                  // a counsellor: refused here
+                "drag " + Heads + "2 ZhenFaView/Grid/Cell5/GeneralsDesignCardItemRenderer(Clone)",      // and on a hero's card
                 "drag " + Heads + "1 ZhenFaView/Grid/Cell1", "show UIRoot/City/Generals/TabView2/heroDecs/ZhenFaView/Grid"));
 
             Assert.Contains("Grid/Cell4/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Guan Ping\"", Shown(screen, 0));
