@@ -23,6 +23,12 @@ public class UIHelpItemRender:UIItemRenderer{
 		if (mData is List<XmlHelp>)
 		{ 
             mDatas = mData as List<XmlHelp>;
+            for (int j = mGrid.transform.childCount - 1; j >= 0; j--)
+            {
+                Transform child = mGrid.transform.GetChild(j);
+                child.parent = null;
+                GameObject.Destroy(child.gameObject);
+            }
             if (mDatas.Count > 0)
             {
                 // All entries share an option, so the first gives the title.
