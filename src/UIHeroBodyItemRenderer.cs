@@ -40,7 +40,7 @@ public class UIHeroBodyItemRenderer : UIItemRenderer
             else if (mData is int)
             {
                 xmlHero = XmlModel.Get<XmlHero>((int)mData);
-                RefreshStar(xmlHero.star);
+                RefreshStar(xmlHero != null ? xmlHero.star : 0);
             }
             else if (mData is HeroValue)
             {
