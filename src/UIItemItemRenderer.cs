@@ -69,6 +69,7 @@ public class UIItemItemRenderer : UIItemRenderer
     {
         // Resets the rotation a runes item may have left on this reused cell.
         mIcon.transform.localEulerAngles=Vector3.zero;
+        UpdateManager.GetInstance().RemoveTimerHandler(UpdateTime);
 
         if (mData == null)
         {
