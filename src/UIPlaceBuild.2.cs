@@ -35,16 +35,17 @@ public class UIPlaceBuild : UIBuild
 			// Skin index 1 is the player's own city and 0 is any other.
 			mXml.index =(IsSelf)?1:0;
 			var title = GetTitleByPoint(vo.hostile);
+			string titleColor = (title != null) ? title.title_color : string.Empty;
 			if(vo.family_name != string.Empty)
 			{
 				mFamilyEM.gameObject.SetActive(true);
 				mFamilyEM.SetData(vo.huid,string.Empty);
-				mLbName.text = "[ffff00]" + vo.family_name + "[-]" + "\n" + title.title_color + vo.nickname + "[-]";
+				mLbName.text = "[ffff00]" + vo.family_name + "[-]" + "\n" + titleColor + vo.nickname + "[-]";
 			}
 			else
 			{
 				mFamilyEM.gameObject.SetActive(false);
-				mLbName.text = title.title_color + vo.nickname + "[-]";
+				mLbName.text = titleColor + vo.nickname + "[-]";
 			}
 			mBuild.spriteName = mXml.skin;
 			mBuild.MakePixelPerfect();
