@@ -52,6 +52,7 @@ public class UISmithyEquipItemRender : UIItemRenderer
 					}
 					return;
 				}
+				item[i].gameObject.SetActive (true);
 				XmlEquip xmlEquip = XmlModel.Get<XmlEquip> (tempValue.item[i].item_id);
 				mlblName[i].text = ColorConfig.QulityStr[xmlEquip.quality_id] + xmlEquip.item_name + "[-]";
 				mlblLv[i].text = XmlModel.GetLanguage("smithy_lv2") + tempValue.item[i].intensifyLv;
