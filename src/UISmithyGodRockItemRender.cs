@@ -37,6 +37,12 @@ public class UISmithyGodRockItemRender : UIItemRenderer
 			// the item visuals and shows a hint.
 			if (mItemValue.item_id != 0)
 			{
+				mItemLevel.gameObject.SetActive (true);
+				mItemLblQuality.gameObject.SetActive (true);
+				mItemBg.gameObject.SetActive (true);
+				mItemIcon.gameObject.SetActive (true);
+				mItemNum.gameObject.SetActive (true);
+				mItemName.gameObject.SetActive (true);
 				mItem.Data = mItemValue;
 				mItemLevel.text = "Lv." + mItemValue.intensifyLv;
 				XmlEquip xmlEquip = XmlModel.Get<XmlEquip> (mItemValue.item_id);
