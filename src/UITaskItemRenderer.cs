@@ -145,6 +145,10 @@ public class UITaskItemRenderer : UIItemRenderer
             // open_point is "kind_level": 1 checks the player level and 2 checks the town level,
             // so "2_5" needs a town of level 5.
             XmlMissionInterface missionInterface = XmlModel.Get<XmlMissionInterface>(mission.jump);
+            if (missionInterface == null)
+            {
+                return;
+            }
             string[] openLevel = missionInterface.open_point.Split('_');
             if (openLevel[0] == "1" && GlobalModel.GetUser().level >= int.Parse(openLevel[1])
                 || openLevel[0] == "2" && mModel.townLevel >= int.Parse(openLevel[1]))
