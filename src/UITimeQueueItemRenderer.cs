@@ -45,6 +45,10 @@ public class UITimeQueueItemRenderer : MonoBehaviour
         {
             StartColdTime();
         }
+        else
+        {
+            UpdateManager.GetInstance().RemoveTimerHandler(UpdateColdTimer);
+        }
     }
 
     private void StartColdTime()
