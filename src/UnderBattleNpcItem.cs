@@ -40,8 +40,13 @@ public class UnderBattleNpcItem : UIAutoCommitBehaviour
         go.transform.parent = transform;
         go.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
         go.transform.localPosition = new Vector3(0, 50, 0);
-        // Always keyed 0, so a second commit on the same item throws on the duplicate key.
-        mSoldiers.Add(0, go.GetComponent<UIActionAnimation>());
+        // Always keyed 0; a model left by an earlier commit on the same item is destroyed and replaced.
+        UIActionAnimation old;
+        if (mSoldiers.TryGetValue(0, out old) && old != null)
+        {
+            Object.Destroy(old.gameObject);
+        }
+        mSoldiers[0] = go.GetComponent<UIActionAnimation>();
     }
 
     public object Data
