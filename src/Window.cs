@@ -152,9 +152,10 @@ public class Window : Controller
     {
         TabData data = new TabData();
         data.icon = icon;
-        // Index equals the count of registered prefabs, so tabs are numbered 0, 1, 2 in the order
-        // they were added.
+        // Index starts at the count of registered prefabs and moves up to the next unused key, so
+        // tabs are numbered 0, 1, 2 in the order they were added.
         data.index = mViewPrefabs.Count;
+        while (mViewPrefabs.ContainsKey(data.index)) data.index++;
         data.isSelect = false;
         data.title = title;
         // Depth 9 is unselected; the selected tab is raised to 11 so its panel draws above its
