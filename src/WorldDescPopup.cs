@@ -73,7 +73,7 @@ public class WorldDescPopup : UIAutoCommitBehaviour
 		});
 		// An empty buff_id means the city has no buff. Otherwise buff_id is used both as a table
 		// key and in int.Parse, so it must hold an integer.
-		if (this.mData.buff_id != string.Empty)
+		if (!string.IsNullOrEmpty(this.mData.buff_id))
 		{
 			XmlCityBuff xmlCityBuff = XmlModel.Get<XmlCityBuff>(this.mData.buff_id);
 			this.mLbBuff.text = xmlCityBuff.effect_name + "\n" + xmlCityBuff.effect_explain;
