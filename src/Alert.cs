@@ -64,18 +64,18 @@ public class Alert : DisableBehaviour
 	}
 	public static Alert Show(string text = "", string title = "", uint flags = 1u, Transform parent = null, CloseEventHandler closeHandler = null)
 	{
-		GameObject gameObject = AssetManager.LoadAtCommon("Alert");
-		if (gameObject == null)
+		GameObject prefab = AssetManager.LoadAtCommon("Alert");
+		if (prefab == null)
 		{
 			return null;
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		PopupManager.AddPopup(gameObject2, true, true, parent);
-		UIPanel component = gameObject2.GetComponent<UIPanel>();
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		PopupManager.AddPopup(go, true, true, parent);
+		UIPanel component = go.GetComponent<UIPanel>();
 		// The depth uses the count before this alert's own Start has run. For example, with two
 		// alerts open the new one gets 890.
 		component.depth = 888 + Alert.mCount;
-		Alert alert = gameObject2.GetComponent<Alert>();
+		Alert alert = go.GetComponent<Alert>();
 		alert.closeHandler = closeHandler;
 		alert.text.text = text;
 		alert.title.text = title;
@@ -91,7 +91,7 @@ public class Alert : DisableBehaviour
 		// A modal alert gets a 640x1280 collider that swallows clicks behind the dialog.
 		if ((flags & 32768u) == 0u)
 		{
-			BoxCollider boxCollider = gameObject2.AddComponent<BoxCollider>();
+			BoxCollider boxCollider = go.AddComponent<BoxCollider>();
 			boxCollider.size = new Vector3(640f, 1280f, 0f);
 		}
 		return alert;

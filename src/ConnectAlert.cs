@@ -45,10 +45,10 @@ public class ConnectAlert : MonoBehaviour
 	{
 		if (ConnectAlert.mInstance == null)
 		{
-			GameObject gameObject = AssetManager.LoadAtCommon("ConnectAlert");
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-			PopupManager.AddPopup(gameObject2, true, false, null);
-			ConnectAlert.mInstance = gameObject2.GetComponent<ConnectAlert>();
+			GameObject prefab = AssetManager.LoadAtCommon("ConnectAlert");
+			GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+			PopupManager.AddPopup(go, true, false, null);
+			ConnectAlert.mInstance = go.GetComponent<ConnectAlert>();
 		}
 		ConnectAlert.mInstance.Open(check, time);
 	}

@@ -141,23 +141,23 @@ public class FloatText : UIAutoCommitBehaviour
 	{
 		FloatText.mDuration = duration;
 		FloatText.mCount++;
-		GameObject gameObject = AssetManager.LoadAtControls("FloatText");
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
+		GameObject prefab = AssetManager.LoadAtControls("FloatText");
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
 		if (parent == null)
 		{
 			// With no parent given, the text is placed under the first UI root.
-			gameObject2.transform.parent = UIRoot.list[0].transform;
+			go.transform.parent = UIRoot.list[0].transform;
 		}
 		else
 		{
-			gameObject2.transform.parent = parent;
+			go.transform.parent = parent;
 		}
-		gameObject2.transform.localPosition = Vector3.zero;
-		gameObject2.transform.localRotation = Quaternion.identity;
-		gameObject2.transform.localScale = Vector3.one;
-		UIPanel component = gameObject2.GetComponent<UIPanel>();
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localRotation = Quaternion.identity;
+		go.transform.localScale = Vector3.one;
+		UIPanel component = go.GetComponent<UIPanel>();
 		component.depth = depth + FloatText.mCount;
-		FloatText.mInstance = gameObject2.GetComponent<FloatText>();
+		FloatText.mInstance = go.GetComponent<FloatText>();
 		FloatText.mInstance.Text = str;
 		FloatText.mInstance.FontSize = fontSize;
 		FloatText.mInstance.Color = color;

@@ -70,11 +70,11 @@ public class GeneralsGridController : Script
 		}
 		else
 		{
-			GameObject gameObject = AssetManager.LoadAtModule("GeneralsDesignCardItemRenderer", "Generals");
+			GameObject prefab = AssetManager.LoadAtModule("GeneralsDesignCardItemRenderer", "Generals");
 			for (int i = count2; i < count; i++)
 			{
-				GameObject gameObject2 = Object.Instantiate(gameObject) as GameObject;
-				UIGeneralsDesignCardRenderer component = gameObject2.GetComponent<UIGeneralsDesignCardRenderer>();
+				GameObject go = Object.Instantiate(prefab) as GameObject;
+				UIGeneralsDesignCardRenderer component = go.GetComponent<UIGeneralsDesignCardRenderer>();
 				component.transform.localPosition = Vector3.zero;
 				component.eventHandler = OnChangePosition;
 				component.startDrag = OnStartDrag;

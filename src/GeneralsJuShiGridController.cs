@@ -144,11 +144,11 @@ public class GeneralsJuShiGridController : Script
 		}
 		else
 		{
-			GameObject gameObject = AssetManager.LoadAtModule("GeneralsDesignCardItemRenderer", "Generals");
+			GameObject prefab = AssetManager.LoadAtModule("GeneralsDesignCardItemRenderer", "Generals");
 			for (int i = count2; i < count; i++)
 			{
-				GameObject gameObject2 = Object.Instantiate(gameObject) as GameObject;
-				UIGeneralsDesignCardRenderer component = gameObject2.GetComponent<UIGeneralsDesignCardRenderer>();
+				GameObject go = Object.Instantiate(prefab) as GameObject;
+				UIGeneralsDesignCardRenderer component = go.GetComponent<UIGeneralsDesignCardRenderer>();
 				component.transform.localPosition = new Vector3(-5f, 5f, 0f);
 				component.eventHandler = OnChangePosition;
 				component.deleteEventHandler = OnDeletePosition;

@@ -53,14 +53,14 @@ public class InputAlert : MonoBehaviour
 	}
 	public static void Show(string title = "", string defaultText = "", EventHandler eventHandler = null, int count = 0, Transform parent = null)
 	{
-		GameObject gameObject = AssetManager.LoadAtCommon("InputAlert");
-		if (gameObject == null)
+		GameObject prefab = AssetManager.LoadAtCommon("InputAlert");
+		if (prefab == null)
 		{
 			return;
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		PopupManager.AddPopup(gameObject2, true, false, parent);
-		InputAlert component = gameObject2.GetComponent<InputAlert>();
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		PopupManager.AddPopup(go, true, false, parent);
+		InputAlert component = go.GetComponent<InputAlert>();
 		component.EventHandler = eventHandler;
 		component.SetData(title, defaultText, count);
 	}

@@ -25,10 +25,10 @@ public class ItemDescPopup : ItemDescView
 	}
 	public static void Show(object data, TypeEventHandler eventHandler = null, int type = 1)
 	{
-		GameObject gameObject = AssetManager.LoadAtControls("ItemDescPopup");
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		PopupManager.AddPopup(gameObject2, true, true, null);
-		ItemDescPopup component = gameObject2.GetComponent<ItemDescPopup>();
+		GameObject prefab = AssetManager.LoadAtControls("ItemDescPopup");
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		PopupManager.AddPopup(go, true, true, null);
+		ItemDescPopup component = go.GetComponent<ItemDescPopup>();
 		// The handler is set after SetData and before InvalidNow, so the commit sees the handler.
 		component.SetData(data, type);
 		component.eventHandler = eventHandler;

@@ -39,8 +39,8 @@ public class LabelAlert : DisableBehaviour
 	}
 	public static void Show(string text, Transform parent = null)
 	{
-		GameObject gameObject = AssetManager.LoadAtCommon("LabelAlert");
-		if (gameObject == null)
+		GameObject prefab = AssetManager.LoadAtCommon("LabelAlert");
+		if (prefab == null)
 		{
 			return;
 		}
@@ -49,14 +49,14 @@ public class LabelAlert : DisableBehaviour
 		{
 			parent = UIRoot.list[0].transform;
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		gameObject2.transform.parent = parent;
-		gameObject2.transform.localPosition = Vector3.zero;
-		gameObject2.transform.localScale = Vector3.one;
-		UIPanel component = gameObject2.GetComponent<UIPanel>();
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		go.transform.parent = parent;
+		go.transform.localPosition = Vector3.zero;
+		go.transform.localScale = Vector3.one;
+		UIPanel component = go.GetComponent<UIPanel>();
 		// Depth stacks on the live count, the same scheme Alert uses.
 		component.depth = 888 + LabelAlert.mCount;
-		LabelAlert labelAlert = gameObject2.GetComponent<LabelAlert>();
+		LabelAlert labelAlert = go.GetComponent<LabelAlert>();
 		labelAlert.label.text = text;
 		labelAlert.Open();
 	}

@@ -72,14 +72,14 @@ public class LabelScrollPopup : DisableBehaviour
 	}
 	public static void Show(string[] texts, string title = "", VoidEventHandler closeHandler = null, bool isOverlay = true)
 	{
-		GameObject gameObject = AssetManager.LoadAtControls("LabelScrollPopup");
-		if (gameObject == null)
+		GameObject prefab = AssetManager.LoadAtControls("LabelScrollPopup");
+		if (prefab == null)
 		{
 			return;
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-		PopupManager.AddPopup(gameObject2, true, isOverlay, null);
-		LabelScrollPopup component = gameObject2.GetComponent<LabelScrollPopup>();
+		GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		PopupManager.AddPopup(go, true, isOverlay, null);
+		LabelScrollPopup component = go.GetComponent<LabelScrollPopup>();
 		component.eventHandler = closeHandler;
 		component.SetData(texts, title);
 	}

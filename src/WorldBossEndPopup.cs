@@ -19,10 +19,10 @@ public class WorldBossEndPopup : UIAutoCommitBehaviour
 		// the data and recommit.
 		if (WorldBossEndPopup.mInstance == null)
 		{
-			GameObject gameObject = AssetManager.LoadAtModule("WorldBossEndPopup", "WorldBoss");
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject);
-			WorldBossEndPopup.mInstance = gameObject2.GetComponent<WorldBossEndPopup>();
-			PopupManager.AddPopup(gameObject2, true, true, parent);
+			GameObject prefab = AssetManager.LoadAtModule("WorldBossEndPopup", "WorldBoss");
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			WorldBossEndPopup.mInstance = go.GetComponent<WorldBossEndPopup>();
+			PopupManager.AddPopup(go, true, true, parent);
 		}
 		// Assigned even when val is null, so a call without data clears the previous result.
 		WorldBossEndPopup.mInstance.mData = val;

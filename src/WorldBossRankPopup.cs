@@ -21,10 +21,10 @@ public class WorldBossRankPopup : UIAutoCommitBehaviour
 	{
 		if (WorldBossRankPopup.mInstance == null)
 		{
-			GameObject gameObject = AssetManager.LoadAtModule("WorldBossRankPopup", "WorldBoss");
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject);
-			WorldBossRankPopup.mInstance = gameObject2.GetComponent<WorldBossRankPopup>();
-			PopupManager.AddPopup(gameObject2, true, true, parent);
+			GameObject prefab = AssetManager.LoadAtModule("WorldBossRankPopup", "WorldBoss");
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			WorldBossRankPopup.mInstance = go.GetComponent<WorldBossRankPopup>();
+			PopupManager.AddPopup(go, true, true, parent);
 		}
 		WorldBossRankPopup.mInstance.mData = data;
 		WorldBossRankPopup.mInstance.mValue = obj;

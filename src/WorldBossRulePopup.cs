@@ -15,10 +15,10 @@ public class WorldBossRulePopup : UIAutoCommitBehaviour
 		// Only the first Show creates the popup. Later calls just change status and recommit.
 		if (WorldBossRulePopup.mInstance == null)
 		{
-			GameObject gameObject = AssetManager.LoadAtModule("WorldBossRulePopup", "WorldBoss");
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject);
-			WorldBossRulePopup.mInstance = gameObject2.GetComponent<WorldBossRulePopup>();
-			PopupManager.AddPopup(gameObject2, true, true, parent);
+			GameObject prefab = AssetManager.LoadAtModule("WorldBossRulePopup", "WorldBoss");
+			GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			WorldBossRulePopup.mInstance = go.GetComponent<WorldBossRulePopup>();
+			PopupManager.AddPopup(go, true, true, parent);
 		}
 		WorldBossRulePopup.mInstance.status = status;
 		WorldBossRulePopup.mInstance.InvalidNow();
