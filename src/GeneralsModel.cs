@@ -223,22 +223,22 @@ public class GeneralsModel : Model
     }
 
     // update talent point
-    public void ReHeroUp(int heroId, int num1, int num2)
+    public void ReHeroUp(int heroId, int lockTalentId1, int lockTalentId2)
     {
         ASObject request = new ASObject();
         request["hero_id"] = heroId;
-        // Talent locks are sent only when num1 is non-zero. num2 is used only together with num1,
-        // so a lone num2 is dropped.
-        if (num1 != 0)
+        // Talent locks are sent only when lockTalentId1 is non-zero. lockTalentId2 is used only
+        // together with lockTalentId1, so a lone lockTalentId2 is dropped.
+        if (lockTalentId1 != 0)
         {
-            if (num2 == 0)
+            if (lockTalentId2 == 0)
             {
-                request["lock_talentId1"] = num1;
+                request["lock_talentId1"] = lockTalentId1;
             }
             else
             {
-                request["lock_talentId1"] = num1;
-                request["lock_talentId2"] = num2;
+                request["lock_talentId1"] = lockTalentId1;
+                request["lock_talentId2"] = lockTalentId2;
             }
         }
         mSocketManager.PushMessage((int)ProtocolMap.HEROINFO_OPERATE, (int)GeneralsInfoOper.UPDATE_TALENT, request);
