@@ -96,10 +96,9 @@ public class UIFamilyTaskItemRenderer : UIItemRenderer
                 {
                     '|'
                 });
-                string text2 = text;
                 text = string.Concat(new string[]
                 {
-                    text2,
+                    text,
                     "#",
                     array3[0],
                     "# ",

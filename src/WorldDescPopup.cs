@@ -62,10 +62,9 @@ public class WorldDescPopup : UIAutoCommitBehaviour
 		{
 			num = 0;
 		}
-		int num2 = num;
 		this.mLbPlace.text = string.Concat(new object[]
 		{
-			XmlModel.GetLanguage("place_city" + num2),
+			XmlModel.GetLanguage("place_city" + num),
 			"\n",
 			XmlModel.GetLanguage("place_binglisunhao"),
 			this.mXml.loss,
