@@ -2,7 +2,7 @@ namespace SLGLibrary
 {
     /// <summary>
     /// Settings window: the tabs for the views SettingController loads (game, account, push, gold
-    /// confirms, invitations). Written for the invitations (J48); the settings jobs own the rest.
+    /// confirms, invitations).
     /// </summary>
     public class SettingController
     {
