@@ -72,71 +72,71 @@ public class UIFamilyHistoryItemRenderer : UIItemRenderer
             if (array[0] == "12" && array[1] == "71")
             {
                 string text = XmlModel.GetLanguage("12_71");
-                string text2 = string.Empty;
+                string joined = string.Empty;
                 // Rejoins every part after the first two with '_', so underscores inside the
                 // arguments survive the split.
                 for (int i = 2; i < array.Length; i++)
                 {
                     if (i == 2)
                     {
-                        text2 += array[i];
+                        joined += array[i];
                     }
                     else
                     {
-                        text2 = text2 + "_" + array[i];
+                        joined = joined + "_" + array[i];
                     }
                 }
-                string[] array2 = text2.Split(new char[]
+                string[] args = joined.Split(new char[]
                 {
                     '#'
                 });
-                string text3 = string.Empty;
+                string colored = string.Empty;
                 // Every argument is wrapped in the [e7c72f] color tag and joined with '|' so a
                 // later split yields the Format arguments.
-                text3 = text3 + "[e7c72f]" + array2[0] + "[-]|";
+                colored = colored + "[e7c72f]" + args[0] + "[-]|";
                 // If the second argument holds any non-digit, it is shown as plain text instead of
                 // being read as a tech id.
-                MatchCollection matchCollection = Regex.Matches(array2[1], "\\D");
+                MatchCollection matchCollection = Regex.Matches(args[1], "\\D");
                 if (matchCollection.Count > 0)
                 {
-                    for (int j = 1; j < array2.Length; j++)
+                    for (int j = 1; j < args.Length; j++)
                     {
                         if (j == 1)
                         {
-                            text3 = text3 + "[e7c72f]" + array2[j] + "[-]";
+                            colored = colored + "[e7c72f]" + args[j] + "[-]";
                         }
                         else
                         {
-                            text3 = text3 + "|[e7c72f]" + array2[j] + "[-]";
+                            colored = colored + "|[e7c72f]" + args[j] + "[-]";
                         }
                     }
-                    return string.Format(text, text3.Split(new char[]
+                    return string.Format(text, colored.Split(new char[]
                     {
                         '|'
                     }));
                 }
                 // A numeric argument above 19000100 is turned into a tech name key: 19000105 gives
                 // "family_techName5".
-                if (int.Parse(array2[1]) > 19000100)
+                if (int.Parse(args[1]) > 19000100)
                 {
-                    text3 = text3 + "[e7c72f]" + XmlModel.GetLanguage("family_techName" + (int.Parse(array2[1]) - 19000100)) + "[-]|";
+                    colored = colored + "[e7c72f]" + XmlModel.GetLanguage("family_techName" + (int.Parse(args[1]) - 19000100)) + "[-]|";
                 }
                 else
                 {
-                    text3 += "[e7c72f]None[-]|";
+                    colored += "[e7c72f]None[-]|";
                 }
-                for (int k = 2; k < array2.Length; k++)
+                for (int k = 2; k < args.Length; k++)
                 {
                     if (k == 2)
                     {
-                        text3 = text3 + "[e7c72f]" + array2[k] + "[-]";
+                        colored = colored + "[e7c72f]" + args[k] + "[-]";
                     }
                     else
                     {
-                        text3 = text3 + "|[e7c72f]" + array2[k] + "[-]";
+                        colored = colored + "|[e7c72f]" + args[k] + "[-]";
                     }
                 }
-                return string.Format(text, text3.Split(new char[]
+                return string.Format(text, colored.Split(new char[]
                 {
                     '|'
                 }));
@@ -149,37 +149,37 @@ public class UIFamilyHistoryItemRenderer : UIItemRenderer
                 {
                     return code;
                 }
-                string text4 = string.Empty;
+                string joined = string.Empty;
                 for (int l = 2; l < array.Length; l++)
                 {
                     if (l == 2)
                     {
-                        text4 += array[l];
+                        joined += array[l];
                     }
                     else
                     {
-                        text4 = text4 + "_" + array[l];
+                        joined = joined + "_" + array[l];
                     }
                 }
-                string[] array3 = text4.Split(new char[]
+                string[] args = joined.Split(new char[]
                 {
                     '#'
                 });
-                string text5 = string.Empty;
-                for (int m = 0; m < array3.Length; m++)
+                string colored = string.Empty;
+                for (int m = 0; m < args.Length; m++)
                 {
                     if (m == 0)
                     {
-                        text5 = text5 + "[e7c72f]" + array3[m] + "[-]";
+                        colored = colored + "[e7c72f]" + args[m] + "[-]";
                     }
                     else
                     {
                         // Here '#' is the joiner, so an argument that itself holds '#' is split
                         // into more Format arguments.
-                        text5 = text5 + "#[e7c72f]" + array3[m] + "[-]";
+                        colored = colored + "#[e7c72f]" + args[m] + "[-]";
                     }
                 }
-                return string.Format(language, text5.Split(new char[]
+                return string.Format(language, colored.Split(new char[]
                 {
                     '#'
                 }));
