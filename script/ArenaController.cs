@@ -123,7 +123,7 @@ namespace SLGLibrary
             Alert.Show(string.Format(XmlModel.GetLanguage("arena_buy_confirm"), BUY_COST), XmlModel.GetLanguage("com_tips"), 3u, null,
                 delegate (uint detail)
                 {
-                    if (detail == 1u)
+                    if (detail == Alert.YES)
                     {
                         mModel.BuyDekaron();
                     }

@@ -91,7 +91,7 @@ namespace SLGLibrary
                 Alert.Show(string.Format(XmlModel.GetLanguage("place_migrate_confirm"), xml.name), XmlModel.GetLanguage("com_tips"), 3u, null,
                     delegate (uint detail)
                     {
-                        if (detail == 1u)
+                        if (detail == Alert.YES)
                         {
                             ModelManager.GetModel<PlaceModel>().RequestChangeCity(city.place_id);
                         }

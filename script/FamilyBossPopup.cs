@@ -119,7 +119,7 @@ namespace SLGLibrary
             }
             Alert.Show(string.Format(XmlModel.GetLanguage("family_bossClearCost"), cost), XmlModel.GetLanguage("family_hint"), 3u, null, delegate (uint detail)
             {
-                if (detail == 1u) mModel.RequestDecreLive();
+                if (detail == Alert.YES) mModel.RequestDecreLive();
             });
         }
 

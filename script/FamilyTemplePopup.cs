@@ -72,7 +72,7 @@ namespace SLGLibrary
             AudioManager.PlayButtonSound();
             Alert.Show(XmlModel.GetLanguage("family_templeGiveCost" + type), XmlModel.GetLanguage("family_hint"), 3u, null, delegate (uint detail)
             {
-                if (detail == 1u) mModel.RequestTempleGive(type);
+                if (detail == Alert.YES) mModel.RequestTempleGive(type);
             });
         }
 

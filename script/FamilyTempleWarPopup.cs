@@ -41,7 +41,7 @@ namespace SLGLibrary
             TempleCanWarFamilyValue family = data as TempleCanWarFamilyValue;
             Alert.Show(string.Format(XmlModel.GetLanguage("family_templeWarConfirm"), family.Name), XmlModel.GetLanguage("family_hint"), 3u, null, delegate (uint detail)
             {
-                if (detail == 1u) ModelManager.GetModel<FamilyModel>().RequestMakeWarToFamily(family.Id);
+                if (detail == Alert.YES) ModelManager.GetModel<FamilyModel>().RequestMakeWarToFamily(family.Id);
             });
         }
 

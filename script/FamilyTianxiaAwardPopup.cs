@@ -49,7 +49,7 @@ namespace SLGLibrary
             }
             Alert.Show(string.Format(XmlModel.GetLanguage("family_tianxiaGiveConfirm"), member.Nickname), XmlModel.GetLanguage("family_hint"), 3u, null, delegate (uint detail)
             {
-                if (detail == 1u) ModelManager.GetModel<FamilyModel>().RequestGiveTianxiaAward(member.userid);
+                if (detail == Alert.YES) ModelManager.GetModel<FamilyModel>().RequestGiveTianxiaAward(member.userid);
             });
         }
 

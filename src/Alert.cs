@@ -56,13 +56,13 @@ public class Alert : DisableBehaviour
 	}
 	public void OnClickYes()
 	{
-		this.Close(1u);
+		this.Close(Alert.YES);
 	}
 	public void OnClickNo()
 	{
-		this.Close(2u);
+		this.Close(Alert.NO);
 	}
-	public static Alert Show(string text = "", string title = "", uint flags = 1u, Transform parent = null, CloseEventHandler closeHandler = null)
+	public static Alert Show(string text = "", string title = "", uint flags = Alert.YES, Transform parent = null, CloseEventHandler closeHandler = null)
 	{
 		GameObject prefab = AssetManager.LoadAtCommon("Alert");
 		if (prefab == null)
@@ -81,15 +81,15 @@ public class Alert : DisableBehaviour
 		alert.title.text = title;
 		// Sets each button's visibility from its flag bit. For example, flags 3 shows both buttons
 		// and flags 1 shows only Yes.
-		alert.btnYes.SetActive((flags & 1u) != 0u);
-		alert.btnNo.SetActive((flags & 2u) != 0u);
+		alert.btnYes.SetActive((flags & Alert.YES) != 0u);
+		alert.btnNo.SetActive((flags & Alert.NO) != 0u);
 		// The grid repositions after the visibility change, so a lone button ends up centred.
 		alert.grid.enabled = true;
 		alert.grid.Reposition();
 		alert.lbYes.text = XmlModel.GetLanguage("com_confirm");
 		alert.lbNo.text = XmlModel.GetLanguage("com_cancel");
 		// A modal alert gets a 640x1280 collider that swallows clicks behind the dialog.
-		if ((flags & 32768u) == 0u)
+		if ((flags & Alert.NONMODAL) == 0u)
 		{
 			BoxCollider boxCollider = go.AddComponent<BoxCollider>();
 			boxCollider.size = new Vector3(640f, 1280f, 0f);

@@ -111,7 +111,7 @@ public class FamilyCityGiveTokenPopup : UIAutoCommitBehaviour
         }
         else
         {
-            Alert.Show(XmlModel.GetLanguage("family_cityWarMainTokenCantNull"), string.Empty, 1);
+            Alert.Show(XmlModel.GetLanguage("family_cityWarMainTokenCantNull"), string.Empty, Alert.YES);
         }
     }
 

@@ -72,7 +72,7 @@ public class FamilySetPopup : UIAutoCommitBehaviour {
 		// The minimum level runs from 30 to 100; steps past either end show a tip and leave the
 		// value unchanged.
 		if (level <= 30) {
-			Alert.Show(XmlModel.GetLanguage("family_setMinLevelTips"),string.Empty,1,null);
+			Alert.Show(XmlModel.GetLanguage("family_setMinLevelTips"),string.Empty,Alert.YES,null);
 		} else {
 			level -= 1;
 			mLblLevel.text = level.ToString();
@@ -82,7 +82,7 @@ public class FamilySetPopup : UIAutoCommitBehaviour {
 	private void OnClickLevelRight() {
 		AudioManager.PlayButtonSound();
 		if (level >= 100) {
-			Alert.Show(XmlModel.GetLanguage("family_setMaxLevelTips"),string.Empty,1,null);
+			Alert.Show(XmlModel.GetLanguage("family_setMaxLevelTips"),string.Empty,Alert.YES,null);
 		} else {
 			level += 1;
 			mLblLevel.text = level.ToString();

@@ -193,7 +193,7 @@ public class GlobalModel : Model
     private void OnDisconnect(ASObject response, ASObject request)
     {
         // Confirming the alert always returns to the login screen.
-        Alert.Show(XmlModel.GetLanguage("com_qitadenglu"), XmlModel.GetLanguage("com_tips"), 1, null, (uint detail) =>
+        Alert.Show(XmlModel.GetLanguage("com_qitadenglu"), XmlModel.GetLanguage("com_tips"), Alert.YES, null, (uint detail) =>
               {
                   GameManager.GetInstance().RetrunLogin();
               });
@@ -203,7 +203,7 @@ public class GlobalModel : Model
       * */
     private void OnFogDisconnect(ASObject response, ASObject request)
     {
-        Alert.Show(XmlModel.GetLanguage("com_fog"), XmlModel.GetLanguage("com_tips"), 1, null, (uint detail) =>
+        Alert.Show(XmlModel.GetLanguage("com_fog"), XmlModel.GetLanguage("com_tips"), Alert.YES, null, (uint detail) =>
         {
             GameManager.GetInstance().RetrunLogin();
         });

@@ -98,7 +98,7 @@ public class MineDescPopup : UIAutoCommitBehaviour
                 Alert.Show(string.Format(XmlModel.GetLanguage("place_buyprotect"), 20), XmlModel.GetLanguage("com_tips"), 3u, null,
                         delegate(uint delait)
                         {
-                            if (delait == 1u)
+                            if (delait == Alert.YES)
                             {
                                 mMineModel.RequestProtectFarm(int.Parse(mData.place_id), mData.area_id, mData.pos);
                             }
@@ -120,7 +120,7 @@ public class MineDescPopup : UIAutoCommitBehaviour
                 Alert.Show(XmlModel.GetLanguage("place_shifougongda"), XmlModel.GetLanguage("com_tips"), 3u, null,
                     delegate(uint de)
                     {
-                        if (de == 1u)
+                        if (de == Alert.YES)
                         {
                             Fight();
                         }
@@ -170,7 +170,7 @@ public class MineDescPopup : UIAutoCommitBehaviour
                     Alert.Show(XmlModel.GetLanguage("place_shifougongda"), XmlModel.GetLanguage("com_tips"), 3u, null,
                         delegate(uint de)
                         {
-                            if (de == 1u)
+                            if (de == Alert.YES)
                             {
                                 Fight();
                             }

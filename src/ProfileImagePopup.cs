@@ -80,7 +80,7 @@ public class ProfileImagePopup : MonoBehaviour
             {
                 // Only answer 1 sends the request and closes the popup. Any other answer leaves
                 // the selection as it is.
-                if (detail == 1u)
+                if (detail == Alert.YES)
                 {
                     ModelManager.GetModel<CityModel>().RequsetChangeHead(mID);
                     PopupManager.RemovePopup(gameObject);

@@ -47,7 +47,7 @@ public class UIFamilyTaskItemRenderer : UIItemRenderer
     private void ActivateTask(uint args)
     {
         // Only a result of 1 from the alert passes the task to the screen.
-        if (args == 1u)
+        if (args == Alert.YES)
         {
             base.eventHandler.Invoke("OnClickRelease", this.mData);
         }
