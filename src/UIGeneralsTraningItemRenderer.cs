@@ -221,7 +221,6 @@ public class UIGeneralsTraningItemRenderer : UIItemRenderer
 	{
 		mTime = time - TimeHelper.serverTime;
 		UpdateServerTime(); 
-		UpdateManager.GetInstance().RemoveTimerHandler(UpdataCountDownTime);           
 		UpdateManager.GetInstance().AddTimerHandler(UpdataCountDownTime, 1, -1);
 	}
 

@@ -69,6 +69,8 @@ public class UIItemItemRenderer : UIItemRenderer
     {
         // Resets the rotation a runes item may have left on this reused cell.
         mIcon.transform.localEulerAngles=Vector3.zero;
+        // Any earlier timer is removed first, so a reused cell never runs two countdowns or one
+        // left from other data.
         UpdateManager.GetInstance().RemoveTimerHandler(UpdateTime);
 
         if (mData == null)
@@ -91,9 +93,6 @@ public class UIItemItemRenderer : UIItemRenderer
                     UpdateTime();
                     if (mTime > 0)
                     {
-                        // Any earlier timer is removed before adding, so reusing the cell does not
-                        // run two countdowns.
-                        UpdateManager.GetInstance().RemoveTimerHandler(UpdateTime);
                         UpdateManager.GetInstance().AddTimerHandler(UpdateTime, 1f, -1);
                     }
                 }
