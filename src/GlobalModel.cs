@@ -1121,12 +1121,11 @@ public class GlobalModel : Model
         }
         return data;
     }
-    public float[] GetCurFormAdd()
+    public float[] GetCurFormAdd(int heroId)
     {
         float[] type = new float[9];
-        // The formation bonus depends only on whether the currently selected hero is on. The hero
-        // passed to GetAllDataTypeNum plays no part in it. selectHero must be non-null here.
-        if (selectHero.isOn)
+        // The formation bonus applies only to heroes in the lineup (mAllIsOnHeroList).
+        if (mAllIsOnHeroList.Exists(on => on.hero.hero_id == heroId))
         {
             for (int i = 0; i < mFormImg.Length; i++)
             {
@@ -2067,7 +2066,7 @@ public class GlobalModel : Model
             }
             float[] miliType = GetMilitaryData();//军科技收集的信息
             float[] fuWenData = GetFuItemData(heroData.hero_id);//符文提供的值
-            float[] formData = GetCurFormAdd();//当前布阵的数据
+            float[] formData = GetCurFormAdd(heroData.hero_id);//当前布阵的数据
             float[] officeData = GetOfficeAdd();//官衔的数值
             float[] allRunesAdd = GeneralsRunesController.HeroRunesAttributeAdd(heroData.hero_id);//武将符文碎片加成
             float[] zuheAdd = GetZuHeAdd(heroData);

@@ -18,8 +18,7 @@ public class UnderPalaceWinPopup : UIAutoCommitBehaviour
         mLblWin = UnityHelper.GetLabel(transform, "winShow");
         mLblShow = UnityHelper.GetLabel(transform, "awardShow");
         mLblShow.text = XmlModel.GetLanguage("family_bossAwardTitle");
-        // Uses the same "awardShow" label as mLblShow, so the reward text overwrites the title.
-        mLblReward = UnityHelper.GetLabel(transform, "awardShow");
+        mLblReward = UnityHelper.GetLabel(transform, "award");
         mLblAward = UnityHelper.GetLabel(transform, "award");
         mLblAward.text = XmlModel.GetLanguage("under_won");
 

@@ -93,6 +93,8 @@ public class BattleTests
             Assert.Contains("UnderBattlePopup(Clone)/Lbl_floor label=\"Tomb of the Yellow Emperor - floor 1\"", screen);
             Assert.Contains("LabelAlert(Clone)/label label=\"Beaten\"", screen);
             Assert.Contains("UnderPalaceWinPopup(Clone)/winShow label=\"You beat Tomb King and cleared the palace!\"", screen);
+            Assert.Contains("UnderPalaceWinPopup(Clone)/awardShow label=\"Rewards\"", screen);
+            Assert.Contains("UnderPalaceWinPopup(Clone)/award label=\"Gear x 1", screen);
             string received = run.Received;
             Assert.Contains("77,1 {battle_type: palacebattle, mausoleum_id: 16020001, lay_id: 1, npc_id: 16100002}", received);
             Assert.DoesNotContain("npc_id: 16100001", received);

@@ -166,7 +166,10 @@ public class HeroTests
                 "drag " + Heads + "2 TabView2/JunShi/Cell2", "show UIRoot/City/Generals/TabView2/JunShi/Cell2",
                 "drag " + Heads + "2 ZhenFaView/Grid/Cell1", "show UIRoot/LabelAlert",                  // a counsellor: refused here
                 "drag " + Heads + "2 ZhenFaView/Grid/Cell5/GeneralsDesignCardItemRenderer(Clone)",      // and on a hero's card
-                "drag " + Heads + "1 ZhenFaView/Grid/Cell1", "show UIRoot/City/Generals/TabView2/heroDecs/ZhenFaView/Grid"));
+                "drag " + Heads + "1 ZhenFaView/Grid/Cell1", "show UIRoot/City/Generals/TabView2/heroDecs/ZhenFaView/Grid",
+                "show UIRoot/City/Generals/TabView2/LblPower", "click TabItemRender0",                 // the counsellor selected: the lineup's power stays
+                "click UIRoot/City/Generals/TabView0/HeadScrollView/ListContent/GeneralHeadItemRenderer2", "show UIRoot/City/Generals/TabView0/HeroInfo/LblName",
+                "click TabItemRender2", "show UIRoot/City/Generals/TabView2/LblPower"));
 
             Assert.Contains("Grid/Cell4/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Guan Ping\"", Shown(screen, 0));
             Assert.Contains("Grid/Cell5/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Zhang Fei\"", Shown(screen, 0));
@@ -175,6 +178,9 @@ public class HeroTests
             Assert.Contains("label=\"A counsellor cannot join the lineup.\"", Shown(screen, 3));
             Assert.Contains("Grid/Cell1/GeneralsDesignCardItemRenderer(Clone)/Name label=\"Guan Ping\"", Shown(screen, 4));
             Assert.DoesNotContain("Grid/Cell4/", Shown(screen, 4));
+            Assert.Contains("LblName label=\"Xu Shu\"", Shown(screen, 6));
+            Assert.Contains("LblPower label=\"Power 1953\"", Shown(screen, 5));
+            Assert.Equal(Shown(screen, 5), Shown(screen, 7));
             string sent = run.Received;
             Assert.Contains("2,27 {hero_id: 11000001, pos: 1}", sent);
             Assert.Contains("2,27 {hero_id: 11000003, pos: 2}", sent);
